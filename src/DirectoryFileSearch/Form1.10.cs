@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Microsoft.VisualBasic;
 using SelbeZa;
-using SelbeZa.common_path;
-using SelbeZa.common_compress;
-using SelbeZa.common_solu;
-using SelbeZa.Cursor_Common;
-using SelbeZa.Registry_Common;
+using static SelbeZa.common_compress;
 using System.Management;
 
 namespace DirectoryFileSearch
@@ -158,8 +154,6 @@ namespace DirectoryFileSearch
 
 		private static int disp_count = 0;			//表示する回数
 		private static bool disp_over_flg = false;	//表示最大数を超えたら
-
-		public static string root_path = string.Empty;
 
 		public static string temporary_dir = string.Empty;
 

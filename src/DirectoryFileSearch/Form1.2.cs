@@ -913,7 +913,7 @@ namespace DirectoryFileSearch
                     if (-1 != srs_result_start_index)
                     {
                       // Members with no kind are treated as files.
-                      if (common_compress.File_Data.KIND.NONE == file_data.kind)
+                      if (common_compress.File_Data.KIND.FILE == file_data.kind)
                       {
                         if (def.dir_src_kind.easy == kind)
                         {

@@ -538,7 +538,7 @@ namespace DirectoryFileSearch
                                             else
                                             {
                                                 // 置き換え値がない場合は前の語ごと削除
-                                                command_param = SelbeZa.common.front_word_delete(command_param, tmp);
+                                                command_param = SelbeZa.common.front_word_delete(command_param, tmp, null);
                                                 command_param = command_param.Replace(param, "");
                                             }
 

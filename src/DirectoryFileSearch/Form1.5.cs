@@ -4,13 +4,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using System.IO.Compression;
-using Microsoft.Deployment.Compression.Cab;
-using System.Management.Automation;
 
-using def = SelbeZa.common_def;
-using set = SelbeZa.common_setting;
 using com = SelbeZa.common_compress;
-using flog = SelbeZa.common_file_log;
 using SelbeZa;
 
 namespace DirectoryFileSearch
@@ -841,7 +836,7 @@ namespace DirectoryFileSearch
         /// <param name="setting">圧縮設定</param>
         /// <param name="priority_flg">優先度高フラグ(挿入)</param>
         /// <returns>正常結果</returns>
-        private bool comp_proc(string arc_path, List<string> path_list, string path_base, bool dialog_flg, ref string err_msg,
+        internal bool comp_proc(string arc_path, List<string> path_list, string path_base, bool dialog_flg, ref string err_msg,
                                bool confi_flg = false, com.Exec_Setting setting = null, bool priority_flg = false )
         {
             // Every early return below leaves the queue untouched and skips comp_que_exec. Only
@@ -1121,7 +1116,7 @@ namespace DirectoryFileSearch
         /// <param name="priority_flg">優先度高フラグ(挿入)</param>
         /// <param name="setting">解凍設定</param>
         /// <returns>正常結果</returns>
-        private bool uncomp_proc(List<string> path_list, string path_base, string dest_dir, bool dialog_flg, ref string err_msg,
+        internal bool uncomp_proc(List<string> path_list, string path_base, string dest_dir, bool dialog_flg, ref string err_msg,
                                  bool confi_flg = false, com.Exec_Setting setting = null, bool priority_flg = false)
         {
             string err_msg1 = string.Empty;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using SelbeZa;
-using SelbeZa.common_form;
+using static SelbeZa.common_form;
 
 namespace DirectoryFileSearch
 {

@@ -78,6 +78,23 @@ namespace DirectoryFileSearch
         {
             jouken, out_file, out_str, disp, comp, comp_mode, encode
         }
+        //設定画面表示タブ（-1：前回表示タブ）
+        public class setting_tab_index
+        {
+            public const int SETTING = -1;
+        }
+        //指定ファイル検索しない種別
+        public class spec_kind
+        {
+            public const Form1.Search_Data.SpecificSearchKind non = Form1.Search_Data.SpecificSearchKind.non;
+            public const Form1.Search_Data.SpecificSearchKind dir_spec = Form1.Search_Data.SpecificSearchKind.non;
+        }
+        //実行方法
+        public enum execute_technique
+        {
+            INSIDE_SHELL_EXEC = 0,      //関連付けで開く
+            INSIDE_EXPLORER_EXEC,       //エクスプローラで開く
+        }
         /// <summary>
         /// Values 0 to 22 are positions in disp_kind_str and disp_kind_str_2, which both hold 23
         /// entries in this same order. Adding a kind needs an entry at the same place in both

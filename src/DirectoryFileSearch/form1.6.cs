@@ -1,4 +1,4 @@
-using DirectoryFileSearch.def;
+using static DirectoryFileSearch.def;
 using System;
 using System.Collections.Generic;
 using System.IO;

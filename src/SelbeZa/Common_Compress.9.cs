@@ -117,7 +117,7 @@ namespace SelbeZa
             /// <param name="comp_flg">true:圧縮時 / false:解凍時</param>
             /// <param name="all_flg">true:実行フラグに関わらず、拡張子のDLL種類を取得する。</param>
             /// <returns>DLL種類</returns>
-            public int get_dll_kind(string path, bool comp_flg, bool all_flg = false)
+            public int get_dll_kind(string path, bool comp_flg = false, bool all_flg = false)
             {
                 // -1 means no usable entry for this path.
                 int ret = -1;
@@ -195,7 +195,7 @@ namespace SelbeZa
             /// <param name="path">対象ファイルのパス</param>
             /// <param name="comp_flg">true：圧縮時 / false：解凍時</param>
             /// <returns>取得したDLL情報データ</returns>
-            public Dll_Data get_dll_item(string path, bool comp_flg)
+            public Dll_Data get_dll_item(string path, bool comp_flg = false)
             {
                 Dll_Data ret = null;
 
@@ -1014,6 +1014,232 @@ namespace SelbeZa
             /// ファンクション位置変更前の表示数を一時記憶
             /// </summary>
             private  Size param_size_backup = Size.Empty;
+            #endregion
+
+            #region 設定の保存・読込
+
+            /// <summary>
+            /// 保存形式の項目区切り文字（1拡張子1行、setting_order順、パラメータは最後に行数分）
+            /// </summary>
+            private const char setting_sep_char = '\t';
+
+            /// <summary>
+            /// 設定リスト取得
+            /// </summary>
+            /// <returns>拡張子毎の設定文字列リスト</returns>
+            public List<string> get_setting_all()
+            {
+                List<string> ret = new List<string>();
+                string comp_ext = get_comp_ext();
+
+                foreach (Ext_Data ext_data in ext_items)
+                {
+                    Dll_Data dll_data = get_dll_item(ext_data.dll_kind);
+                    List<string> item = new List<string>();
+
+                    item.Add(dll_data.dll_file_name);
+                    item.Add(dll_data.function_name);
+                    item.Add(dll_data.dll_path);
+                    item.Add(ext_data.extension);
+                    item.Add(ext_data.exec_flg.ToString());
+                    item.Add(ext_data.priority_flg.ToString());
+                    item.Add(ext_data.read_onry_flg.ToString());
+                    item.Add((ext_data.extension.ToLower() == comp_ext.ToLower()).ToString());     //圧縮形式で選択中の拡張子
+                    item.Add(ext_data.division_str);
+                    if (ext_data.param != null)
+                    {
+                        item.AddRange(ext_data.param);
+                    }
+
+                    ret.Add(string.Join(setting_sep_char.ToString(), item));
+                }
+
+                return ret;
+            }
+
+            /// <summary>
+            /// 設定（1拡張子分）
+            /// </summary>
+            /// <param name="setting">get_setting_allで取得した1行</param>
+            /// <returns>true：設定成功 / false：設定失敗</returns>
+            public bool set_setting(string setting)
+            {
+                err_msg = string.Empty;
+
+                string[] item = (setting != null) ? setting.Split(setting_sep_char) : new string[0];
+                if (item.Length < (int)setting_order.param)
+                {
+                    err_msg += "DLL・拡張子の設定の項目数が不足しています。\n設定：" + setting + "\n";
+                    return false;
+                }
+
+                List<string> param = null;
+                if (item.Length > (int)setting_order.param)
+                {
+                    param = new List<string>(item.Skip((int)setting_order.param));
+                }
+
+                bool exec_flg, priority_flg, read_onry_flg, comp_ext_flg;
+                bool.TryParse(item[(int)setting_order.exec_flg], out exec_flg);
+                bool.TryParse(item[(int)setting_order.priority_flg], out priority_flg);
+                bool.TryParse(item[(int)setting_order.read_onry_flg], out read_onry_flg);
+                bool.TryParse(item[(int)setting_order.comp_ext_flg], out comp_ext_flg);
+
+                string extension = item[(int)setting_order.extension];
+                string division_str = item[(int)setting_order.division_str];
+
+                //初期処理中は圧縮形式の選択として使用
+                if (comp_ext_flg)
+                {
+                    comp_ext_str = extension;
+                }
+
+                return add_extension_dll_data(
+                    item[(int)setting_order.dll_name],
+                    item[(int)setting_order.func_name],
+                    item[(int)setting_order.dll_path],
+                    param,
+                    extension,
+                    exec_flg,
+                    priority_flg,
+                    read_onry_flg,
+                    (division_str != string.Empty) ? division_str : null,
+                    true);
+            }
+
+            /// <summary>
+            /// 設定（全拡張子分）、初期処理の終了
+            /// </summary>
+            /// <param name="setting_list">get_setting_allで取得したリスト</param>
+            /// <returns>true：全て設定成功 / false：設定失敗あり（err_msgに理由）</returns>
+            public bool set_setting_all(List<string> setting_list)
+            {
+                bool ret = true;
+                string all_err_msg = string.Empty;
+
+                if (setting_list != null)
+                {
+                    foreach (string setting in setting_list)
+                    {
+                        //失敗しても次の設定を継続
+                        if (false == set_setting(setting))
+                        {
+                            all_err_msg += err_msg;
+                            ret = false;
+                        }
+                    }
+                }
+
+                //初期処理終了
+                init_flg = false;
+                comp_ext_area_update(null);
+
+                //保存されていた圧縮形式を選択
+                ComboBox comb = comp_ext_area as ComboBox;
+                if (comb != null && comb.Items.Contains(comp_ext_str))
+                {
+                    comb.SelectedItem = comp_ext_str;
+                }
+
+                err_msg = all_err_msg;
+
+                return ret;
+            }
+
+            /// <summary>
+            /// DLLの存在を再確認し、表示を更新
+            /// </summary>
+            public void Reflesh()
+            {
+                foreach (Dll_Data dll_data in dll_items)
+                {
+                    if (dll_data.dll_use)
+                    {
+                        dll_data.exist = SelbeZa.common_dll.exists(dll_data.dll_file_name, dll_data.dll_path, false);
+                        DLL_CheckBox_Update(dll_data);
+                    }
+                }
+
+                comp_ext_area_update(null);
+            }
+            #endregion
+
+            #region 設定領域作成
+            /// <summary>
+            /// DLL・拡張子設定領域作成（setting_areaが無い場合も入力用オブジェクトは作成する）
+            /// </summary>
+            private void setting_erea_create()
+            {
+                int width = (setting_area != null) ? setting_area.ClientSize.Width : 560;
+                int height = (setting_area != null) ? setting_area.ClientSize.Height : 200;
+                int button_x = width - 88;
+
+                groupbox_setting = new GroupBox() { Text = "DLL・拡張子設定", Size = new Size(width, height), Dock = DockStyle.Fill };
+
+                label_dll = new Label() { Text = "DLL名", AutoSize = true, Location = new Point(8, 22) };
+                textBox_dll = new TextBox() { Location = new Point(96, 19), Size = new Size(130, 19) };
+                label_func = new Label() { Text = "ファンクション", AutoSize = true, Location = new Point(236, 22) };
+                textBox_func = new TextBox() { Location = new Point(324, 19), Size = new Size(110, 19) };
+                label_dll_path = new Label() { Text = "DLLパス", AutoSize = true, Location = new Point(8, 49) };
+                textBox_dll_path = new TextBox() { Location = new Point(96, 46), Size = new Size(button_x - 104, 19), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+                label_ext = new Label() { Text = "拡張子", AutoSize = true, Location = new Point(8, 76) };
+                textBox_ext = new TextBox() { Location = new Point(96, 73), Size = new Size(70, 19) };
+                checkBox_priority = new CheckBox() { Text = "優先", AutoSize = true, Location = new Point(180, 74) };
+                checkBox_uncomp_onry = new CheckBox() { Text = "解凍のみ", AutoSize = true, Location = new Point(250, 74) };
+                label_div_str = new Label() { Text = "分割ファイル名", AutoSize = true, Location = new Point(8, 103) };
+                textBox_div_str = new TextBox() { Location = new Point(96, 100), Size = new Size(130, 19) };
+                label_para = new Label() { Text = "パラメータ", AutoSize = true, Location = new Point(8, 130) };
+                textBox_para = new TextBox()
+                {
+                    Multiline = true,
+                    AcceptsReturn = true,
+                    WordWrap = false,
+                    ScrollBars = ScrollBars.Both,
+                    Location = new Point(96, 127),
+                    Size = new Size(button_x - 104, Math.Max(height - 135, 60)),
+                    Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
+                };
+
+                add_button = new Button() { Text = "追加・更新", Location = new Point(button_x, 17), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                reference_button = new Button() { Text = "参照", Location = new Point(button_x, 44), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                del_button = new Button() { Text = "削除", Location = new Point(button_x, 71), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                sample_button = new Button() { Text = "サンプル", Location = new Point(button_x, 98), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                reflesh_button = new Button() { Text = "再確認", Location = new Point(button_x, 125), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                association_button = new Button() { Text = "関連付け", Location = new Point(button_x, 152), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+
+                sample_button.Click += new EventHandler(Sample_Button_Click);
+                association_button.Click += new EventHandler(Association_Button_Click);
+                reflesh_button.Click += (sender, e) => Reflesh();
+
+                groupbox_setting.Controls.AddRange(new Control[] {
+                    label_dll, textBox_dll, label_func, textBox_func, label_dll_path, textBox_dll_path,
+                    label_ext, textBox_ext, checkBox_priority, checkBox_uncomp_onry, label_div_str, textBox_div_str,
+                    label_para, textBox_para,
+                    add_button, reference_button, del_button, sample_button, reflesh_button, association_button });
+
+                if (toolTip != null)
+                {
+                    //パラメータの記載方法
+                    string para_hint = "1行毎に以下の順で処理のパラメータを記載\n";
+                    for (int ix = 0; ix < Para_Kind_Description.Length; ix++)
+                    {
+                        para_hint += (ix + 1) + "行目：" + Para_Kind_Description[ix] + "\n";
+                    }
+                    para_hint += "\n";
+                    for (int ix = 0; ix < Para_Name_str.Length; ix++)
+                    {
+                        para_hint += Para_Name_str[ix] + "：" + Para_Name_Description[ix] + "\n";
+                    }
+                    toolTip.SetToolTip(textBox_para, para_hint);
+                    toolTip.SetToolTip(textBox_div_str, "分割ファイルの名称（番号の位置に「" + num_param_str + "」を記載）");
+                    toolTip.SetToolTip(reflesh_button, "DLLの存在を再確認します");
+                }
+
+                if (setting_area != null)
+                {
+                    setting_area.Controls.Add(groupbox_setting);
+                }
+            }
             #endregion
 
             #region チェックボックス追加

@@ -185,7 +185,7 @@ namespace SelbeZa
 		/// <param name="src_name">ソースフォルダもしくはファイル名</param>
 		/// <param name="dest_name">変更先のフォルダもしくはファイル名</param>
 		/// <returns>処理結果</returns>
-		public static bool rename(string arc_path,string arc_base,string src_name,string dest_name,int retry_level,common_file.Success_Data s_data)
+		public static bool rename(string arc_path,string arc_base,string src_name,string dest_name,int retry_level = -1,common_file.Success_Data s_data = null)
 		{
 			bool ret = false;
 

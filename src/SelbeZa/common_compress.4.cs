@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using Microsoft.Win32;
-using Microsoft.Deployment.Compression;
-using Microsoft.Deployment.Compression.Cab;
 
 namespace SelbeZa
 {

@@ -263,7 +263,7 @@ namespace SelbeZa {
 												common_compress.canceled_flg = true;
 												return false;
 											}
-											if (OverWriteKind.NoChange == bret) {
+											if (OverWriteKind.Skip == bret) {
 												// The finally block still runs on continue, so
 												// skipped files still advance the progress bar.
 												continue;

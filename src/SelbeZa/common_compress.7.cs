@@ -378,10 +378,10 @@ namespace SelbeZa
                                 canceled_flg = true;
                                 return false;
                             }
-                            else if (res_kind == OverWriteKind.skip)
+                            else if (res_kind == OverWriteKind.Skip)
                             {
                                 state_disp_progress(-1, -1, file_size, progress_unit);
-                                result = processFileW(this.hand, (int)RarOperation.Skip, null, null);
+                                result = processFileW(this.hand, RAR_SKIP, null, null);
                                 if (result != 0)
                                 {
                                     // 失敗時の処理 リザルトをメッセージで返してください
@@ -466,7 +466,7 @@ namespace SelbeZa
                         {
                             // Rejected and unselected entries still need this Skip so the DLL
                             // moves past them.
-                            result = processFileW(this.hand, (int)RarOperation.Skip, null, null);
+                            result = processFileW(this.hand, RAR_SKIP, null, null);
                             if (result != 0)
                             {
                                 if (result == ERAR_EOPEN)

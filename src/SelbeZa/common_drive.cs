@@ -3,8 +3,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Management;
-using Microsoft.Deployment.Compression;
-using Microsoft.Deployment.Compression.Cab;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Runtime.InteropServices;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using JALSAZO_Config;
 using System.Drawing;
 using Microsoft.Win32;
 

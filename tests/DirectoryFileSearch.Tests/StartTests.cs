@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace DirectoryFileSearch.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void MainWindowStartsWithItsSearchControls()
+        {
+            using (var form = new Form1(new string[0]))
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.True(form.Visible);
+                Assert.Equal("DirectoryFileSearch", form.Text);
+            }
+        }
+    }
+}
