@@ -48,6 +48,7 @@ namespace Microsoft.Deployment.Compression.Cab
     {
         private string extract_dir = null;      //展開済み一時フォルダ
         private string extract_arc = null;      //展開済みアーカイブのパス
+        private IList<ArchiveFileInfo> extract_list = null;    //展開済みアーカイブのファイル一覧
 
         /// <summary>ファイル一覧（アーカイブのストリームは閉じない）</summary>
         public IList<ArchiveFileInfo> GetFileInfo(Stream stream)
@@ -63,7 +64,8 @@ namespace Microsoft.Deployment.Compression.Cab
                     continue;
                 }
                 int n = f.Length;
-                string name = string.Join(" ", f, 0, n - 4);
+                // 格納名の区切り「\」は実行環境の区切り文字で返す（Windows では DTF と同じ「\」）
+                string name = string.Join(" ", f, 0, n - 4).Replace('\\', Path.DirectorySeparatorChar);
                 long size = long.Parse(f[n - 4], CultureInfo.InvariantCulture);
                 DateTime time;
                 DateTime.TryParseExact(f[n - 3] + " " + f[n - 2], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time);
@@ -84,11 +86,12 @@ namespace Microsoft.Deployment.Compression.Cab
                 this.extract_dir = dir;
                 this.extract_arc = arc;
                 gcab(null, "-x", "-C", dir, "--", arc);
+                this.extract_list = GetFileInfo(stream);
             }
 
             // 区切り文字を揃えて大文字小文字を区別せずに照合
             string key = normalize(path);
-            foreach (ArchiveFileInfo info in GetFileInfo(stream))
+            foreach (ArchiveFileInfo info in this.extract_list)
             {
                 string name = normalize(info.FullName);
                 if (string.Equals(name, key, StringComparison.OrdinalIgnoreCase))
@@ -106,12 +109,9 @@ namespace Microsoft.Deployment.Compression.Cab
         /// <summary>CAB 作成（MSZIP 圧縮）。files は context.Directory からの相対パス</summary>
         public void Pack(ArchiveFileStreamContext context, IEnumerable<string> files)
         {
-            List<string> args = new List<string>() { "-c", "-z", "--", Path.GetFullPath(context.ArchiveFile) };
-            foreach (string f in files)
-            {
-                args.Add(f.Replace('\\', '/').Replace(Path.DirectorySeparatorChar, '/'));
-            }
             string arc = Path.GetFullPath(context.ArchiveFile);
+            List<string> args = new List<string>() { "-c", "-z", "--", arc };
+            args.AddRange(files);
             if (File.Exists(arc))
             {
                 File.Delete(arc);
@@ -137,6 +137,7 @@ namespace Microsoft.Deployment.Compression.Cab
                 }
                 this.extract_dir = null;
                 this.extract_arc = null;
+                this.extract_list = null;
             }
         }
 

@@ -77,7 +77,7 @@ namespace DirectoryFileSearch
 
             // プログラムルート（末尾の区切りなし）
             root_path = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            title_name = Application.ProductName;
+            title_name = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
             temporary_dir = Path.Combine(Path.GetTempPath(), title_name);
 
             // エディタパラメータ（editor_param_orderの順）

@@ -21,7 +21,7 @@ namespace DirectoryFileSearch
         /// 試用制限チェック（実行回数・試用日数）
         /// </summary>
         /// <returns>true:実行可　false:実行不可</returns>
-        private bool un_auth_exec_check()
+        internal bool un_auth_exec_check()
         {
             // The state is kept under the program's own key (tool name and version), the same
             // names the association code uses.
@@ -76,7 +76,7 @@ namespace DirectoryFileSearch
         /// 前回の検索結果のクリアと履歴作成
         /// </summary>
         /// <param name="para">前回の検索パラメータ</param>
-        private void crean_and_history_create(Search_Exec_Param para)
+        internal void crean_and_history_create(Search_Exec_Param para)
         {
             // The first search, and a start that failed before setting a query, have nothing to
             // record.

@@ -1124,7 +1124,7 @@ namespace SelbeZa
                         //失敗しても次の設定を継続
                         if (false == set_setting(setting))
                         {
-                            all_err_msg += err_msg;
+                            all_err_msg += err_msg.TrimEnd('\n') + "\n";
                             ret = false;
                         }
                     }
@@ -1200,12 +1200,12 @@ namespace SelbeZa
                     Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
                 };
 
-                add_button = new Button() { Text = "追加・更新", Location = new Point(button_x, 17), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-                reference_button = new Button() { Text = "参照", Location = new Point(button_x, 44), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-                del_button = new Button() { Text = "削除", Location = new Point(button_x, 71), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-                sample_button = new Button() { Text = "サンプル", Location = new Point(button_x, 98), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-                reflesh_button = new Button() { Text = "再確認", Location = new Point(button_x, 125), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-                association_button = new Button() { Text = "関連付け", Location = new Point(button_x, 152), Size = new Size(80, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                add_button = new Button() { Text = "追加・更新", Location = new Point(button_x, 17), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                reference_button = new Button() { Text = "参照", Location = new Point(button_x, 44), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                del_button = new Button() { Text = "削除", Location = new Point(button_x, 71), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                sample_button = new Button() { Text = "サンプル", Location = new Point(button_x, 98), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                reflesh_button = new Button() { Text = "再確認", Location = new Point(button_x, 125), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                association_button = new Button() { Text = "関連付け", Location = new Point(button_x, 152), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
 
                 sample_button.Click += new EventHandler(Sample_Button_Click);
                 association_button.Click += new EventHandler(Association_Button_Click);

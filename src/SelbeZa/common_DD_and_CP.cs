@@ -97,7 +97,10 @@ namespace SelbeZa
             drag_box = Rectangle.Empty;
             drag_node = null;
 
-            if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Right)
+            //リストはアイテムの上で押した場合のみ（空き場所は範囲選択）
+            ListView lv = sender as ListView;
+            if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right)
+                && (lv == null || lv.GetItemAt(e.X, e.Y) != null))
             {
                 Size drag_size = SystemInformation.DragSize;
                 drag_box = new Rectangle(new Point(e.X - (drag_size.Width / 2), e.Y - (drag_size.Height / 2)), drag_size);
@@ -130,7 +133,7 @@ namespace SelbeZa
                 {
                     string path = drag_node.GetFullPath();
                     //ドライブはドラッグしない
-                    if (!string.IsNullOrEmpty(path) && Directory.Exists(path) && Directory.GetParent(path) != null)
+                    if (!string.IsNullOrEmpty(path) && (Directory.Exists(path) || File.Exists(path)) && Directory.GetParent(path) != null)
                     {
                         path_list.Add(path);
                     }
@@ -287,26 +290,47 @@ namespace SelbeZa
                 return ret;
             }
 
+            string err_msg = string.Empty;
             foreach (string src_path in path_list)
             {
-                //自身または配下へのコピー・移動はできない
-                if (common_path.sub_dir_member_check(src_path, dest_dir))
-                {
-                    MessageBox.Show("「" + src_path + "」を、そのフォルダー自身またはその配下にコピー・移動することはできません。", "コピー・移動エラー", MessageBoxButtons.OK);
-                    ret = false;
-                    continue;
-                }
-
                 //同じ場所への移動は何もしない
                 if (move_flg && common_path.path_equals(common_path.get_parent_path(src_path), dest_dir))
                 {
                     continue;
                 }
 
-                if (!common_file.all_copy_or_move(src_path, dest_dir, move_flg, false, detail_flg, s_data))
+                //既に存在する場合は上書きを確認する
+                bool overwrite_flg = false;
+                string dest_path = common_path.common_dir_add(dest_dir, common_path.get_file_name(src_path));
+                if (!common_path.path_equals(src_path, dest_path) && (File.Exists(dest_path) || Directory.Exists(dest_path)))
+                {
+                    common_form.ButtonTextCustomizableMessageBox mb = new common_form.ButtonTextCustomizableMessageBox();
+                    mb.ButtonText.Yes = "上書き";
+                    mb.ButtonText.No = "スキップ";
+                    mb.ButtonText.Cancel = "キャンセル";
+                    DialogResult res = mb.Show("「" + dest_path + "」は既に存在します。\n上書きしますか？", "上書き確認", MessageBoxButtons.YesNoCancel);
+                    if (res == DialogResult.Cancel)
+                    {
+                        ret = false;
+                        break;
+                    }
+                    if (res == DialogResult.No)
+                    {
+                        continue;
+                    }
+                    overwrite_flg = true;
+                }
+
+                if (!common_file.all_copy_or_move(src_path, dest_dir, move_flg, overwrite_flg, detail_flg, s_data))
                 {
                     ret = false;
+                    err_msg += "\n" + src_path;
                 }
+            }
+
+            if (err_msg != string.Empty)
+            {
+                MessageBox.Show((move_flg ? "移動" : "コピー") + "に失敗しました。" + err_msg, "コピー・移動エラー", MessageBoxButtons.OK);
             }
             return ret;
         }

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SelbeZa;
+using Xunit;
+
+namespace DirectoryFileSearch.Tests
+{
+    /// <summary>
+    /// common_path and common_file: through the jobs that rest on them (zip round trip through the
+    /// main window, undo of a rename and of a create) and the path rules their callers depend on.
+    /// </summary>
+    public class PathFileTests
+    {
+        static readonly char S = Path.DirectorySeparatorChar;
+        static readonly string R = "C:" + Path.DirectorySeparatorChar;
+
+        static string P(params string[] parts)
+        {
+            return string.Join(S.ToString(), parts);
+        }
+
+        static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        /// <summary>Runs a queued compress job of the main window and waits for its result box.</summary>
+        static List<string> RunCompJob(Form1 form, Func<bool> queue)
+        {
+            var boxes = new List<string>();
+            Ui.Dialogs(() =>
+            {
+                Assert.True(queue());
+                Ui.Until(() => boxes.Any(t => t.Contains("圧縮・解凍結果")) && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3").IsBusy);
+            }, t => { boxes.Add(t); return DialogResult.OK; });
+            return boxes;
+        }
+
+        [Fact]
+        public void ZipCompressThenExtractThroughTheMainWindowGivesTheFilesBack()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string src = Path.Combine(dir, "src");
+                Directory.CreateDirectory(Path.Combine(src, "sub"));
+                File.WriteAllText(Path.Combine(src, "a.txt"), "あいう abc");
+                File.WriteAllText(Path.Combine(src, "sub", "b.txt"), "bbb");
+                string zip = Path.Combine(dir, "pack.zip");
+                string dest = Path.Combine(dir, "out");
+                Directory.CreateDirectory(dest);
+
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    string err = string.Empty;
+                    var boxes = RunCompJob(form, () => form.comp_proc(zip, new List<string> { "a.txt", "sub" }, src, false, ref err));
+                    Assert.True(File.Exists(zip), string.Join("\n", boxes) + err);
+                    Assert.Contains("完了", boxes.First(t => t.Contains("圧縮・解凍結果")));
+
+                    boxes = RunCompJob(form, () => form.uncomp_proc(new List<string> { zip }, string.Empty, dest, false, ref err));
+                    Assert.Contains("完了", boxes.First(t => t.Contains("圧縮・解凍結果")));
+                    // 解凍先子ディレクトリ追加（設定画面の既定）なら圧縮ファイル名のフォルダに展開される
+                    string root = Field<Form2>(form, "Form2Obj").radioButton17.Checked ? Path.Combine(dest, "pack") : dest;
+                    Assert.Equal("あいう abc", File.ReadAllText(Path.Combine(root, "a.txt")));
+                    Assert.Equal("bbb", File.ReadAllText(Path.Combine(root, "sub", "b.txt")));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void UndoOfARenameBringsTheOldNameBackAndRedoRenamesAgain()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string old_path = Path.Combine(dir, "old.txt");
+                string new_path = Path.Combine(dir, "new.txt");
+                File.WriteAllText(old_path, "x");
+                using (var form = new Form1(new string[0]))
+                {
+                    var boxes = Ui.Dialogs(() =>
+                    {
+                        // as the tree's label edit does (Form1.9.cs)
+                        Assert.True(common_undo.rename(old_path, new_path));
+                        Assert.True(File.Exists(new_path) && !File.Exists(old_path));
+                        Assert.True(common_undo.undo());
+                        Assert.True(File.Exists(old_path) && !File.Exists(new_path));
+                        Assert.True(common_undo.redo());
+                        Assert.True(File.Exists(new_path) && !File.Exists(old_path));
+                    });
+                    Assert.Empty(boxes);
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void StepsAreRecordedInCallOrderAndUndoWalksThemBack()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                // parent_dir_make records the folders it makes from the top down
+                string deep = Path.Combine(dir, "x", "y", "z.txt");
+                using (var s = new common_file.Success_Data())
+                {
+                    Assert.True(common_file.parent_dir_make(deep, s));
+                    Assert.Equal(new[] { Path.Combine(dir, "x"), Path.Combine(dir, "x", "y") }, s.data.Select(d => d.dest_path));
+                    Assert.All(s.data, d => Assert.True(d.kind == common_file.Ctrl_Kind.create && d.dir_flg));
+                    Assert.True(common_file.parent_dir_make(deep, s));
+                    Assert.Equal(2, s.data.Count);
+                }
+                Directory.Delete(Path.Combine(dir, "x"), true);
+
+                // creating a file in missing folders is one step; its undo deletes the file first,
+                // then the folders bottom up, with no error box
+                using (var form = new Form1(new string[0]))
+                {
+                    var boxes = Ui.Dialogs(() =>
+                    {
+                        Assert.True(common_undo.create(deep, false, true));
+                        Assert.True(File.Exists(deep));
+                        Assert.True(common_undo.undo());
+                    });
+                    Assert.Empty(boxes);
+                    Assert.False(Directory.Exists(Path.Combine(dir, "x")));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void NullAndEmptyPathsAreHandledTheWayCallersExpect()
+        {
+            // path_equals is called with a possibly null before_file_path (Form1.2.cs)
+            Assert.True(common_path.path_equals(null, null));
+            Assert.False(common_path.path_equals(null, P(R + "a")));
+            Assert.False(common_path.path_equals(P(R + "a"), null));
+            Assert.True(common_path.path_equals(P(R + "Dir", "A.txt"), P(R + "dir", "a.txt") + S));
+            // an empty arc_base / path_base gives rel back unchanged
+            Assert.Equal("a" + S + "b", common_path.common_dir_add(string.Empty, "a" + S + "b"));
+            Assert.Equal("b", common_path.common_dir_add(null, "b"));
+            Assert.Equal(P(R + "d", "b"), common_path.common_dir_add(R + "d" + S, S + "b"));
+            Assert.Null(common_path.get_parent_path(null));
+            Assert.Null(common_path.get_parent_path(string.Empty));
+            Assert.Null(common_path.get_file_name(null));
+            Assert.Null(common_path.get_file_name_out_ext(string.Empty));
+            Assert.Null(common_path.path_match_str(null, R + "a"));
+            Assert.False(common_path.sub_dir_member_check(null, R + "a"));
+            Assert.Equal(string.Empty, common_path.path_clean(string.Empty));
+        }
+
+        [Fact]
+        public void RootsAndRelativePathsKeepTheirShape()
+        {
+            // a root has no parent and no name; its children have the root (with separator) as parent
+            Assert.Null(common_path.get_parent_path(R));
+            Assert.Null(common_path.get_file_name(R));
+            Assert.Equal(R, common_path.get_parent_path(R + "d"));
+            Assert.Null(common_path.get_parent_path(S.ToString()));
+            Assert.Equal(R, common_path.path_clean("C:"));
+            // parents never end with a separator (form1.6.cs cuts the name off after it)
+            Assert.Equal(P(R + "d", "e"), common_path.get_parent_path(P(R + "d", "e", "f.txt")));
+            Assert.Equal(P(R + "d"), common_path.get_parent_path(P(R + "d", "e") + S));
+            // archive-internal and other relative names
+            Assert.Equal("a", common_path.get_parent_path(P("a", "b.txt")));
+            Assert.Equal(string.Empty, common_path.get_parent_path("b.txt"));
+            Assert.Equal("a", common_path.get_parent_name(P("a", "b.txt")));
+            Assert.Equal("b.tar", common_path.get_file_name_out_ext(P("a", "b.tar.gz")));
+            // relative to a base: only below it, never a mere name prefix
+            Assert.Equal(P("b", "c"), common_path.common_dir_delete(P(R + "a", "b", "c"), R + "a" + S));
+            Assert.Equal(string.Empty, common_path.common_dir_delete(P(R + "ab", "c"), R + "a"));
+            // command-line arguments resolve against the current (or base) folder
+            Assert.Equal(P(R + "d", "x"), common_path.get_current_fullpath(P("..", "x"), P(R + "d", "e"), true));
+            Assert.Equal(P(R + "b", "x"), common_path.get_base_or_current_fullpath(P(".", "x"), R + "b", P(R + "d"), true));
+            Assert.Equal(P(R + "f"), common_path.get_current_fullpath(P(R + "f"), P(R + "d"), true));
+        }
+
+        [Fact]
+        public void AncestorRulesBehindTargetListsAndTrees()
+        {
+            string a = P(R + "d", "a");
+            string ab = P(a, "b");
+            Assert.True(common_path.sub_dir_member_check(a, a.ToUpperInvariant()));
+            Assert.True(common_path.sub_dir_member_check(a, P(ab, "c")));
+            Assert.False(common_path.sub_dir_member_check(a, P(R + "d", "ab")));
+            Assert.True(common_path.path_next_member(a, ab));
+            Assert.False(common_path.path_next_member(a, P(ab, "c")));
+            Assert.False(common_path.path_next_member(a, a));
+            Assert.True(common_path.check_parent_item_exists(new List<string> { a }, ab));
+            Assert.False(common_path.check_parent_item_exists(new List<string> { a }, a));
+            // add_path_list: no duplicates; with the parent check a folder replaces what lies below it
+            var list = new List<string>();
+            common_path.add_path_list(ab, true, list, false, true);
+            common_path.add_path_list(ab, true, list, false, true);
+            Assert.Equal(new[] { ab }, list);
+            common_path.add_path_list(a, true, list, false, true);
+            common_path.add_path_list(P(ab, "x.txt"), false, list, false, true);
+            Assert.Equal(new[] { a }, list);
+            // one level deeper at a time, first component from ""
+            Assert.Equal(ab, common_path.path_next_level(P(ab, "c"), a));
+            Assert.Null(common_path.path_next_level(a, a));
+            Assert.Null(common_path.path_next_level(P(R + "d", "ab", "c"), a));
+            Assert.Equal("x", common_path.path_next_level(P("x", "y"), string.Empty));
+            // common parent of the targets; other drives have none
+            Assert.Equal(a, common_path.get_common_dir(new List<string> { P(ab, "1.txt"), P(a, "2.txt") }, true));
+            Assert.Null(common_path.get_common_dir(new List<string> { P(ab, "1.txt"), P("D:" + S + "x", "2.txt") }, true));
+            Assert.Equal(P(R + "d", "e"), common_path.path_match_str(P(R + "d", "e", "f"), P(R + "D", "E", "g")));
+        }
+    }
+}
