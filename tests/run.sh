@@ -11,7 +11,7 @@ result="$home/result.xml"
 status=0
 HOME="$home" MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" \
   mono "$runner" tests/DirectoryFileSearch.Tests/bin/Release/net48/DirectoryFileSearch.Tests.dll \
-  -noappdomain -parallel none -xml "$result" || status=$?
+  -parallel none -xml "$result" || status=$?
 if [ -f "$result" ]; then
   python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET

@@ -992,11 +992,13 @@ namespace DirectoryFileSearch
             try
             {
                 // Called from the icon worker thread. The work is moved to the UI thread, because
-                // icons are added to the list and its image list there.
+                // icons are added to the list and its image list there. The call goes through the
+                // control that was checked: under Mono the form itself reports no InvokeRequired
+                // while Form1_Load runs and would call this method again on the worker thread.
                 if (listView1.InvokeRequired)
                 {
                     SetListViewIconCallback callback = new SetListViewIconCallback(SetListViewIcon);
-                    this.Invoke(callback, new object[] { item, dir_path });
+                    listView1.Invoke(callback, new object[] { item, dir_path });
                 }
                 else
                 {

@@ -402,6 +402,8 @@ namespace DirectoryFileSearch
         private void Form2_Load(object sender, EventArgs e)
         {
             init_flg = false;
+            // 初回表示前のタブ指定では選択変更イベントが発生しないため、ここで記録
+            tab_index = tabControl1.SelectedIndex;
         }
 
         private void Form2_FormClosing(object sender, FormClosingEventArgs e)

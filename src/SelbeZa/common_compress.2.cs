@@ -52,9 +52,11 @@ namespace SelbeZa
 				//その時、３Ｄモデルのフォルダ内などのテクスチャフォルダや画像フォルダ等において、同名のフォルダが複数存在している可能性のあるソフトウェアは存在しないとして
 				//圧縮ファイル内のダイレクトリツリーからフォルダを検索するのではなく、ファイルリストからフォルダを検索することとする。
 				string over_write_check_msg = string.Empty;
+				//追加後の名前は追加処理と同じく対象の共通ディレクトリからの相対パス（add_path_listはpath_baseからの相対パス）
+				string add_common_dir = common_path.get_common_dir(add_path_list,path_base,true);
 				foreach(string add_path in add_path_list)
 				{
-					string expect_result_path = common_path.common_dir_add(arc_base,common_path.common_dir_delete(add_path,path_base));
+					string expect_result_path = common_path.common_dir_add(arc_base,common_path.common_dir_delete(common_path.common_dir_add(path_base,add_path),add_common_dir));
 
 					// A colliding path is only listed for the prompt. Non-colliding paths are kept
 					// separately so the "exclude duplicates" answer can use them.

@@ -11,9 +11,9 @@ namespace SelbeZa
     {
         public static string GetFullPath(this TreeNode node)
         {
-            // The separator comes from node.TreeView, so the node must be attached to a TreeView
-            // or this throws.
-            string path = node == null ? null : node.GetFullPath(node.TreeView.PathSeparator);
+            // The separator is the platform's directory separator (on Windows the same as the
+            // TreeView default "\\"), so a root named "/" joins as "/tmp" under Mono too.
+            string path = node == null ? null : node.GetFullPath(Path.DirectorySeparatorChar.ToString());
             if (path != null)
             {
                 path = common_path.path_clean(path);
@@ -33,7 +33,7 @@ namespace SelbeZa
             if (node.Parent == null)
                 return node.Name;
 
-            return node.Parent.GetFullPath(pathSeparator) + pathSeparator + node.Name;
+            return node.Parent.GetFullPath(pathSeparator).TrimEnd(pathSeparator.ToCharArray()) + pathSeparator + node.Name;
         }
     }
 
@@ -72,9 +72,10 @@ namespace SelbeZa
                 int set_index = -1;
                 for (int d = 0; d < dris.Length; d++)
                 {
-                    // GetLogicalDrives gives entries such as "C:\". The first two characters, e.g.
-                    // "C:", become the node Name, and the volume label goes only into Text.
-                    string dri_name = dris[d].Substring(0, 2);//ドライブ文字取得
+                    // GetLogicalDrives gives entries such as "C:\" (Mono on Linux: "/", "/mnt/x").
+                    // The entry without its trailing separator, e.g. "C:", becomes the node Name
+                    // ("/" stays "/"), and the volume label goes only into Text.
+                    string dri_name = dris[d].Length > 1 ? dris[d].TrimEnd(Path.DirectorySeparatorChar) : dris[d];//ドライブ文字取得
                     bool add_flg = false;//表追加確認フラグ
 
                     foreach (TreeNode node in t_view.Nodes)

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SelbeZa;
+using Xunit;
+
+namespace DirectoryFileSearch.Tests
+{
+    /// <summary>
+    /// common_compress as the main window drives it: zip listing, add / delete / rename inside a
+    /// zip, a cab created, listed and extracted, and the DLL / extension settings read back.
+    /// </summary>
+    public class ArchiveTests
+    {
+        static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        /// <summary>Runs one job through the main window's queue and returns its result box.</summary>
+        static string RunJob(Form1 form, Func<bool> queue, Func<string, DialogResult> answer = null)
+        {
+            var boxes = new List<string>();
+            Ui.Dialogs(() =>
+            {
+                Assert.True(queue());
+                Ui.Until(() => boxes.Any(t => t.StartsWith("圧縮・解凍結果")) && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3").IsBusy);
+            }, t => { boxes.Add(t); return answer == null ? DialogResult.OK : answer(t); });
+            return string.Join("\n----\n", boxes);
+        }
+
+        /// <summary>A private *_proc of Form1 (the queue entries of delete and rename).</summary>
+        static bool Proc(Form1 form, string name, params object[] args)
+        {
+            MethodInfo m = typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            var all = args.Concat(Enumerable.Repeat(Type.Missing, m.GetParameters().Length - args.Length)).ToArray();
+            return (bool)m.Invoke(form, BindingFlags.OptionalParamBinding, null, all, null);
+        }
+
+        static List<string> List(string arc)
+        {
+            var files = new List<common_compress.File_Data>();
+            Assert.True(common_compress.get_file_data(arc, files, common_compress.base_retry_level), common_compress.err_msg);
+            // the file members, as names with "/" (folder rows differ with the archiver)
+            Assert.DoesNotContain(files, f => f.kind == common_compress.File_Data.KIND.ERR);
+            return files.Where(f => f.kind == common_compress.File_Data.KIND.FILE).Select(f => f.file_name.Replace('\\', '/')).OrderBy(s => s, StringComparer.Ordinal).ToList();
+        }
+
+        /// <summary>Keeps the settings file of the program folder as it was before the test.</summary>
+        static void KeepConf(Action action)
+        {
+            string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
+            byte[] old = File.Exists(conf) ? File.ReadAllBytes(conf) : null;
+            try { action(); }
+            finally
+            {
+                if (old != null) File.WriteAllBytes(conf, old);
+                else if (File.Exists(conf)) File.Delete(conf);
+            }
+        }
+
+        [Fact]
+        public void ZipIsListedAndAddDeleteRenameChangeItThroughTheMainWindowQueue()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string src = Path.Combine(dir, "src");
+                Directory.CreateDirectory(Path.Combine(src, "sub"));
+                File.WriteAllText(Path.Combine(src, "a.txt"), "aaa");
+                File.WriteAllText(Path.Combine(src, "sub", "b.txt"), "bbb");
+                string zip = Path.Combine(dir, "pack.zip");
+                ZipFile.CreateFromDirectory(src, zip);
+                string add = Path.Combine(dir, "add");
+                Directory.CreateDirectory(add);
+                File.WriteAllText(Path.Combine(add, "c.txt"), "ccc");
+                File.WriteAllText(Path.Combine(add, "b.txt"), "new");
+
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "a.txt", "sub/b.txt" }, List(zip));
+
+                    // added under "sub"; b.txt is there already, and "重複を除く" (No) leaves it out
+                    string err = string.Empty;
+                    string box = RunJob(form, () => form.comp_add_proc(zip, "sub", new List<string> { "c.txt", "b.txt" }, add, ref err),
+                        t => t.StartsWith("追加確認") ? DialogResult.No : DialogResult.OK);
+                    Assert.Contains("sub" + Path.DirectorySeparatorChar + "b.txt", box);
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "a.txt", "sub/b.txt", "sub/c.txt" }, List(zip));
+
+                    box = RunJob(form, () => Proc(form, "comp_del_proc", zip, string.Empty, new List<string> { "a.txt" }, err));
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "sub/b.txt", "sub/c.txt" }, List(zip));
+
+                    box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, "sub", "b.txt", "d.txt", err));
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "sub/c.txt", "sub/d.txt" }, List(zip));
+                }
+                using (var z = ZipFile.OpenRead(zip))
+                {
+                    Assert.Equal("bbb", new StreamReader(z.GetEntry("sub/d.txt").Open()).ReadToEnd());
+                    Assert.Equal("ccc", new StreamReader(z.GetEntry("sub/c.txt").Open()).ReadToEnd());
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void ZipFoldersAreRenamedAndDeletedWithTheirMembersAndMissingNamesAreRefused()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string src = Path.Combine(dir, "src");
+                Directory.CreateDirectory(Path.Combine(src, "sub", "in"));
+                File.WriteAllText(Path.Combine(src, "a.txt"), "aaa");
+                File.WriteAllText(Path.Combine(src, "sub", "b.txt"), "bbb");
+                File.WriteAllText(Path.Combine(src, "sub", "in", "c.txt"), "ccc");
+                string zip = Path.Combine(dir, "pack.zip");
+                ZipFile.CreateFromDirectory(src, zip);
+                string S = Path.DirectorySeparatorChar.ToString();
+
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    string err = string.Empty;
+                    // a folder renamed as the tree's label edit names it (Form1.9.cs)
+                    string box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, string.Empty,
+                        common_compress.get_arc_target_name(zip, zip + S + "sub"), common_compress.get_arc_target_name(zip, zip + S + "dir"), err));
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "a.txt", "dir/b.txt", "dir/in/c.txt" }, List(zip));
+
+                    // a name that is not there: the job fails and names it
+                    box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, string.Empty, "x.txt", "y.txt", err));
+                    Assert.True(box.Contains("失敗") && box.Contains("x.txt"), box);
+
+                    // a folder deleted as the delete menu asks (trailing separator); the missing
+                    // one is listed, and going on deletes the rest
+                    box = RunJob(form, () => Proc(form, "comp_del_proc", zip, string.Empty, new List<string> { "dir" + S + "in" + S, "z.txt" }, err),
+                        t => DialogResult.OK);
+                    Assert.True(box.Contains("z.txt") && box.Contains("完了"), box);
+                    Assert.Equal(new[] { "a.txt", "dir/b.txt" }, List(zip));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void CabIsCreatedListedAndExtractedOnceTurnedOnInTheSettings()
+        {
+            string dir = Ui.NewDir();
+            KeepConf(() =>
+            {
+                try
+                {
+                    string src = Path.Combine(dir, "src");
+                    Directory.CreateDirectory(Path.Combine(src, "sub"));
+                    File.WriteAllText(Path.Combine(src, "a.txt"), "aaa");
+                    File.WriteAllText(Path.Combine(src, "sub", "b.txt"), "bbb");
+                    string cab = Path.Combine(dir, "pack.cab");
+                    string dest = Path.Combine(dir, "out");
+                    Directory.CreateDirectory(dest);
+
+                    using (var form = new Form1(new string[0]))
+                    {
+                        form.Show();
+                        Application.DoEvents();
+                        Form2 f2 = Field<Form2>(form, "Form2Obj");
+                        // CAB starts turned off: not an output format, not an archive
+                        Assert.DoesNotContain(".cab", f2.comboBox7.Items.Cast<object>().Select(o => o.ToString()));
+                        CheckBox cab_box = Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab");
+                        Assert.False(cab_box.Checked);
+                        cab_box.Checked = true;
+                        Assert.Contains(".cab", f2.comboBox7.Items.Cast<object>().Select(o => o.ToString()));
+
+                        string err = string.Empty;
+                        string box = RunJob(form, () => form.comp_proc(cab, new List<string> { "a.txt", "sub" }, src, false, ref err));
+                        Assert.True(box.Contains("完了"), box);
+                        Assert.Equal(new[] { "a.txt", "sub/b.txt" }, List(cab));
+
+                        box = RunJob(form, () => form.uncomp_proc(new List<string> { cab }, string.Empty, dest, false, ref err));
+                        Assert.True(box.Contains("完了"), box);
+                        string root = f2.radioButton17.Checked ? Path.Combine(dest, "pack") : dest;
+                        Assert.Equal("aaa", File.ReadAllText(Path.Combine(root, "a.txt")));
+                        Assert.Equal("bbb", File.ReadAllText(Path.Combine(root, "sub", "b.txt")));
+
+                        // the built-in CAB cannot be added to: the job fails and says why, the cab stays as it was
+                        File.WriteAllText(Path.Combine(src, "e.txt"), "eee");
+                        box = RunJob(form, () => form.comp_add_proc(cab, string.Empty, new List<string> { "e.txt" }, src, ref err));
+                        Assert.True(box.Contains("失敗") && box.Contains("追加はサポートしていません"), box);
+                        Assert.Equal(new[] { "a.txt", "sub/b.txt" }, List(cab));
+                    }
+                }
+                finally { Directory.Delete(dir, true); }
+            });
+        }
+
+        [Fact]
+        public void SettingsSavedByTheSettingsFormLoadBackToTheSameEntries()
+        {
+            KeepConf(() =>
+            {
+                string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
+                List<string> saved;
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Form2 f2 = Field<Form2>(form, "Form2Obj");
+                    // turning CAB on and choosing it as the output format saves the settings
+                    Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked = true;
+                    f2.comboBox7.SelectedItem = ".cab";
+                    saved = common_compress.get_setting_all();
+                    Assert.Equal(3, saved.Count);
+                    f2.change_flg_proc(true, false);
+                    var lines = File.ReadAllLines(conf).Where(l => l.StartsWith(ConfString.COMPRESS_SETTING)).Select(l => l.Substring(ConfString.COMPRESS_SETTING.Length));
+                    Assert.Equal(saved, lines);
+                }
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Form2 f2 = Field<Form2>(form, "Form2Obj");
+                    Assert.Equal(saved, common_compress.get_setting_all());
+                    Assert.True(Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked);
+                    Assert.Equal(".cab", f2.comboBox7.SelectedItem);
+                }
+
+                // a broken saved line is reported at start-up; the other lines still load
+                File.AppendAllLines(conf, new[] { ConfString.COMPRESS_SETTING + "broken" }, def.default_conf_encode);
+                Form1 form3 = null;
+                var boxes = Ui.Dialogs(() => form3 = new Form1(new string[0]));
+                using (form3)
+                {
+                    Assert.True(boxes.Any(b => b.StartsWith("設定読み込みエラー") && b.Contains("broken")), "[" + string.Join("][", boxes) + "]");
+                    Assert.Equal(saved, common_compress.get_setting_all());
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DirectoryFileSearch.Tests
+{
+    /// <summary>
+    /// Compress mode as the program starts it (Form1 with a command line), driven through the
+    /// handlers of its context menu (contextMenuStrip4) with items selected in listView2.
+    /// </summary>
+    public class CompressModeTests
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        [Fact]
+        public void BrowseShowsTheFolderAndEntersASubfolder()
+        {
+            Run((f, dir, texts) =>
+            {
+                Assert.Equal(new[] { "a.txt", "sub" }, Items(f));
+                Assert.Equal(dir, SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
+
+                // 開く on a folder in the list goes into it
+                Select(f, "sub");
+                Menu(f, "CompModeExecuteToolStripMenuItem_Click");
+                Ui.Until(() => Items(f).SequenceEqual(new[] { "b.txt" }));
+                Assert.Equal(Path.Combine(dir, "sub"), SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
+                Assert.Empty(texts);
+            });
+        }
+
+        [Fact]
+        public void CompressHereMakesAZipOfTheSelectionThroughTheQueue()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Menu(f, "CompModeCompHereToolStripMenuItem_Click");
+                string zip = Path.Combine(dir, "a.zip");
+                WaitQueue(f, () => File.Exists(zip));
+                using (var z = ZipFile.OpenRead(zip))
+                {
+                    Assert.Equal(new[] { "a.txt" }, z.Entries.Select(e => e.FullName));
+                }
+                Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
+            });
+        }
+
+        [Fact]
+        public void ExtractHereUnpacksTheSelectedZip()
+        {
+            Run((f, dir, texts) =>
+            {
+                MakeZip(Path.Combine(dir, "pack.zip"));
+                Ui.Until(() => Items(f).Contains("pack.zip"));
+                Select(f, "pack.zip");
+                Menu(f, "CompModeUnCompHereToolStripMenuItem_Click");
+                WaitQueue(f, () => Found(dir, "in.txt") != null);
+                Assert.Equal("packed", File.ReadAllText(Found(dir, "in.txt")));
+                Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
+            });
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedFile()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Menu(f, "CompModeDeleteToolStripMenuItem_Click");
+                Assert.False(File.Exists(Path.Combine(dir, "a.txt")));
+                Ui.Until(() => !Items(f).Contains("a.txt"));
+                Assert.Empty(texts);
+            });
+        }
+
+        [Fact]
+        public void CopyThenPasteIntoASelectedFolder()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Menu(f, "CompModeCopyToolStripMenuItem_Click");
+                Select(f, "sub");
+                Menu(f, "CompModePasteToolStripMenuItem_Click");
+                Ui.Until(() => File.Exists(Path.Combine(dir, "sub", "a.txt")));
+                Assert.True(File.Exists(Path.Combine(dir, "a.txt")));
+                Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "sub", "a.txt")));
+                Assert.Empty(texts);
+            });
+        }
+
+        [Fact]
+        public void RenameByLabelEditRenamesTheFileAndRefusesADuplicate()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                var e = LabelEdit(f, "a.txt", "c.txt");
+                Assert.False(e.CancelEdit);
+                Assert.True(File.Exists(Path.Combine(dir, "c.txt")));
+                Assert.False(File.Exists(Path.Combine(dir, "a.txt")));
+                Ui.Until(() => Items(f).Contains("c.txt") && !Items(f).Contains("a.txt"));
+
+                // a name that is already in the list is refused with a message
+                e = LabelEdit(f, "c.txt", "sub");
+                Assert.True(e.CancelEdit);
+                Assert.Contains(texts, t => t.Contains("同名のフォルダーがすでにあります。"));
+                Assert.True(File.Exists(Path.Combine(dir, "c.txt")));
+            });
+        }
+
+        [Fact]
+        public void NewFolderIsCreatedAndUndoRemovesIt()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Menu(f, "CompModeNewDirToolStripMenuItem_Click");
+                string made = Path.Combine(dir, "新しいフォルダー");
+                Assert.True(Directory.Exists(made));
+                Assert.Contains("新しいフォルダー", Items(f));
+
+                Menu(f, "CompModeUndoToolStripMenuItem_Click");
+                Assert.False(Directory.Exists(made));
+                Ui.Until(() => !Items(f).Contains("新しいフォルダー"));
+                Assert.Empty(texts);
+            });
+        }
+
+        [Fact]
+        public void CommandLineExtractsAnArchiveIntoTheGivenFolder()
+        {
+            string root = Ui.NewDir();
+            Form1 f = null;
+            try
+            {
+                string zip = Path.Combine(root, "pack.zip");
+                string dest = Path.Combine(root, "out");
+                MakeZip(zip);
+                var texts = Ui.Dialogs(() =>
+                {
+                    f = new Form1(new[] { "-x", zip, "-xo", dest });
+                    f.Show();
+                    Ui.Until(() => Found(dest, "in.txt") != null && (f.IsDisposed || Field<object>(f, "comp_res") == null));
+                });
+                Assert.Equal("packed", File.ReadAllText(Found(dest, "in.txt")));
+                Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
+            }
+            finally
+            {
+                Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
+                Directory.Delete(root, true);
+            }
+        }
+
+        // ---- helpers ----
+
+        /// <summary>
+        /// Starts Form1 with "-p dir" on a scratch folder holding a.txt and sub\b.txt, waits until the
+        /// list shows it, runs the body (every dialog answered OK and recorded), then closes and cleans up.
+        /// The folder sits one level below the scratch root so the watched parent is quiet.
+        /// </summary>
+        static void Run(Action<Form1, string, List<string>> body)
+        {
+            string root = Ui.NewDir();
+            string dir = Path.Combine(root, "w");
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(dir, "sub", "b.txt"), "b");
+            Form1 f = null;
+            var texts = new List<string>();
+            try
+            {
+                texts.AddRange(Ui.Dialogs(() =>
+                {
+                    f = new Form1(new[] { "-p", dir });
+                    f.Show();
+                    Ui.Until(() => Items(f).Length == 2);
+                }));
+                Assert.Empty(texts);
+                Ui.Dialogs(() => body(f, dir, texts), t => { texts.Add(t); return DialogResult.OK; });
+            }
+            finally
+            {
+                Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
+                Directory.Delete(root, true);
+            }
+        }
+
+        static T Field<T>(Form1 f, string name) => (T)typeof(Form1).GetField(name, Any).GetValue(f);
+
+        static TreeView Tree(Form1 f) => Field<TreeView>(f, "treeView1");
+
+        static ListView List(Form1 f) => Field<ListView>(f, "listView2");
+
+        static string[] Items(Form1 f) =>
+            List(f).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s, StringComparer.Ordinal).ToArray();
+
+        /// <summary>Selects the named list items with the list holding the focus (as a click would).</summary>
+        static void Select(Form1 f, params string[] names)
+        {
+            typeof(Form1).GetField("tree_forcus_flg", Any).SetValue(f, false);
+            typeof(Form1).GetField("list_forcus_flg", Any).SetValue(f, true);
+            foreach (ListViewItem i in List(f).Items)
+            {
+                i.Selected = names.Contains(i.Text);
+                if (i.Selected) i.Focused = true;
+            }
+        }
+
+        static void Menu(Form1 f, string handler) =>
+            typeof(Form1).GetMethod(handler, Any).Invoke(f, new object[] { null, EventArgs.Empty });
+
+        static LabelEditEventArgs LabelEdit(Form1 f, string old_name, string new_name)
+        {
+            int index = List(f).Items.Cast<ListViewItem>().First(i => i.Text == old_name).Index;
+            var e = new LabelEditEventArgs(index, new_name);
+            typeof(Form1).GetMethod("listView2_AfterLabelEdit", Any).Invoke(f, new object[] { List(f), e });
+            return e;
+        }
+
+        /// <summary>Pumps until the job's result is there and the compress worker has finished.</summary>
+        static void WaitQueue(Form1 f, Func<bool> done)
+        {
+            var worker = Field<BackgroundWorker>(f, "backgroundWorker3");
+            Ui.Until(() => done() && !worker.IsBusy && Field<object>(f, "comp_res") == null);
+        }
+
+        static void MakeZip(string zip)
+        {
+            using (var z = ZipFile.Open(zip, ZipArchiveMode.Create))
+            using (var w = new StreamWriter(z.CreateEntry("in.txt").Open()))
+            {
+                w.Write("packed");
+            }
+        }
+
+        static string Found(string dir, string name) =>
+            Directory.Exists(dir) ? Directory.GetFiles(dir, name, SearchOption.AllDirectories).FirstOrDefault() : null;
+    }
+}

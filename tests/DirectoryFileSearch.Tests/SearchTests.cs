@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SelbeZa;
+using Xunit;
+
+namespace DirectoryFileSearch.Tests
+{
+    /// <summary>
+    /// Searching from the main window as the program starts it (jobs A1-A8, A10), the search-box
+    /// tools (B2/B3) and the result-list menus acting on the hits (group C).
+    /// </summary>
+    public class SearchTests
+    {
+        static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(obj);
+        }
+
+        static void Call(object obj, string name)
+        {
+            obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(obj, new object[] { null, EventArgs.Empty });
+        }
+
+        static Form2 Settings(Form1 form) { return Field<Form2>(form, "Form2Obj"); }
+
+        static void Touch(string path, string text = "x")
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
+        /// <summary>
+        /// Starts the main window and gives it a scratch folder. The settings and folder-info files of
+        /// the program folder are set aside before and put back after, so every test starts from the
+        /// defaults.
+        /// </summary>
+        static void WithForm(Action<Form1, string> test)
+        {
+            string dir = Ui.NewDir();
+            string[] files = new[] { "DirectoryFileSearch.conf", "DirectoryFileSearch.info" }.Select(f => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f)).ToArray();
+            byte[][] kept = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+            try
+            {
+                foreach (string f in files) File.Delete(f);
+                using (var form = new Form1(new string[0]))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    test(form, dir);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+                for (int i = 0; i < files.Length; i++)
+                {
+                    if (kept[i] != null) File.WriteAllBytes(files[i], kept[i]);
+                    else File.Delete(files[i]);
+                }
+            }
+        }
+
+        /// <summary>Runs a search for the query (also over the textBox2 folder when given) until it ends; returns the rows as kind, path, size, date, note.</summary>
+        static List<string[]> Search(Form1 form, string query, string folder, List<string> dialogs = null)
+        {
+            form.textBox1.Text = query;
+            if (folder != null)
+            {
+                form.textBox2.Text = folder;
+                form.checkBox9.Checked = true;
+            }
+            var texts = Ui.Dialogs(() =>
+            {
+                form.button1_Click(null, EventArgs.Empty);
+                Ui.Until(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker2").IsBusy && Field<Button>(form, "button1").Enabled);
+            });
+            if (dialogs != null) dialogs.AddRange(texts);
+            return form.listView1.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
+        }
+
+        static string Status(Form1 form) { return Field<Label>(form, "label4").Text; }
+
+        [Fact]
+        public void FileAndFolderNamesHitInATypedFolderAndInAConfiguredFolder()
+        {
+            WithForm((form, dir) =>
+            {
+                string conf = Path.Combine(dir, "conf"), typed = Path.Combine(dir, "typed");
+                foreach (string d in new[] { conf, typed })
+                {
+                    Touch(Path.Combine(d, "alpha_dir", "inner.txt"));
+                    Touch(Path.Combine(d, "sub", "alpha.txt"));
+                    Touch(Path.Combine(d, "beta.txt"));
+                }
+                string msg = string.Empty;
+                Assert.True(Settings(form).add_dir(conf, ref msg), msg);
+                form.checkBox6.Checked = true;     // folder names as well as file names
+
+                var rows = Search(form, "alpha", typed);
+                // the path below the folder is searched, so a file in a hit folder hits as well
+                Assert.Equal(6, rows.Count);
+                Assert.Contains(rows, r => r[0] == "D-F" && r[1].EndsWith("alpha_dir" + Path.DirectorySeparatorChar + "inner.txt"));
+                Assert.Contains(rows, r => r[0] == "D-D" && r[1].StartsWith(conf) && r[1].EndsWith("alpha_dir"));
+                Assert.Contains(rows, r => r[0] == "D-F" && r[1].StartsWith(conf) && r[1].EndsWith("alpha.txt") && r[2] != "");
+                Assert.Contains(rows, r => r[0] == "E-D" && r[1].StartsWith(typed) && r[1].EndsWith("alpha_dir"));
+                Assert.Contains(rows, r => r[0] == "E-F" && r[1].StartsWith(typed) && r[1].EndsWith("alpha.txt"));
+                Assert.Equal("検索終了　総ヒット数：6", Status(form));
+            });
+        }
+
+        [Fact]
+        public void LinesOfSpecifiedFilesAreSearchedWithLineAndColumn()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "notes.log"), "first line\nxneedle here\n");
+                Touch(Path.Combine(dir, "other.txt"), "a needle too\n");
+                var set = Settings(form);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+
+                var rows = Search(form, "needle", dir);
+                var row = Assert.Single(rows);
+                Assert.Equal("E-S", row[0]);
+                Assert.Equal("xneedle here", row[1]);
+                Assert.Contains("notes.log", row[4]);
+                Assert.Contains("<行番号：2>", row[4]);
+                Assert.Contains("<桁位置：1>", row[4]);
+            });
+        }
+
+        [Fact]
+        public void ZipMembersAreSearchedOnlyWithTheArchiveSettingOn()
+        {
+            WithForm((form, dir) =>
+            {
+                string src = Path.Combine(dir, "src");
+                Touch(Path.Combine(src, "needle_member.txt"));
+                Touch(Path.Combine(src, "inner.log"), "zero\na needle line\n");
+                string zip = Path.Combine(dir, "data", "pack.zip");
+                Directory.CreateDirectory(Path.GetDirectoryName(zip));
+                ZipFile.CreateFromDirectory(src, zip);
+                var set = Settings(form);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+                string data = Path.GetDirectoryName(zip);
+
+                Assert.Empty(Search(form, "needle", data));
+
+                set.checkBox10.Checked = true;     // member names
+                set.checkBox26.Checked = true;     // specified members' contents
+                var rows = Search(form, "needle", data);
+                Assert.Contains(rows, r => r[0] == "E-A-F" && r[1].EndsWith("needle_member.txt") && r[4].Contains("pack.zip"));
+                Assert.Contains(rows, r => r[0] == "E-A-S" && r[1] == "a needle line" && r[4].Contains("pack.zip") && r[4].Contains("<行番号：2>"));
+            });
+        }
+
+        [Fact]
+        public void AndOrAndExclusionTermsDecideTheHits()
+        {
+            WithForm((form, dir) =>
+            {
+                foreach (string n in new[] { "red_apple.txt", "red_berry.txt", "green_apple.txt", "red_apple_old.txt", "red_cherry.txt" })
+                    Touch(Path.Combine(dir, n));
+                form.checkBox4.Checked = true;     // AND/OR search
+
+                var rows = Search(form, "red (apple berry) -old", dir);
+                Assert.Equal(new[] { "red_apple.txt", "red_berry.txt" }, rows.Select(r => Path.GetFileName(r[1])).OrderBy(s => s).ToArray());
+
+                form.checkBox4.Checked = false;    // the whole text is one term
+                Assert.Empty(Search(form, "red -old", dir));
+            });
+        }
+
+        [Fact]
+        public void FastSearchReadsTheFolderInfoFileBuiltBeforehand()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "sub", "alpha.txt"));
+                string msg = string.Empty;
+                Assert.True(Settings(form).add_dir(dir, ref msg), msg);
+                string info = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.info");
+
+                // Ticking 高速検索 without an info file offers to build it.
+                var asked = Ui.Dialogs(() => form.checkBox5.Checked = true, t => DialogResult.No);
+                Assert.Contains(asked, t => t.Contains("ディレクトリ情報ファイルが生成されておりません。"));
+                Assert.False(File.Exists(info));
+
+                var built = Ui.Dialogs(() =>
+                {
+                    Call(form, "button3_Click");
+                    Ui.Until(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy && File.Exists(info));
+                });
+                Assert.Empty(built);
+
+                // A file made after the info file is not found: the search reads the info file.
+                Touch(Path.Combine(dir, "sub", "alpha_late.txt"));
+                form.textBox2.Text = string.Empty;
+                var rows = Search(form, "alpha", null);
+                var row = Assert.Single(rows);
+                Assert.EndsWith("alpha.txt", row[1]);
+                Assert.StartsWith(dir, row[1]);
+            });
+        }
+
+        [Fact]
+        public void QueryAndTargetErrorsAreReported()
+        {
+            WithForm((form, dir) =>
+            {
+                form.checkBox4.Checked = true;
+                Func<string, string> run = q =>
+                {
+                    var d = new List<string>();
+                    Search(form, q, null, d);
+                    return string.Join("\n", d);
+                };
+                Assert.Contains("検索文字列を入力してください。", run(""));
+                // a close mark that does not end a term leaves the OR group open
+                Assert.Contains("OR条件・囲み文字の開始と終了が対応しているかご確認ください。", run("(a b)c"));
+                // an open mark with no close mark after it is plain text: the query passes and
+                // the run stops for want of a target
+                Assert.Contains("検索対象として有効なパスがありません。", run("(a b"));
+
+                string missing = Path.Combine(dir, "missing");
+                var dialogs = new List<string>();
+                var rows = Search(form, "a", missing, dialogs);
+                Assert.Empty(dialogs);
+                var row = Assert.Single(rows);
+                Assert.Equal("INFO", row[0]);
+                Assert.Equal("", row[1]);
+                Assert.Equal("ディレクトリ指定検索対象「" + missing + "」がありません。スキップします。", row[4]);
+            });
+        }
+
+        [Fact]
+        public void HitMenusCopyPathsNamesAndNotesToTheClipboard()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "sub", "alpha.txt"));
+                Touch(Path.Combine(dir, "alpha.log"), "one alpha line\n");
+                var set = Settings(form);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+                var rows = Search(form, "alpha", dir);
+                int file = rows.FindIndex(r => r[0] == "E-F" && r[1].EndsWith("alpha.txt"));
+                int line = rows.FindIndex(r => r[0] == "E-S");
+                Assert.True(file >= 0 && line >= 0);
+
+                form.listView1.Items[file].Selected = true;
+                Call(form, "HitFileNameCopyToolStripMenuItem_Click");
+                Assert.Equal("alpha.txt", Clipboard.GetText());
+                Call(form, "HitDirNameCopyToolStripMenuItem_Click");
+                Assert.Equal("sub", Clipboard.GetText());
+
+                form.listView1.Items[line].Selected = true;
+                Call(form, "HitCopyMenuItem_Click");
+                Assert.Equal(rows[Math.Min(file, line)][1] + Environment.NewLine + rows[Math.Max(file, line)][1], Clipboard.GetText());
+                form.listView1.Items[file].Selected = false;
+                Call(form, "BikouStrCopyMenuItem_Click");
+                Assert.Equal(rows[line][4], Clipboard.GetText());
+            });
+        }
+
+        [Fact]
+        public void ResultListIsExportedToAFileWithTheQueryFirst()
+        {
+            WithForm((form, dir) =>
+            {
+                var empty = Ui.Dialogs(() => Call(form, "OutPutToolStripMenuItem_Click"));
+                Assert.Contains(empty, t => t.Contains("出力できる結果がありません。"));
+
+                Touch(Path.Combine(dir, "alpha.txt"));
+                var rows = Search(form, "alpha", dir);
+                string output = Path.Combine(dir, "out.txt");
+                var texts = Ui.Dialogs(() => Call(form, "OutPutToolStripMenuItem_Click"), t => SaveAs(t, output));
+                Assert.Contains(texts, t => t.StartsWith("保存先のファイルを選択してください"));
+                Assert.Equal(new[] { "[alpha]", string.Join(",", rows[0]) }, File.ReadAllLines(output));
+            });
+        }
+
+        /// <summary>Answers the save dialog by typing the path into its file name box and pressing its save button.</summary>
+        static DialogResult SaveAs(string text, string path)
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().First(f => f.Modal && f.Visible);
+            var all = Ui.All(dialog).ToList();
+            all.OfType<ComboBox>().First(c => c.Text == "新しいファイル.txt").Text = path;
+            all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            return DialogResult.OK;
+        }
+
+        [Fact]
+        public void DeletingAHitRemovesTheFileAndMarksItsRow()
+        {
+            WithForm((form, dir) =>
+            {
+                string target = Path.Combine(dir, "alpha.txt");
+                Touch(target);
+                Touch(Path.Combine(dir, "alpha_keep.txt"));
+                var rows = Search(form, "alpha", dir);
+                int i = rows.FindIndex(r => r[1].EndsWith("alpha.txt"));
+                form.listView1.Items[i].Selected = true;
+                var texts = Ui.Dialogs(() => Call(form, "HitDeleteMenuItem_Click"));
+                Assert.Empty(texts);
+                Assert.False(File.Exists(target));
+                Assert.True(File.Exists(Path.Combine(dir, "alpha_keep.txt")));
+                Assert.Equal(System.Drawing.Color.Red, form.listView1.Items[i].BackColor);
+                Assert.NotEqual(System.Drawing.Color.Red, form.listView1.Items[1 - i].BackColor);
+            });
+        }
+
+        [Fact]
+        public void SpecifiedKindMenuSwitchesToSourceFilesAndOpensItsSettingsPage()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "prog.cs"), "int x;\nint needle = 1;\n");
+                Touch(Path.Combine(dir, "notes.txt"), "needle\n");
+                var set = Settings(form);
+
+                form.GetType().GetMethod("specific_search_select_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { Field<ToolStripMenuItem>(form, "sourceFileToolStripMenuItem"), EventArgs.Empty });
+                Assert.True(set.checkBox1.Checked);
+                Assert.True(set.radioButton51.Checked);
+                var row = Assert.Single(Search(form, "needle", dir));
+                Assert.Equal("E-S", row[0]);
+                Assert.Equal("int needle = 1;", row[1]);
+                Assert.Contains("prog.cs<行番号：2>", row[4]);
+
+                Call(form, "speciticFileToolStripMenuItem_Click");
+                Assert.True(set.Visible);
+                Assert.Equal(0, set.tabControl1.SelectedIndex);
+                set.Hide();
+            });
+        }
+
+        [Fact]
+        public void SearchBoxMenuNormalisesTheQueryAndRestoresIt()
+        {
+            WithForm((form, dir) =>
+            {
+                form.checkBox4.Checked = true;
+                form.textBox1.Text = "-old (x  y) red  red";
+                Call(form, "searchStrChangeMenuItem_Click");
+                Assert.Equal("red (x y) -old", form.textBox1.Text);
+                Call(form, "searchStrBackMenuItem_Click");
+                Assert.Equal("-old (x  y) red  red", form.textBox1.Text);
+            });
+        }
+    }
+}
