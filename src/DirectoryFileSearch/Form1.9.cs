@@ -1076,12 +1076,11 @@ namespace DirectoryFileSearch
                     string copyData = common_WM.ReceiveString(m);
                     // The string is read here, inside message handling, because WM_COPYDATA data
                     // is only valid while the message is being processed. compress_mode_start then
-                    // runs on a thread-pool thread, not the UI thread, so UI updates from it go
-                    // through the Invoke-based setters below.
-                    System.Threading.Tasks.Task.Run(() =>
+                    // runs after this message returns, on the UI thread, since it works the controls.
+                    this.BeginInvoke((Action)(() =>
                     {
                         copy_data_message(copyData);
-                    });
+                    }));
                     break;
             }
 

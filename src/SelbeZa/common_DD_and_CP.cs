@@ -277,7 +277,7 @@ namespace SelbeZa
                 {
                     arc_base = string.Empty;
                 }
-                ret = common_compress.add_file(arc_path, arc_base, path_list, common_path.get_parent_path(path_list[0]), common_compress.base_retry_level, s_data);
+                ret = common_compress.add_file(arc_path, arc_base, path_list, string.Empty, common_compress.base_retry_level, s_data);
                 if (!ret)
                 {
                     MessageBox.Show("圧縮ファイル「" + arc_path + "」への追加に失敗しました。\n" + common_compress.err_msg, "圧縮ファイル追加エラー", MessageBoxButtons.OK);

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Compression;
-using System.Runtime.InteropServices;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SelbeZa;
 using Xunit;
@@ -135,43 +135,49 @@ namespace DirectoryFileSearch.Tests
         }
 
         [Fact]
-        public void CommandLineForwardedByWmCopyDataRunsInTheRunningWindow()
+        public void CommandLineForwardedByWmCopyDataIsShownInTheRunningWindow()
         {
             string dir = Ui.NewDir();
             try
             {
                 // a space in the folder name: only the tab separates the forwarded arguments
-                string arc_dir = Path.Combine(dir, "in box");
-                Directory.CreateDirectory(arc_dir);
-                string zip = MakeZip(arc_dir, "pack.zip", "aaa", "bbb");
-                string dest = Path.Combine(dir, "out");
-                Directory.CreateDirectory(dest);
+                string target = Path.Combine(dir, "in box");
+                Directory.CreateDirectory(target);
+                File.WriteAllText(Path.Combine(target, "a.txt"), "a");
+                string missing = Path.Combine(dir, "missing.txt");
                 using (var form = new Form1(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
 
                     // as Program.SendString sends it from a second start: the arguments joined by tabs
-                    string str = string.Join("\t", new[] { "-x", zip, "-o", dest });
+                    string str = string.Join("\t", new[] { target, missing });
                     var cds = new common_WM.COPYDATASTRUCT { dwData = IntPtr.Zero, lpData = str, cbData = (str.Length + 1) * 2 };
                     IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(common_WM.COPYDATASTRUCT)));
+                    List<string> texts;
                     try
                     {
                         Marshal.StructureToPtr(cds, ptr, false);
                         var m = Message.Create(form.Handle, common_WM.WM_COPYDATA, IntPtr.Zero, ptr);
-                        var texts = RunCompJob(form, () =>
-                            typeof(Form1).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { m }),
-                            t => DialogResult.OK);
-                        Assert.Contains("完了", texts.First(t => t.Contains("圧縮・解凍結果")));
+                        texts = AnswerOnOwnThread(() =>
+                        {
+                            typeof(Form1).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { m });
+                            // WndProc hands the command line to a worker task; showing the folder is its last step
+                            Ui.Until(() => !Field<bool>(form, "compress_mode_first_disp"));
+                        }, t => DialogResult.OK);
                     }
                     finally
                     {
                         Marshal.DestroyStructure(ptr, typeof(common_WM.COPYDATASTRUCT));
                         Marshal.FreeHGlobal(ptr);
                     }
-                    string root = ExtractRoot(form, dest, zip);
-                    Assert.Equal("aaa", File.ReadAllText(Path.Combine(root, "a.txt")));
-                    Assert.Equal("bbb", File.ReadAllText(Path.Combine(root, "b.txt")));
+                    // the first existing path is shown in compress mode; the second is reported as not used
+                    Assert.True(Field<bool>(form, "compress_mode"));
+                    Assert.Equal(target, Field<string>(form, "now_comp_disp_path"));
+                    Assert.Equal(new[] { "a.txt" }, Names(Field<ListView>(form, "listView2")));
+                    string info = texts.Single(t => t.StartsWith("コマンドライン引数情報"));
+                    Assert.Contains("「" + target + "」を表示します", info);
+                    Assert.Contains(missing, info);
                 }
             }
             finally { Directory.Delete(dir, true); }
@@ -274,7 +280,7 @@ namespace DirectoryFileSearch.Tests
                 // asked only once per job
                 Assert.Empty(Ui.Dialogs(() => Assert.True((bool)CompStatic("password_get_proc", true, string.Empty))));
 
-                // a new job asks again; a command line without the password parameter fails without asking
+                // new job: a command line without the password parameter fails without asking
                 CompStatic("exec_init", true);
                 Assert.Empty(Ui.Dialogs(() => Assert.False((bool)CompStatic("password_get_proc", true, "-x"))));
                 Assert.Contains("パスワードを使用することができません", CompField<string>("err_msg"));
