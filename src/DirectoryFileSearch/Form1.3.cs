@@ -1267,6 +1267,11 @@ namespace DirectoryFileSearch
         // リスト削除
         private void list_delete_proc()
         {
+            list_delete_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void list_delete_proc(List<ListViewItem> items)
+        {
             // path_list and kind_list are filled together, so index i of one belongs to index i of
             // the other. drive_traccking_and_delete receives them as parallel lists.
             List<string> path_list = new List<string>();
@@ -1277,7 +1282,7 @@ namespace DirectoryFileSearch
                 string arc_list = string.Empty;
 
                 // 削除の対象項目の確認
-                foreach (ListViewItem item in listView1.SelectedItems)
+                foreach (ListViewItem item in items)
                 {
                     // The kind is recovered from the first column's display text, so that text
                     // must appear in one of the two kind string tables. Column 1 holds the path

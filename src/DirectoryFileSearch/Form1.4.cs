@@ -58,6 +58,11 @@ namespace DirectoryFileSearch
         // 検索結果リスト一覧表示ダブルクリック
         private void listView1_DoubleClick(object sender, EventArgs e)
         {
+            listView1_DoubleClick_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void listView1_DoubleClick_proc(List<ListViewItem> items)
+        {
             // Column 0 holds the kind, column 1 the hit path and column 4 the note text parsed by
             // Biko_Data.
             def.disp_kind disp_kind;
@@ -69,7 +74,7 @@ namespace DirectoryFileSearch
             {
                 //表示
                 string no_exec_msg = string.Empty;          // 実行できないファイルメッセージ
-                foreach (ListViewItem item in listView1.SelectedItems)
+                foreach (ListViewItem item in items)
                 {
                     // 表示種別
                     disp_kind = get_disp_kind(item.SubItems[0].Text);
@@ -205,16 +210,21 @@ namespace DirectoryFileSearch
         /// </summary>
         private void HitCopyMenuItem_Click(object sender, EventArgs e)
         {
+            HitCopyMenuItem_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void HitCopyMenuItem_proc(List<ListViewItem> items)
+        {
             bool first_flg = true;
             string copy_str = string.Empty;
 
-            if (0 == listView1.SelectedItems.Count)
+            if (0 == items.Count)
             {
                 return;
             }
-            for (int j = 0; j < listView1.SelectedItems.Count; j++)
+            for (int j = 0; j < items.Count; j++)
             {
-                if (string.Empty != listView1.SelectedItems[j].SubItems[1].Text)
+                if (string.Empty != items[j].SubItems[1].Text)
                 {
                     if (!first_flg)
                     {
@@ -224,7 +234,7 @@ namespace DirectoryFileSearch
                     {
                         first_flg = false;
                     }
-                    copy_str = copy_str + listView1.SelectedItems[j].SubItems[1].Text;
+                    copy_str = copy_str + items[j].SubItems[1].Text;
                 }
             }
             // The second argument keeps the data on the clipboard after the program exits.
@@ -233,12 +243,17 @@ namespace DirectoryFileSearch
 
         private void HitFileNameCopyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (0 == listView1.SelectedItems.Count)
+            HitFileNameCopyToolStripMenuItem_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void HitFileNameCopyToolStripMenuItem_proc(List<ListViewItem> items)
+        {
+            if (0 == items.Count)
             {
                 return;
             }
             // Only the first selected row is used.
-            string file_name = listView1.SelectedItems[0].SubItems[1].Text;
+            string file_name = items[0].SubItems[1].Text;
             if (string.IsNullOrEmpty(file_name))
             {
                 return;
@@ -252,13 +267,18 @@ namespace DirectoryFileSearch
 
         private void HitDirNameCopyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (0 == listView1.SelectedItems.Count)
+            HitDirNameCopyToolStripMenuItem_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void HitDirNameCopyToolStripMenuItem_proc(List<ListViewItem> items)
+        {
+            if (0 == items.Count)
             {
                 return;
             }
 
             // Only the first selected row is used.
-            string parent_path = listView1.SelectedItems[0].SubItems[1].Text;
+            string parent_path = items[0].SubItems[1].Text;
             if (parent_path.Equals(string.Empty))
             {
                 return;
@@ -281,9 +301,14 @@ namespace DirectoryFileSearch
 
         private void HitDirDispToolStripMenuItem1_Click(object sender, EventArgs e)
         {
+            HitDirDispToolStripMenuItem1_proc(item_list_make(listView1.SelectedItems));
+        }
+
+        internal void HitDirDispToolStripMenuItem1_proc(List<ListViewItem> items)
+        {
             string parent_path;
 
-            if (0 == listView1.SelectedItems.Count)
+            if (0 == items.Count)
             {
                 return;
             }
@@ -296,7 +321,7 @@ namespace DirectoryFileSearch
                 // 表示
                 string cant_disp_list = string.Empty;
                 def.disp_kind disp_kind;
-                foreach (ListViewItem item in listView1.SelectedItems)
+                foreach (ListViewItem item in items)
                 {
                     // 表示種別
                     disp_kind = get_disp_kind(item.SubItems[0].Text);
@@ -831,18 +856,21 @@ namespace DirectoryFileSearch
         //結果出力
         private void OutPutToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            //検索文字列取得
+            OutPutToolStripMenuItem_proc(item_list_make(listView1.Items), find_disp_str_make(search_param));
+        }
+
+        internal void OutPutToolStripMenuItem_proc(List<ListViewItem> items, string search_char)
+        {
             // 出力する結果なし
-            if (listView1.Items.Count == 0)
+            if (items.Count == 0)
             {
                 MessageBox.Show("出力できる結果がありません。", "結果出力エラー", MessageBoxButtons.OK);
                 return;
             }
 
             List<string> output_data_list = new List<string>();
-            string search_char = string.Empty;
 
-            //検索文字列取得
-            search_char = find_disp_str_make(search_param);
             // An empty search text stops the export with a message, even though rows exist.
             if (string.IsNullOrEmpty(search_char))
             {
@@ -854,7 +882,7 @@ namespace DirectoryFileSearch
             search_char = "[" + search_char + "]";
 
             //出力結果へ追加
-            foreach (ListViewItem item in listView1.Items)
+            foreach (ListViewItem item in items)
             {
                 string output_str = string.Empty;
                 // Each row becomes its columns joined by commas, with none after the last. For

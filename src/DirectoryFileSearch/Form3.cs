@@ -89,37 +89,37 @@ namespace DirectoryFileSearch
         //コピー
         private void allCopyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_copy(get_target_items());
+            form1.HitCopyMenuItem_proc(get_target_items());
         }
 
         //ファイル名コピー
         private void fileCopyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_name_copy(get_target_items(), false);
+            form1.HitFileNameCopyToolStripMenuItem_proc(get_target_items());
         }
 
         //フォルダ名コピー
         private void dirCopyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_name_copy(get_target_items(), true);
+            form1.HitDirNameCopyToolStripMenuItem_proc(get_target_items());
         }
 
         //実行
         private void execToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_exec(get_target_items());
+            form1.listView1_DoubleClick_proc(get_target_items());
         }
 
         //フォルダ表示
         private void dirDispToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_dir_disp(get_target_items());
+            form1.HitDirDispToolStripMenuItem1_proc(get_target_items());
         }
 
         //削除
         private void delToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            form1.history_delete(get_target_items());
+            form1.history_delete_proc(get_target_items());
         }
 
         //再検索
@@ -143,7 +143,7 @@ namespace DirectoryFileSearch
             {
                 return;
             }
-            form1.history_output(data.items, data.disp_str);
+            form1.OutPutToolStripMenuItem_proc(data.items, data.disp_str);
         }
 
         //閉じる場合は非表示

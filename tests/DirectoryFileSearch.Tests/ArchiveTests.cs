@@ -80,7 +80,7 @@ namespace DirectoryFileSearch.Tests
                 File.WriteAllText(Path.Combine(add, "c.txt"), "ccc");
                 File.WriteAllText(Path.Combine(add, "b.txt"), "new");
 
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -126,7 +126,7 @@ namespace DirectoryFileSearch.Tests
                 ZipFile.CreateFromDirectory(src, zip);
                 string S = Path.DirectorySeparatorChar.ToString();
 
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -168,7 +168,7 @@ namespace DirectoryFileSearch.Tests
                     string dest = Path.Combine(dir, "out");
                     Directory.CreateDirectory(dest);
 
-                    using (var form = new Form1(new string[0]))
+                    using (var form = Ui.Start(new string[0]))
                     {
                         form.Show();
                         Application.DoEvents();
@@ -209,7 +209,7 @@ namespace DirectoryFileSearch.Tests
             {
                 string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
                 List<string> saved;
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -223,7 +223,7 @@ namespace DirectoryFileSearch.Tests
                     var lines = File.ReadAllLines(conf).Where(l => l.StartsWith(ConfString.COMPRESS_SETTING)).Select(l => l.Substring(ConfString.COMPRESS_SETTING.Length));
                     Assert.Equal(saved, lines);
                 }
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -236,7 +236,7 @@ namespace DirectoryFileSearch.Tests
                 // a broken saved line is reported at start-up; the other lines still load
                 File.AppendAllLines(conf, new[] { ConfString.COMPRESS_SETTING + "broken" }, def.default_conf_encode);
                 Form1 form3 = null;
-                var boxes = Ui.Dialogs(() => form3 = new Form1(new string[0]));
+                var boxes = Ui.Dialogs(() => form3 = Ui.Start(new string[0]));
                 using (form3)
                 {
                     Assert.True(boxes.Any(b => b.StartsWith("設定読み込みエラー") && b.Contains("broken")), "[" + string.Join("][", boxes) + "]");

@@ -146,7 +146,7 @@ namespace DirectoryFileSearch.Tests
                 MakeZip(zip);
                 var texts = Ui.Dialogs(() =>
                 {
-                    f = new Form1(new[] { "-x", zip, "-xo", dest });
+                    f = Ui.Start(new[] { "-x", zip, "-xo", dest });
                     f.Show();
                     Ui.Until(() => Found(dest, "in.txt") != null && (f.IsDisposed || Field<object>(f, "comp_res") == null));
                 });
@@ -180,7 +180,7 @@ namespace DirectoryFileSearch.Tests
             {
                 texts.AddRange(Ui.Dialogs(() =>
                 {
-                    f = new Form1(new[] { "-p", dir });
+                    f = Ui.Start(new[] { "-p", dir });
                     f.Show();
                     Ui.Until(() => Items(f).Length == 2);
                 }));

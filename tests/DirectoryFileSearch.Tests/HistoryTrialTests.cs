@@ -52,7 +52,7 @@ namespace DirectoryFileSearch.Tests
 
         static Form1 Start()
         {
-            var form = new Form1(new string[0]);
+            var form = Ui.Start(new string[0]);
             form.Show();
             Application.DoEvents();
             return form;

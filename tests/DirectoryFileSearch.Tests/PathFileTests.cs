@@ -54,7 +54,7 @@ namespace DirectoryFileSearch.Tests
                 string dest = Path.Combine(dir, "out");
                 Directory.CreateDirectory(dest);
 
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -83,7 +83,7 @@ namespace DirectoryFileSearch.Tests
                 string old_path = Path.Combine(dir, "old.txt");
                 string new_path = Path.Combine(dir, "new.txt");
                 File.WriteAllText(old_path, "x");
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     var boxes = Ui.Dialogs(() =>
                     {
@@ -121,7 +121,7 @@ namespace DirectoryFileSearch.Tests
 
                 // creating a file in missing folders is one step; its undo deletes the file first,
                 // then the folders bottom up, with no error box
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     var boxes = Ui.Dialogs(() =>
                     {

@@ -47,7 +47,7 @@ namespace DirectoryFileSearch.Tests
             try
             {
                 foreach (string f in files) File.Delete(f);
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();

@@ -8,7 +8,7 @@ namespace DirectoryFileSearch.Tests
         [Fact]
         public void MainWindowStartsWithItsSearchControls()
         {
-            using (var form = new Form1(new string[0]))
+            using (var form = Ui.Start(new string[0]))
             {
                 form.Show();
                 Application.DoEvents();

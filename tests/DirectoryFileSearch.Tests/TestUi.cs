@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,22 +20,36 @@ namespace DirectoryFileSearch.Tests
     internal static class Ui
     {
         /// <summary>
-        /// Runs the action; every modal window it opens is read and answered. Returns the texts read
-        /// (a message box gives its message). <paramref name="answer"/> picks the button from the text.
+        /// Creates the main window as Program.Main does. The test thread first gets the Windows Forms
+        /// synchronization context (xunit installs its own), so that background workers report back
+        /// on this thread, as they do on the program's UI thread.
+        /// </summary>
+        public static Form1 Start(params string[] args)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            return new Form1(args);
+        }
+
+        /// <summary>
+        /// Runs the action; every modal window it opens is read and answered, on the thread that
+        /// shows it (archive jobs ask from their worker thread). Returns the texts read (a message
+        /// box gives its message). <paramref name="answer"/> picks the button from the text.
         /// </summary>
         public static List<string> Dialogs(Action action, Func<string, DialogResult> answer = null)
         {
             var texts = new List<string>();
-            var timer = new Timer { Interval = 50 };
+            var done = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!f.Modal || !f.Visible) continue;
+                    if (!f.Modal || !f.Visible || !done.Add(f)) continue;
                     string text = DialogText(f);
                     texts.Add(text);
-                    f.DialogResult = answer == null ? DialogResult.OK : answer(text);
-                    f.Close();
+                    DialogResult res = answer == null ? DialogResult.OK : answer(text);
+                    Action close = () => { f.DialogResult = res; f.Close(); };
+                    if (f.InvokeRequired) f.BeginInvoke(close); else close();
                 }
             };
             timer.Start();
@@ -68,7 +83,7 @@ namespace DirectoryFileSearch.Tests
             {
                 Assert.True(DateTime.Now < end, "timed out waiting");
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
+                Thread.Sleep(10);
             }
         }
 

@@ -105,7 +105,7 @@ namespace DirectoryFileSearch.Tests
                 File.WriteAllBytes(Path.Combine(dir, "a.txt"), new byte[3000]);     // 2.93 KB
                 File.WriteAllBytes(Path.Combine(dir, "B.txt"), new byte[900]);      // 900 B
                 File.WriteAllBytes(Path.Combine(dir, "c.txt"), new byte[1100000]);  // 1.05 MB
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -145,7 +145,7 @@ namespace DirectoryFileSearch.Tests
                 Directory.CreateDirectory(target);
                 File.WriteAllText(Path.Combine(target, "a.txt"), "a");
                 string missing = Path.Combine(dir, "missing.txt");
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
@@ -192,7 +192,7 @@ namespace DirectoryFileSearch.Tests
                 string zip = MakeZip(dir, "pack.zip", "new a", "new b");
                 string dest = Path.Combine(dir, "out");
                 Directory.CreateDirectory(dest);
-                using (var form = new Form1(new string[0]))
+                using (var form = Ui.Start(new string[0]))
                 {
                     form.Show();
                     Application.DoEvents();
