@@ -74,6 +74,9 @@ namespace DirectoryFileSearch
         public Form1(string[] args)
         {
             InitializeComponent();
+            // ツリーのイメージリストはハンドルを先に作り、追加したアイコンをその場で取り込ませる
+            // （common_tree は追加後にアイコンを破棄するため。Windows ではツリー表示時に作られる）
+            IntPtr image_handle = imageList2.Handle;
 
             // プログラムルート（末尾の区切りなし）
             root_path = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
@@ -126,10 +129,13 @@ namespace DirectoryFileSearch
             radioButton5.Checked = Form2Obj.radioButton18.Checked;
             common_form.combo_copy(Form2Obj.comboBox7, comboBox1, Form2Obj.comboBox7.Text);
 
-            // ツリー幅の初期値
+            // ツリー幅の初期値（フォームの自動スケーリングが済んでから取得し、以後の幅変更に追従させる）
             init_form_width = this.Width;
             init_tree_width = treeView1.Width;
-            before_tree_size = treeView1.Size;
+            // 一覧・区切りを自動スケーリング後のツリーに合わせて配置し直す（before_tree_size もここで記録される）
+            before_tree_size = Size.Empty;
+            treeView1_SizeChanged(null, null);
+            this.SizeChanged += new System.EventHandler(this.Form1_SizeChanged);
 
             this.Load += (sender, e) => Form1_Load(args);
             this.FormClosing += Form1_FormClosing;

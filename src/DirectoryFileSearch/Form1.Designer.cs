@@ -1514,7 +1514,6 @@ namespace DirectoryFileSearch
             this.Text = "DirectoryFileSearch";
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
-            this.SizeChanged += new System.EventHandler(this.Form1_SizeChanged);
             this.groupBox5.ResumeLayout(false);
             this.groupBox5.PerformLayout();
             this.groupBox7.ResumeLayout(false);
