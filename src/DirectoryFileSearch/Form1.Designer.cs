@@ -661,9 +661,9 @@ namespace DirectoryFileSearch
             // label4
             // 
             this.label4.AutoEllipsis = true;
-            this.label4.Location = new System.Drawing.Point(12, 186);
+            this.label4.Location = new System.Drawing.Point(12, 184);
             this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(440, 14);
+            this.label4.Size = new System.Drawing.Size(440, 18);
             this.label4.TabIndex = 16;
             this.label4.Text = "";
             // 
@@ -672,9 +672,9 @@ namespace DirectoryFileSearch
             this.label2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.label2.AutoEllipsis = true;
-            this.label2.Location = new System.Drawing.Point(458, 186);
+            this.label2.Location = new System.Drawing.Point(458, 184);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(430, 14);
+            this.label2.Size = new System.Drawing.Size(430, 18);
             this.label2.TabIndex = 17;
             this.label2.Text = "";
             // 
