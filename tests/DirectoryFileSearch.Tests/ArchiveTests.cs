@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using SelbeZa;
 using Xunit;
@@ -16,29 +15,10 @@ namespace DirectoryFileSearch.Tests
     /// </summary>
     public class ArchiveTests
     {
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-        }
-
-        /// <summary>Runs one job through the main window's queue and returns its result box.</summary>
+        /// <summary>Runs one job through the main window's queue and returns its dialogs, result box last.</summary>
         static string RunJob(Form1 form, Func<bool> queue, Func<string, DialogResult> answer = null)
         {
-            var boxes = new List<string>();
-            Ui.Dialogs(() =>
-            {
-                Assert.True(queue());
-                Ui.Until(() => boxes.Any(t => t.StartsWith("圧縮・解凍結果")) && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3").IsBusy);
-            }, t => { boxes.Add(t); return answer == null ? DialogResult.OK : answer(t); });
-            return string.Join("\n----\n", boxes);
-        }
-
-        /// <summary>A private *_proc of Form1 (the queue entries of delete and rename).</summary>
-        static bool Proc(Form1 form, string name, params object[] args)
-        {
-            MethodInfo m = typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
-            var all = args.Concat(Enumerable.Repeat(Type.Missing, m.GetParameters().Length - args.Length)).ToArray();
-            return (bool)m.Invoke(form, BindingFlags.OptionalParamBinding, null, all, null);
+            return string.Join("\n----\n", Ui.RunJob(form, queue, answer));
         }
 
         static List<string> List(string arc)
@@ -48,19 +28,6 @@ namespace DirectoryFileSearch.Tests
             // the file members, as names with "/" (folder rows differ with the archiver)
             Assert.DoesNotContain(files, f => f.kind == common_compress.File_Data.KIND.ERR);
             return files.Where(f => f.kind == common_compress.File_Data.KIND.FILE).Select(f => f.file_name.Replace('\\', '/')).OrderBy(s => s, StringComparer.Ordinal).ToList();
-        }
-
-        /// <summary>Keeps the settings file of the program folder as it was before the test.</summary>
-        static void KeepConf(Action action)
-        {
-            string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
-            byte[] old = File.Exists(conf) ? File.ReadAllBytes(conf) : null;
-            try { action(); }
-            finally
-            {
-                if (old != null) File.WriteAllBytes(conf, old);
-                else if (File.Exists(conf)) File.Delete(conf);
-            }
         }
 
         [Fact]
@@ -80,10 +47,8 @@ namespace DirectoryFileSearch.Tests
                 File.WriteAllText(Path.Combine(add, "c.txt"), "ccc");
                 File.WriteAllText(Path.Combine(add, "b.txt"), "new");
 
-                using (var form = Ui.Start(new string[0]))
+                using (var form = Ui.Open())
                 {
-                    form.Show();
-                    Application.DoEvents();
                     Assert.Equal(new[] { "a.txt", "sub/b.txt" }, List(zip));
 
                     // added under "sub"; b.txt is there already, and "重複を除く" (No) leaves it out
@@ -94,11 +59,11 @@ namespace DirectoryFileSearch.Tests
                     Assert.True(box.Contains("完了"), box);
                     Assert.Equal(new[] { "a.txt", "sub/b.txt", "sub/c.txt" }, List(zip));
 
-                    box = RunJob(form, () => Proc(form, "comp_del_proc", zip, string.Empty, new List<string> { "a.txt" }, err));
+                    box = RunJob(form, () => (bool)Ui.Call(form, "comp_del_proc", zip, string.Empty, new List<string> { "a.txt" }, err));
                     Assert.True(box.Contains("完了"), box);
                     Assert.Equal(new[] { "sub/b.txt", "sub/c.txt" }, List(zip));
 
-                    box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, "sub", "b.txt", "d.txt", err));
+                    box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, "sub", "b.txt", "d.txt", err));
                     Assert.True(box.Contains("完了"), box);
                     Assert.Equal(new[] { "sub/c.txt", "sub/d.txt" }, List(zip));
                 }
@@ -126,24 +91,22 @@ namespace DirectoryFileSearch.Tests
                 ZipFile.CreateFromDirectory(src, zip);
                 string S = Path.DirectorySeparatorChar.ToString();
 
-                using (var form = Ui.Start(new string[0]))
+                using (var form = Ui.Open())
                 {
-                    form.Show();
-                    Application.DoEvents();
                     string err = string.Empty;
                     // a folder renamed as the tree's label edit names it (Form1.9.cs)
-                    string box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, string.Empty,
+                    string box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, string.Empty,
                         common_compress.get_arc_target_name(zip, zip + S + "sub"), common_compress.get_arc_target_name(zip, zip + S + "dir"), err));
                     Assert.True(box.Contains("完了"), box);
                     Assert.Equal(new[] { "a.txt", "dir/b.txt", "dir/in/c.txt" }, List(zip));
 
                     // a name that is not there: the job fails and names it
-                    box = RunJob(form, () => Proc(form, "comp_rename_proc", zip, string.Empty, "x.txt", "y.txt", err));
+                    box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, string.Empty, "x.txt", "y.txt", err));
                     Assert.True(box.Contains("失敗") && box.Contains("x.txt"), box);
 
                     // a folder deleted as the delete menu asks (trailing separator); the missing
                     // one is listed, and going on deletes the rest
-                    box = RunJob(form, () => Proc(form, "comp_del_proc", zip, string.Empty, new List<string> { "dir" + S + "in" + S, "z.txt" }, err),
+                    box = RunJob(form, () => (bool)Ui.Call(form, "comp_del_proc", zip, string.Empty, new List<string> { "dir" + S + "in" + S, "z.txt" }, err),
                         t => DialogResult.OK);
                     Assert.True(box.Contains("z.txt") && box.Contains("完了"), box);
                     Assert.Equal(new[] { "a.txt", "dir/b.txt" }, List(zip));
@@ -156,7 +119,7 @@ namespace DirectoryFileSearch.Tests
         public void CabIsCreatedListedAndExtractedOnceTurnedOnInTheSettings()
         {
             string dir = Ui.NewDir();
-            KeepConf(() =>
+            using (Ui.KeepConf())
             {
                 try
                 {
@@ -168,11 +131,9 @@ namespace DirectoryFileSearch.Tests
                     string dest = Path.Combine(dir, "out");
                     Directory.CreateDirectory(dest);
 
-                    using (var form = Ui.Start(new string[0]))
+                    using (var form = Ui.Open())
                     {
-                        form.Show();
-                        Application.DoEvents();
-                        Form2 f2 = Field<Form2>(form, "Form2Obj");
+                        Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                         // CAB starts turned off: not an output format, not an archive
                         Assert.DoesNotContain(".cab", f2.comboBox7.Items.Cast<object>().Select(o => o.ToString()));
                         CheckBox cab_box = Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab");
@@ -187,7 +148,7 @@ namespace DirectoryFileSearch.Tests
 
                         box = RunJob(form, () => form.uncomp_proc(new List<string> { cab }, string.Empty, dest, false, ref err));
                         Assert.True(box.Contains("完了"), box);
-                        string root = f2.radioButton17.Checked ? Path.Combine(dest, "pack") : dest;
+                        string root = Ui.ExtractRoot(form, dest, cab);
                         Assert.Equal("aaa", File.ReadAllText(Path.Combine(root, "a.txt")));
                         Assert.Equal("bbb", File.ReadAllText(Path.Combine(root, "sub", "b.txt")));
 
@@ -199,21 +160,19 @@ namespace DirectoryFileSearch.Tests
                     }
                 }
                 finally { Directory.Delete(dir, true); }
-            });
+            }
         }
 
         [Fact]
         public void SettingsSavedByTheSettingsFormLoadBackToTheSameEntries()
         {
-            KeepConf(() =>
+            using (Ui.KeepConf())
             {
                 string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
                 List<string> saved;
-                using (var form = Ui.Start(new string[0]))
+                using (var form = Ui.Open())
                 {
-                    form.Show();
-                    Application.DoEvents();
-                    Form2 f2 = Field<Form2>(form, "Form2Obj");
+                    Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                     // turning CAB on and choosing it as the output format saves the settings
                     Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked = true;
                     f2.comboBox7.SelectedItem = ".cab";
@@ -223,11 +182,9 @@ namespace DirectoryFileSearch.Tests
                     var lines = File.ReadAllLines(conf).Where(l => l.StartsWith(ConfString.COMPRESS_SETTING)).Select(l => l.Substring(ConfString.COMPRESS_SETTING.Length));
                     Assert.Equal(saved, lines);
                 }
-                using (var form = Ui.Start(new string[0]))
+                using (var form = Ui.Open())
                 {
-                    form.Show();
-                    Application.DoEvents();
-                    Form2 f2 = Field<Form2>(form, "Form2Obj");
+                    Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                     Assert.Equal(saved, common_compress.get_setting_all());
                     Assert.True(Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked);
                     Assert.Equal(".cab", f2.comboBox7.SelectedItem);
@@ -242,7 +199,7 @@ namespace DirectoryFileSearch.Tests
                     Assert.True(boxes.Any(b => b.StartsWith("設定読み込みエラー") && b.Contains("broken")), "[" + string.Join("][", boxes) + "]");
                     Assert.Equal(saved, common_compress.get_setting_all());
                 }
-            });
+            }
         }
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,8 +14,6 @@ namespace DirectoryFileSearch.Tests
     /// </summary>
     public class CompressModeTests
     {
-        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
         [Fact]
         public void BrowseShowsTheFolderAndEntersASubfolder()
         {
@@ -28,7 +24,7 @@ namespace DirectoryFileSearch.Tests
 
                 // 開く on a folder in the list goes into it
                 Select(f, "sub");
-                Menu(f, "CompModeExecuteToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeExecuteToolStripMenuItem_Click");
                 Ui.Until(() => Items(f).SequenceEqual(new[] { "b.txt" }));
                 Assert.Equal(Path.Combine(dir, "sub"), SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
                 Assert.Empty(texts);
@@ -41,9 +37,9 @@ namespace DirectoryFileSearch.Tests
             Run((f, dir, texts) =>
             {
                 Select(f, "a.txt");
-                Menu(f, "CompModeCompHereToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeCompHereToolStripMenuItem_Click");
                 string zip = Path.Combine(dir, "a.zip");
-                WaitQueue(f, () => File.Exists(zip));
+                Ui.WaitJob(f, () => File.Exists(zip));
                 using (var z = ZipFile.OpenRead(zip))
                 {
                     Assert.Equal(new[] { "a.txt" }, z.Entries.Select(e => e.FullName));
@@ -57,11 +53,11 @@ namespace DirectoryFileSearch.Tests
         {
             Run((f, dir, texts) =>
             {
-                MakeZip(Path.Combine(dir, "pack.zip"));
+                Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("in.txt", "packed"));
                 Ui.Until(() => Items(f).Contains("pack.zip"));
                 Select(f, "pack.zip");
-                Menu(f, "CompModeUnCompHereToolStripMenuItem_Click");
-                WaitQueue(f, () => Found(dir, "in.txt") != null);
+                Ui.Click(f, "CompModeUnCompHereToolStripMenuItem_Click");
+                Ui.WaitJob(f, () => Found(dir, "in.txt") != null);
                 Assert.Equal("packed", File.ReadAllText(Found(dir, "in.txt")));
                 Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
             });
@@ -73,7 +69,7 @@ namespace DirectoryFileSearch.Tests
             Run((f, dir, texts) =>
             {
                 Select(f, "a.txt");
-                Menu(f, "CompModeDeleteToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeDeleteToolStripMenuItem_Click");
                 Assert.False(File.Exists(Path.Combine(dir, "a.txt")));
                 Ui.Until(() => !Items(f).Contains("a.txt"));
                 Assert.Empty(texts);
@@ -86,9 +82,9 @@ namespace DirectoryFileSearch.Tests
             Run((f, dir, texts) =>
             {
                 Select(f, "a.txt");
-                Menu(f, "CompModeCopyToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeCopyToolStripMenuItem_Click");
                 Select(f, "sub");
-                Menu(f, "CompModePasteToolStripMenuItem_Click");
+                Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
                 Ui.Until(() => File.Exists(Path.Combine(dir, "sub", "a.txt")));
                 Assert.True(File.Exists(Path.Combine(dir, "a.txt")));
                 Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "sub", "a.txt")));
@@ -122,12 +118,12 @@ namespace DirectoryFileSearch.Tests
             Run((f, dir, texts) =>
             {
                 Select(f, "a.txt");
-                Menu(f, "CompModeNewDirToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeNewDirToolStripMenuItem_Click");
                 string made = Path.Combine(dir, "新しいフォルダー");
                 Assert.True(Directory.Exists(made));
                 Assert.Contains("新しいフォルダー", Items(f));
 
-                Menu(f, "CompModeUndoToolStripMenuItem_Click");
+                Ui.Click(f, "CompModeUndoToolStripMenuItem_Click");
                 Assert.False(Directory.Exists(made));
                 Ui.Until(() => !Items(f).Contains("新しいフォルダー"));
                 Assert.Empty(texts);
@@ -143,12 +139,12 @@ namespace DirectoryFileSearch.Tests
             {
                 string zip = Path.Combine(root, "pack.zip");
                 string dest = Path.Combine(root, "out");
-                MakeZip(zip);
+                Ui.MakeZip(zip, ("in.txt", "packed"));
                 var texts = Ui.Dialogs(() =>
                 {
                     f = Ui.Start(new[] { "-x", zip, "-xo", dest });
                     f.Show();
-                    Ui.Until(() => Found(dest, "in.txt") != null && (f.IsDisposed || Field<object>(f, "comp_res") == null));
+                    Ui.Until(() => Found(dest, "in.txt") != null && (f.IsDisposed || Ui.Field<object>(f, "comp_res") == null));
                 });
                 Assert.Equal("packed", File.ReadAllText(Found(dest, "in.txt")));
                 Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
@@ -194,11 +190,9 @@ namespace DirectoryFileSearch.Tests
             }
         }
 
-        static T Field<T>(Form1 f, string name) => (T)typeof(Form1).GetField(name, Any).GetValue(f);
+        static TreeView Tree(Form1 f) => Ui.Field<TreeView>(f, "treeView1");
 
-        static TreeView Tree(Form1 f) => Field<TreeView>(f, "treeView1");
-
-        static ListView List(Form1 f) => Field<ListView>(f, "listView2");
+        static ListView List(Form1 f) => Ui.Field<ListView>(f, "listView2");
 
         static string[] Items(Form1 f) =>
             List(f).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s, StringComparer.Ordinal).ToArray();
@@ -206,8 +200,8 @@ namespace DirectoryFileSearch.Tests
         /// <summary>Selects the named list items with the list holding the focus (as a click would).</summary>
         static void Select(Form1 f, params string[] names)
         {
-            typeof(Form1).GetField("tree_forcus_flg", Any).SetValue(f, false);
-            typeof(Form1).GetField("list_forcus_flg", Any).SetValue(f, true);
+            Ui.SetField(f, "tree_forcus_flg", false);
+            Ui.SetField(f, "list_forcus_flg", true);
             foreach (ListViewItem i in List(f).Items)
             {
                 i.Selected = names.Contains(i.Text);
@@ -215,31 +209,12 @@ namespace DirectoryFileSearch.Tests
             }
         }
 
-        static void Menu(Form1 f, string handler) =>
-            typeof(Form1).GetMethod(handler, Any).Invoke(f, new object[] { null, EventArgs.Empty });
-
         static LabelEditEventArgs LabelEdit(Form1 f, string old_name, string new_name)
         {
             int index = List(f).Items.Cast<ListViewItem>().First(i => i.Text == old_name).Index;
             var e = new LabelEditEventArgs(index, new_name);
-            typeof(Form1).GetMethod("listView2_AfterLabelEdit", Any).Invoke(f, new object[] { List(f), e });
+            Ui.Call(f, "listView2_AfterLabelEdit", List(f), e);
             return e;
-        }
-
-        /// <summary>Pumps until the job's result is there and the compress worker has finished.</summary>
-        static void WaitQueue(Form1 f, Func<bool> done)
-        {
-            var worker = Field<BackgroundWorker>(f, "backgroundWorker3");
-            Ui.Until(() => done() && !worker.IsBusy && Field<object>(f, "comp_res") == null);
-        }
-
-        static void MakeZip(string zip)
-        {
-            using (var z = ZipFile.Open(zip, ZipArchiveMode.Create))
-            using (var w = new StreamWriter(z.CreateEntry("in.txt").Open()))
-            {
-                w.Write("packed");
-            }
         }
 
         static string Found(string dir, string name) =>

@@ -26,11 +26,6 @@ namespace DirectoryFileSearch.Tests
         static readonly string Name = Program.GetCustomAttribute<AssemblyProductAttribute>().Product;
         static readonly string Ver = Program.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? Program.GetName().Version.ToString();
 
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-        }
-
         /// <summary>
         /// Starts a search for the query in the folder (ad-hoc folder option); waits until it ends.
         /// Returns the dialogs shown (a refused search shows one and starts nothing).
@@ -40,22 +35,14 @@ namespace DirectoryFileSearch.Tests
             form.textBox1.Text = query;
             form.textBox2.Text = dir;
             form.checkBox9.Checked = true;
-            var worker = Field<BackgroundWorker>(form, "backgroundWorker2");
-            var button = Field<Button>(form, "button1");
+            var worker = Ui.Field<BackgroundWorker>(form, "backgroundWorker2");
+            var button = Ui.Field<Button>(form, "button1");
             var texts = Ui.Dialogs(() =>
             {
                 form.button1_Click(form, EventArgs.Empty);
                 Ui.Until(() => button.Enabled && !worker.IsBusy);
             });
             return string.Join("\n", texts);
-        }
-
-        static Form1 Start()
-        {
-            var form = Ui.Start(new string[0]);
-            form.Show();
-            Application.DoEvents();
-            return form;
         }
 
         static ListView Results(Form1 form)
@@ -65,7 +52,7 @@ namespace DirectoryFileSearch.Tests
 
         static ToolStripItemCollection Submenu(Form1 form)
         {
-            return Field<ToolStripMenuItem>(form, "searchStrHistoryMenuItem2").DropDownItems;
+            return Ui.Field<ToolStripMenuItem>(form, "searchStrHistoryMenuItem2").DropDownItems;
         }
 
         /// <summary>
@@ -76,16 +63,15 @@ namespace DirectoryFileSearch.Tests
         {
             string count = Get(CountReg), date = Get(DateReg);
             bool date_flg = Form1.un_auth_date_flg;
-            string conf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
-            byte[] old = File.Exists(conf) ? File.ReadAllBytes(conf) : null;
-            try { action(); }
-            finally
+            using (Ui.KeepConf())
             {
-                Form1.un_auth_date_flg = date_flg;
-                Put(CountReg, count);
-                Put(DateReg, date);
-                if (old != null) File.WriteAllBytes(conf, old);
-                else if (File.Exists(conf)) File.Delete(conf);
+                try { action(); }
+                finally
+                {
+                    Form1.un_auth_date_flg = date_flg;
+                    Put(CountReg, count);
+                    Put(DateReg, date);
+                }
             }
         }
 
@@ -126,7 +112,7 @@ namespace DirectoryFileSearch.Tests
             {
                 try
                 {
-                    using (var form = Start())
+                    using (var form = Ui.Open())
                     {
                         Assert.Equal("", Search(form, "alpha", dir));
                         var first = Results(form).Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
@@ -165,9 +151,9 @@ namespace DirectoryFileSearch.Tests
             {
                 try
                 {
-                    using (var form = Start())
+                    using (var form = Ui.Open())
                     {
-                        Form2 f2 = Field<Form2>(form, "Form2Obj");
+                        Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                         f2.numericUpDown1.Value = 2;   // searches kept
                         f2.numericUpDown2.Value = 1;   // rows kept per search
                         f2.numericUpDown3.Value = 2;   // queries kept in the submenu
@@ -193,11 +179,11 @@ namespace DirectoryFileSearch.Tests
             {
                 try
                 {
-                    using (var form = Start())
+                    using (var form = Ui.Open())
                     {
                         Form1.un_auth_date_flg = false;
-                        var label = Field<Label>(form, "label4");
-                        var worker = Field<BackgroundWorker>(form, "backgroundWorker2");
+                        var label = Ui.Field<Label>(form, "label4");
+                        var worker = Ui.Field<BackgroundWorker>(form, "backgroundWorker2");
 
                         // the last allowed run searches and uses up the count
                         Put(CountReg, (Form1.un_auth_exec_max - 1).ToString());
@@ -233,11 +219,11 @@ namespace DirectoryFileSearch.Tests
             {
                 try
                 {
-                    using (var form = Start())
+                    using (var form = Ui.Open())
                     {
                         Form1.un_auth_date_flg = true;
                         Put(CountReg, "0");
-                        var label = Field<Label>(form, "label4");
+                        var label = Ui.Field<Label>(form, "label4");
                         string today = DateTime.Today.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
 
                         // the first use records today's date and searches

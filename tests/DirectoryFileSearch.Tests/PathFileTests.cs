@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using SelbeZa;
 using Xunit;
@@ -23,23 +22,6 @@ namespace DirectoryFileSearch.Tests
             return string.Join(S.ToString(), parts);
         }
 
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-        }
-
-        /// <summary>Runs a queued compress job of the main window and waits for its result box.</summary>
-        static List<string> RunCompJob(Form1 form, Func<bool> queue)
-        {
-            var boxes = new List<string>();
-            Ui.Dialogs(() =>
-            {
-                Assert.True(queue());
-                Ui.Until(() => boxes.Any(t => t.Contains("圧縮・解凍結果")) && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3").IsBusy);
-            }, t => { boxes.Add(t); return DialogResult.OK; });
-            return boxes;
-        }
-
         [Fact]
         public void ZipCompressThenExtractThroughTheMainWindowGivesTheFilesBack()
         {
@@ -54,19 +36,17 @@ namespace DirectoryFileSearch.Tests
                 string dest = Path.Combine(dir, "out");
                 Directory.CreateDirectory(dest);
 
-                using (var form = Ui.Start(new string[0]))
+                using (var form = Ui.Open())
                 {
-                    form.Show();
-                    Application.DoEvents();
                     string err = string.Empty;
-                    var boxes = RunCompJob(form, () => form.comp_proc(zip, new List<string> { "a.txt", "sub" }, src, false, ref err));
+                    var boxes = Ui.RunJob(form, () => form.comp_proc(zip, new List<string> { "a.txt", "sub" }, src, false, ref err));
                     Assert.True(File.Exists(zip), string.Join("\n", boxes) + err);
                     Assert.Contains("完了", boxes.First(t => t.Contains("圧縮・解凍結果")));
 
-                    boxes = RunCompJob(form, () => form.uncomp_proc(new List<string> { zip }, string.Empty, dest, false, ref err));
+                    boxes = Ui.RunJob(form, () => form.uncomp_proc(new List<string> { zip }, string.Empty, dest, false, ref err));
                     Assert.Contains("完了", boxes.First(t => t.Contains("圧縮・解凍結果")));
                     // 解凍先子ディレクトリ追加（設定画面の既定）なら圧縮ファイル名のフォルダに展開される
-                    string root = Field<Form2>(form, "Form2Obj").radioButton17.Checked ? Path.Combine(dest, "pack") : dest;
+                    string root = Ui.ExtractRoot(form, dest, zip);
                     Assert.Equal("あいう abc", File.ReadAllText(Path.Combine(root, "a.txt")));
                     Assert.Equal("bbb", File.ReadAllText(Path.Combine(root, "sub", "b.txt")));
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using SelbeZa;
 using Xunit;
@@ -16,17 +15,7 @@ namespace DirectoryFileSearch.Tests
     /// </summary>
     public class SearchTests
     {
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(obj);
-        }
-
-        static void Call(object obj, string name)
-        {
-            obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(obj, new object[] { null, EventArgs.Empty });
-        }
-
-        static Form2 Settings(Form1 form) { return Field<Form2>(form, "Form2Obj"); }
+        static Form2 Settings(Form1 form) { return Ui.Field<Form2>(form, "Form2Obj"); }
 
         static void Touch(string path, string text = "x")
         {
@@ -42,26 +31,16 @@ namespace DirectoryFileSearch.Tests
         static void WithForm(Action<Form1, string> test)
         {
             string dir = Ui.NewDir();
-            string[] files = new[] { "DirectoryFileSearch.conf", "DirectoryFileSearch.info" }.Select(f => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f)).ToArray();
-            byte[][] kept = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
-            try
+            using (Ui.KeepConf(fresh: true))
             {
-                foreach (string f in files) File.Delete(f);
-                using (var form = Ui.Start(new string[0]))
+                try
                 {
-                    form.Show();
-                    Application.DoEvents();
-                    test(form, dir);
+                    using (var form = Ui.Open())
+                    {
+                        test(form, dir);
+                    }
                 }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-                for (int i = 0; i < files.Length; i++)
-                {
-                    if (kept[i] != null) File.WriteAllBytes(files[i], kept[i]);
-                    else File.Delete(files[i]);
-                }
+                finally { Directory.Delete(dir, true); }
             }
         }
 
@@ -77,13 +56,13 @@ namespace DirectoryFileSearch.Tests
             var texts = Ui.Dialogs(() =>
             {
                 form.button1_Click(null, EventArgs.Empty);
-                Ui.Until(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker2").IsBusy && Field<Button>(form, "button1").Enabled);
+                Ui.Until(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker2").IsBusy && Ui.Field<Button>(form, "button1").Enabled);
             });
             if (dialogs != null) dialogs.AddRange(texts);
             return form.listView1.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
         }
 
-        static string Status(Form1 form) { return Field<Label>(form, "label4").Text; }
+        static string Status(Form1 form) { return Ui.Field<Label>(form, "label4").Text; }
 
         [Fact]
         public void FileAndFolderNamesHitInATypedFolderAndInAConfiguredFolder()
@@ -194,8 +173,8 @@ namespace DirectoryFileSearch.Tests
 
                 var built = Ui.Dialogs(() =>
                 {
-                    Call(form, "button3_Click");
-                    Ui.Until(() => !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy && File.Exists(info));
+                    Ui.Click(form, "button3_Click");
+                    Ui.Until(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy && File.Exists(info));
                 });
                 Assert.Empty(built);
 
@@ -255,16 +234,16 @@ namespace DirectoryFileSearch.Tests
                 Assert.True(file >= 0 && line >= 0);
 
                 form.listView1.Items[file].Selected = true;
-                Call(form, "HitFileNameCopyToolStripMenuItem_Click");
+                Ui.Click(form, "HitFileNameCopyToolStripMenuItem_Click");
                 Assert.Equal("alpha.txt", Clipboard.GetText());
-                Call(form, "HitDirNameCopyToolStripMenuItem_Click");
+                Ui.Click(form, "HitDirNameCopyToolStripMenuItem_Click");
                 Assert.Equal("sub", Clipboard.GetText());
 
                 form.listView1.Items[line].Selected = true;
-                Call(form, "HitCopyMenuItem_Click");
+                Ui.Click(form, "HitCopyMenuItem_Click");
                 Assert.Equal(rows[Math.Min(file, line)][1] + Environment.NewLine + rows[Math.Max(file, line)][1], Clipboard.GetText());
                 form.listView1.Items[file].Selected = false;
-                Call(form, "BikouStrCopyMenuItem_Click");
+                Ui.Click(form, "BikouStrCopyMenuItem_Click");
                 Assert.Equal(rows[line][4], Clipboard.GetText());
             });
         }
@@ -274,13 +253,13 @@ namespace DirectoryFileSearch.Tests
         {
             WithForm((form, dir) =>
             {
-                var empty = Ui.Dialogs(() => Call(form, "OutPutToolStripMenuItem_Click"));
+                var empty = Ui.Dialogs(() => Ui.Click(form, "OutPutToolStripMenuItem_Click"));
                 Assert.Contains(empty, t => t.Contains("出力できる結果がありません。"));
 
                 Touch(Path.Combine(dir, "alpha.txt"));
                 var rows = Search(form, "alpha", dir);
                 string output = Path.Combine(dir, "out.txt");
-                var texts = Ui.Dialogs(() => Call(form, "OutPutToolStripMenuItem_Click"), t => SaveAs(t, output));
+                var texts = Ui.Dialogs(() => Ui.Click(form, "OutPutToolStripMenuItem_Click"), t => SaveAs(t, output));
                 Assert.Contains(texts, t => t.StartsWith("保存先のファイルを選択してください"));
                 Assert.Equal(new[] { "[alpha]", string.Join(",", rows[0]) }, File.ReadAllLines(output));
             });
@@ -307,7 +286,7 @@ namespace DirectoryFileSearch.Tests
                 var rows = Search(form, "alpha", dir);
                 int i = rows.FindIndex(r => r[1].EndsWith("alpha.txt"));
                 form.listView1.Items[i].Selected = true;
-                var texts = Ui.Dialogs(() => Call(form, "HitDeleteMenuItem_Click"));
+                var texts = Ui.Dialogs(() => Ui.Click(form, "HitDeleteMenuItem_Click"));
                 Assert.Empty(texts);
                 Assert.False(File.Exists(target));
                 Assert.True(File.Exists(Path.Combine(dir, "alpha_keep.txt")));
@@ -325,8 +304,7 @@ namespace DirectoryFileSearch.Tests
                 Touch(Path.Combine(dir, "notes.txt"), "needle\n");
                 var set = Settings(form);
 
-                form.GetType().GetMethod("specific_search_select_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form, new object[] { Field<ToolStripMenuItem>(form, "sourceFileToolStripMenuItem"), EventArgs.Empty });
+                Ui.Call(form, "specific_search_select_Click", Ui.Field<ToolStripMenuItem>(form, "sourceFileToolStripMenuItem"), EventArgs.Empty);
                 Assert.True(set.checkBox1.Checked);
                 Assert.True(set.radioButton51.Checked);
                 var row = Assert.Single(Search(form, "needle", dir));
@@ -334,7 +312,7 @@ namespace DirectoryFileSearch.Tests
                 Assert.Equal("int needle = 1;", row[1]);
                 Assert.Contains("prog.cs<行番号：2>", row[4]);
 
-                Call(form, "speciticFileToolStripMenuItem_Click");
+                Ui.Click(form, "speciticFileToolStripMenuItem_Click");
                 Assert.True(set.Visible);
                 Assert.Equal(0, set.tabControl1.SelectedIndex);
                 set.Hide();
@@ -348,9 +326,9 @@ namespace DirectoryFileSearch.Tests
             {
                 form.checkBox4.Checked = true;
                 form.textBox1.Text = "-old (x  y) red  red";
-                Call(form, "searchStrChangeMenuItem_Click");
+                Ui.Click(form, "searchStrChangeMenuItem_Click");
                 Assert.Equal("red (x y) -old", form.textBox1.Text);
-                Call(form, "searchStrBackMenuItem_Click");
+                Ui.Click(form, "searchStrBackMenuItem_Click");
                 Assert.Equal("-old (x  y) red  red", form.textBox1.Text);
             });
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using SelbeZa;
@@ -20,30 +19,19 @@ namespace DirectoryFileSearch.Tests
     {
         readonly ITestOutputHelper output;
         readonly List<string> dirs = new List<string>();
+        readonly IDisposable conf = Ui.KeepConf(fresh: true);
 
         public SettingsTests(ITestOutputHelper output)
         {
             this.output = output;
-            DeleteConf();
         }
 
         public void Dispose()
         {
-            DeleteConf();
+            conf.Dispose();
             foreach (string dir in dirs)
             {
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            }
-        }
-
-        /// <summary>The settings file and the folder-info file the program keeps in its own folder.</summary>
-        static void DeleteConf()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            foreach (string name in new[] { "DirectoryFileSearch.conf", "DirectoryFileSearch.info" })
-            {
-                string path = Path.Combine(root, name);
-                if (File.Exists(path)) File.Delete(path);
             }
         }
 
@@ -54,24 +42,6 @@ namespace DirectoryFileSearch.Tests
             return dir;
         }
 
-        static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(obj);
-        }
-
-        static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(obj, args);
-        }
-
-        static Form1 Start()
-        {
-            var form = Ui.Start(new string[0]);
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
         /// <summary>Runs a search from the main window and returns its result rows (kind, path, remark).</summary>
         List<string[]> Search(Form1 form, string query)
         {
@@ -79,7 +49,7 @@ namespace DirectoryFileSearch.Tests
             {
                 form.textBox1.Text = query;
                 form.button1_Click(null, EventArgs.Empty);
-                Ui.Until(() => Field<Label>(form, "label4").Text.StartsWith("検索終了"));
+                Ui.Until(() => Ui.Field<Label>(form, "label4").Text.StartsWith("検索終了"));
             });
             Assert.Empty(texts);
             var rows = form.listView1.Items.Cast<ListViewItem>()
@@ -94,11 +64,11 @@ namespace DirectoryFileSearch.Tests
             string dir = NewDir();
             File.WriteAllText(Path.Combine(dir, "needle_a.txt"), "x");
             File.WriteAllText(Path.Combine(dir, "other.txt"), "y");
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                 form.textBox2.Text = dir;
-                Assert.Empty(Ui.Dialogs(() => Call(form, "button7_Click", null, EventArgs.Empty)));
+                Assert.Empty(Ui.Dialogs(() => Ui.Click(form, "button7_Click")));
                 Assert.Equal(new[] { dir }, f2.checkedListBox1.CheckedItems.Cast<object>().Select(o => o.ToString()));
                 // the main window's own folder box searches too when filled: leave only the listed folder
                 form.textBox2.Text = string.Empty;
@@ -113,12 +83,12 @@ namespace DirectoryFileSearch.Tests
         {
             string dir = NewDir();
             string missing = Path.Combine(dir, "missing");
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                 // from the main window: the message box names the folder
                 form.textBox2.Text = missing;
-                var texts = Ui.Dialogs(() => Call(form, "button7_Click", null, EventArgs.Empty));
+                var texts = Ui.Dialogs(() => Ui.Click(form, "button7_Click"));
                 Assert.Equal(new[] { "ディレクトリ指定追加エラー\nディレクトリ「" + missing + "」が存在しません。\n" }, texts);
 
                 string msg = string.Empty;
@@ -138,10 +108,10 @@ namespace DirectoryFileSearch.Tests
             Directory.CreateDirectory(sub);
             string file = Path.Combine(dir, "a.txt");
             File.WriteAllText(file, "a");
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
-                Call(form, "button2_Click", null, EventArgs.Empty);
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                Ui.Click(form, "button2_Click");
                 Assert.True(f2.Visible);
 
                 string msg = string.Empty;
@@ -155,7 +125,7 @@ namespace DirectoryFileSearch.Tests
                 f2.checkBox1.Checked = true;
                 f2.radioButton52.Checked = true;
                 f2.textBox8.Text = "#";
-                Call(f2, "button18_Click", null, EventArgs.Empty);
+                Ui.Click(f2, "button18_Click");
                 Application.DoEvents();
 
                 // each change is saved at once, so a new window reads all of them while this one is open
@@ -191,9 +161,9 @@ namespace DirectoryFileSearch.Tests
             File.WriteAllText(a, "日本語 alpha\nsecond line\n", Encoding.Unicode);
             File.WriteAllText(b, "beta line\nneedle here\n", Encoding.UTF8);
             string out_path = Path.Combine(dir, "all.txt");
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                 // the rows the page's add button makes: path, AUTO, size
                 foreach (string path in new[] { a, b })
                 {
@@ -201,17 +171,17 @@ namespace DirectoryFileSearch.Tests
                 }
                 f2.textBox14.Text = out_path;
                 f2.comboBox5.SelectedIndex = (int)common_encode.encode_index.utf8;
-                var texts = Ui.Dialogs(() => Call(f2, "button15_Click", null, EventArgs.Empty));
+                var texts = Ui.Dialogs(() => Ui.Click(f2, "button15_Click"));
                 Assert.Equal(new[] { "統合ファイル作成\n統合ファイル「" + out_path + "」を作成しました。" }, texts);
                 Assert.Equal(new[] { "日本語 alpha", "second line", "beta line", "needle here" }, File.ReadAllLines(out_path, Encoding.UTF8));
 
                 // an existing file is kept when the overwrite is cancelled
                 File.WriteAllText(out_path, "old");
-                texts = Ui.Dialogs(() => Call(f2, "button15_Click", null, EventArgs.Empty), t => DialogResult.Cancel);
+                texts = Ui.Dialogs(() => Ui.Click(f2, "button15_Click"), t => DialogResult.Cancel);
                 Assert.Equal(new[] { "統合ファイル作成確認\nファイル「" + out_path + "」は既に存在します。上書きしますか？" }, texts);
                 Assert.Equal("old", File.ReadAllText(out_path));
                 Assert.Equal(new[] { "統合ファイル作成\n統合ファイル「" + out_path + "」を作成しました。" },
-                    Ui.Dialogs(() => Call(f2, "button15_Click", null, EventArgs.Empty)).Skip(1));
+                    Ui.Dialogs(() => Ui.Click(f2, "button15_Click")).Skip(1));
 
                 // searched as a listed file: the hit is the 4th line, from the second file
                 string msg = string.Empty;
@@ -226,12 +196,12 @@ namespace DirectoryFileSearch.Tests
         [Fact]
         public void SettingsWindowOpensAtThePageTheModeAllows()
         {
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
                 Action<int, int> open = (tab, expected) =>
                 {
-                    Call(form, "setting_window_disp", tab);
+                    Ui.Call(form, "setting_window_disp", tab);
                     Application.DoEvents();
                     Assert.True(f2.Visible);
                     Assert.Equal(expected, f2.tabControl1.SelectedIndex);
@@ -242,7 +212,7 @@ namespace DirectoryFileSearch.Tests
                 open(5, 5);
                 open(-1, 0);
                 // compress mode: the last page among 4-5, else 4
-                typeof(Form1).GetField("compress_mode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
+                Ui.SetField(form, "compress_mode", true);
                 open(-1, 4);
                 open(5, 5);
                 open(-1, 5);
@@ -299,10 +269,10 @@ namespace DirectoryFileSearch.Tests
             Directory.CreateDirectory(src);
             File.WriteAllText(Path.Combine(src, "a.txt"), "aaa");
             string zip = Path.Combine(dir, "pack.zip");
-            using (Form1 form = Start())
+            using (Form1 form = Ui.Open())
             {
-                Form2 f2 = Field<Form2>(form, "Form2Obj");
-                var worker = Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3");
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                var worker = Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3");
                 // compress: the files dialog, then the archive's name, then the job's result
                 var texts = new List<string>();
                 FileDialogs(texts, () =>
@@ -324,7 +294,7 @@ namespace DirectoryFileSearch.Tests
                     Ui.Until(() => texts.Any() && !worker.IsBusy);
                 }, zip);
                 Assert.True(texts.Single().StartsWith("圧縮・解凍結果\n完了"), texts.Single());
-                string root = f2.radioButton17.Checked ? Path.Combine(dir, "pack") : dir;
+                string root = Ui.ExtractRoot(form, dir, zip);
                 Assert.Equal("aaa", File.ReadAllText(Path.Combine(root, "a.txt")));
             }
         }

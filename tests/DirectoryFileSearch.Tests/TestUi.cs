@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -28,6 +29,15 @@ namespace DirectoryFileSearch.Tests
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             return new Form1(args);
+        }
+
+        /// <summary>Start, then shows the window and lets it draw, as most tests need it.</summary>
+        public static Form1 Open(params string[] args)
+        {
+            Form1 form = Start(args);
+            form.Show();
+            Application.DoEvents();
+            return form;
         }
 
         /// <summary>
@@ -85,6 +95,118 @@ namespace DirectoryFileSearch.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        /// <summary>Reads a (private) field of the object.</summary>
+        public static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, Members).GetValue(obj);
+        }
+
+        public static void SetField(object obj, string name, object value)
+        {
+            obj.GetType().GetField(name, Members).SetValue(obj, value);
+        }
+
+        /// <summary>
+        /// Calls a (private) method of the object: the one of that name whose parameters take the
+        /// arguments; optional parameters left off keep their defaults. A ref parameter gets the value.
+        /// </summary>
+        public static object Call(object obj, string name, params object[] args)
+        {
+            MethodInfo m = obj.GetType().GetMethods(Members).Single(x => x.Name == name && Takes(x.GetParameters(), args));
+            var all = args.Concat(Enumerable.Repeat(Type.Missing, m.GetParameters().Length - args.Length)).ToArray();
+            return m.Invoke(obj, BindingFlags.OptionalParamBinding, null, all, null);
+        }
+
+        static bool Takes(ParameterInfo[] ps, object[] args)
+        {
+            if (args.Length > ps.Length || ps.Skip(args.Length).Any(p => !p.IsOptional)) return false;
+            return args.Zip(ps, (a, p) =>
+            {
+                Type t = p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType;
+                return a == null ? !t.IsValueType : t.IsInstanceOfType(a);
+            }).All(ok => ok);
+        }
+
+        /// <summary>Calls an event handler of the object as a click would (no sender, empty arguments).</summary>
+        public static void Click(object obj, string handler)
+        {
+            Call(obj, handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs what queues a compress job of the main window (it must queue it), answers every dialog
+        /// (OK unless <paramref name="answer"/> says otherwise) and waits for the job's result box and
+        /// the end of the job. Returns the texts of all dialogs shown.
+        /// </summary>
+        public static List<string> RunJob(Form1 form, Func<bool> queue, Func<string, DialogResult> answer = null)
+        {
+            var texts = new List<string>();
+            Dialogs(() =>
+            {
+                Assert.True(queue());
+                WaitJob(form, () => texts.Any(t => t.StartsWith("圧縮・解凍結果")));
+            }, t => { texts.Add(t); return answer == null ? DialogResult.OK : answer(t); });
+            return texts;
+        }
+
+        /// <summary>Pumps until done holds and the compress queue of the main window has finished its job.</summary>
+        public static void WaitJob(Form1 form, Func<bool> done)
+        {
+            var worker = Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker3");
+            Until(() => done() && !worker.IsBusy && Field<object>(form, "comp_res") == null);
+        }
+
+        /// <summary>Where an extraction into dest puts the archive's entries (設定画面の解凍先子ディレクトリ追加).</summary>
+        public static string ExtractRoot(Form1 form, string dest, string archive)
+        {
+            return Field<Form2>(form, "Form2Obj").radioButton17.Checked ? Path.Combine(dest, Path.GetFileNameWithoutExtension(archive)) : dest;
+        }
+
+        /// <summary>A zip holding the given entries (name, text) in that order.</summary>
+        public static string MakeZip(string zip, params (string name, string text)[] entries)
+        {
+            using (ZipArchive arc = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                foreach (var e in entries)
+                {
+                    using (var w = new StreamWriter(arc.CreateEntry(e.name).Open()))
+                    {
+                        w.Write(e.text);
+                    }
+                }
+            }
+            return zip;
+        }
+
+        /// <summary>
+        /// Keeps the settings file and the folder-info file of the program folder: disposing puts them
+        /// back as they were. With <paramref name="fresh"/> they are removed first, so the program
+        /// starts from its defaults.
+        /// </summary>
+        public static IDisposable KeepConf(bool fresh = false)
+        {
+            string[] files = new[] { "DirectoryFileSearch.conf", "DirectoryFileSearch.info" }.Select(f => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f)).ToArray();
+            byte[][] kept = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+            if (fresh) foreach (string f in files) File.Delete(f);
+            return new Undo(() =>
+            {
+                for (int i = 0; i < files.Length; i++)
+                {
+                    if (kept[i] != null) File.WriteAllBytes(files[i], kept[i]);
+                    else File.Delete(files[i]);
+                }
+            });
+        }
+
+        sealed class Undo : IDisposable
+        {
+            readonly Action undo;
+            public Undo(Action undo) { this.undo = undo; }
+            public void Dispose() { undo(); }
         }
 
         /// <summary>A new empty folder under the system temp folder.</summary>
