@@ -101,6 +101,7 @@ namespace DirectoryFileSearch
 
 			#region データ
 			public string find_str = string.Empty;
+			public DateTime start_time;		//検索開始日時
 			public System.Collections.Generic.List<string> find_divide_str = new System.Collections.Generic.List<string>();
 			public System.Collections.Generic.List<System.Collections.Generic.List<string>> or_find_divide_str = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
 			public System.Collections.Generic.List<string> out_find_divide_str = new System.Collections.Generic.List<string>();

@@ -306,6 +306,7 @@ namespace DirectoryFileSearch
             para.easy_only = recursive_only;
 
             para.find_str = find;
+            para.start_time = DateTime.Now;
             // 分割結果はクリアしないため、ここでクリア
             para.find_divide_str.Clear();
             para.or_find_divide_str.Clear();

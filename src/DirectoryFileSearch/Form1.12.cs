@@ -92,7 +92,7 @@ namespace DirectoryFileSearch
                     }
                     items.Add(item);
                 }
-                Form3Obj.listBox1.Items.Add(new Form3.History_Data(para.find_str, find_disp_str_make(para), items));
+                Form3Obj.listBox1.Items.Add(new Form3.History_Data(para.find_str, find_disp_str_make(para), para.start_time, items));
                 // The newest entry is last; button4 selects it.
                 while (Form3Obj.listBox1.Items.Count > 0 && Form3Obj.listBox1.Items.Count > (int)Form2Obj.numericUpDown1.Value)
                 {

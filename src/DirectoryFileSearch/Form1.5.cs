@@ -663,18 +663,23 @@ namespace DirectoryFileSearch
                             case def.disp_kind.easysrc_file:
                             case def.disp_kind.under_nomal:
                             case def.disp_kind.under_easy:
+                            case def.disp_kind.filesrc_easy:
+                                if (!string.IsNullOrEmpty(path))
+                                {
+                                    item_list.Add(common_path.path_clean(path));
+                                }
+                                break;
                             case def.disp_kind.dirsrc_arc_file:
                             case def.disp_kind.easysrc_arc_file:
                             case def.disp_kind.specsrc_nomal_arc:
                             case def.disp_kind.specsrc_easy_arc:
-                            case def.disp_kind.filesrc_easy:
                             case def.disp_kind.filesrc_easy_arc:
                             case def.disp_kind.dirsrc_arc_dir:
                             case def.disp_kind.easysrc_arc_dir:
                             case def.disp_kind.under_arc_nomal:
                             case def.disp_kind.under_arc_easy:
-                                // Like biko_uncomp, this takes the path parsed from the note
-                                // column rather than column 1.
+                                // A member inside an archive takes the archive path parsed from
+                                // the note column, like biko_uncomp.
                                 if (!string.IsNullOrEmpty(biko.path))
                                 {
                                     item_list.Add(biko.path);

@@ -21,11 +21,11 @@ namespace DirectoryFileSearch
             public DateTime time;                   //検索日時
             public List<ListViewItem> items;        //検索結果
 
-            public History_Data(string find_str, string disp_str, List<ListViewItem> items)
+            public History_Data(string find_str, string disp_str, DateTime time, List<ListViewItem> items)
             {
                 this.find_str = find_str;
                 this.disp_str = disp_str;
-                this.time = DateTime.Now;
+                this.time = time;
                 this.items = items;
             }
 

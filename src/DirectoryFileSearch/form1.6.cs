@@ -995,7 +995,7 @@ namespace DirectoryFileSearch {
                     }
                 }
             }
-            compress_mode_start(path);
+            compress_mode_start(SelbeZa.common_path.path_clean(path));
         }
         #region 表示ボタン制御（通常／圧縮モード）
         public void button_disp_change(bool flg) {

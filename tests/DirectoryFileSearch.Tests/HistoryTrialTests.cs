@@ -114,15 +114,19 @@ namespace DirectoryFileSearch.Tests
                 {
                     using (var form = Ui.Open())
                     {
+                        DateTime before = DateTime.Now;
                         Assert.Equal("", Search(form, "alpha", dir));
+                        DateTime after = DateTime.Now;
                         var first = Results(form).Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
                         Assert.Contains(first, p => p.EndsWith("alpha1.txt"));
+                        System.Threading.Thread.Sleep(100);
                         Assert.Equal("", Search(form, "beta", dir));
 
-                        // the history window holds the first search with its rows
+                        // the history window holds the first search with its rows, at the time it ran
                         var history = form.Form3Obj.listBox1.Items.Cast<Form3.History_Data>().ToList();
                         Assert.Single(history);
                         Assert.Equal("alpha", history[0].find_str);
+                        Assert.InRange(history[0].time, before, after);
                         Assert.Equal(first, history[0].items.Select(i => i.SubItems[1].Text));
                         form.Form3Obj.listBox1.SelectedIndex = 0;
                         Assert.Equal(first.Count, form.Form3Obj.listView1.Items.Count);
@@ -137,6 +141,38 @@ namespace DirectoryFileSearch.Tests
                         Assert.Equal("", Search(form, "beta", dir));
                         Assert.Equal(new[] { "alpha", "beta" }, Submenu(form).Cast<ToolStripItem>().Select(i => i.Text));
                         Assert.Equal(3, form.Form3Obj.listBox1.Items.Count);
+                    }
+                }
+                finally { Directory.Delete(dir, true); }
+            });
+        }
+
+        [Fact]
+        public void AZipHitExtractsHereAndASubfolderHitOpensItsFolderInCompressMode()
+        {
+            string dir = Files();
+            Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("inner.txt", "packed"));
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            File.WriteAllText(Path.Combine(dir, "sub", "code.c"), "code");
+            Keep(() =>
+            {
+                try
+                {
+                    using (var form = Ui.Open())
+                    {
+                        // ヒットファイル → ここで解凍 on the zip found by name (its note column is empty)
+                        Assert.Equal("", Search(form, "pack", dir));
+                        Results(form).Items[0].Selected = true;
+                        var texts = Ui.RunJob(form, () => { Ui.Click(form, "HitUnCompThisToolStripMenuItem_Click"); return true; });
+                        Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
+                        Assert.Equal("packed", File.ReadAllText(Path.Combine(Ui.ExtractRoot(form, dir, "pack.zip"), "inner.txt")));
+
+                        // 圧縮・解凍モードで表示 on a hit in a subfolder (path ".../dir//sub/code.c") opens that folder
+                        Assert.Equal("", Search(form, "code", dir));
+                        Results(form).Items[0].Selected = true;
+                        Ui.Click(form, "CompModeToolStripMenuItem_Click");
+                        var tree = Ui.Field<TreeView>(form, "treeView1");
+                        Ui.Until(() => tree.SelectedNode != null && TreeNodeExt.GetFullPath(tree.SelectedNode) == Path.Combine(dir, "sub"), 20000);
                     }
                 }
                 finally { Directory.Delete(dir, true); }
