@@ -20,7 +20,7 @@ namespace DirectoryFileSearch
     /// ・COMPRESS_SETTINGはcommon_compress.get_setting_all()の1行ごとにキーを繰り返す（'='無し）。
     /// ・SPECIFICATION_FILEは指定ファイル内検索の種別（Search_Data.SpecificSearchKindの名前、無効はnon）。
     /// ・エンコードのキーはencode_str_listの文字列。
-    /// キーの無い設定は保存しない。
+    /// キーの無い設定はコントロール名のキー「$コントロール名$=」で保存する（conf_flags、conf_texts）。
     /// </remarks>
     public partial class Form2 : Form
     {
@@ -51,6 +51,14 @@ namespace DirectoryFileSearch
         /// 読み込んだ圧縮・解凍の設定
         /// </summary>
         private List<string> comp_setting_list = new List<string>();
+        /// <summary>
+        /// チェックボックス・ラジオボタンとtrueの行（checkBox1～checkBox9はConfStringのフラグ、その他は「$コントロール名$=true」、falseは「=false」）
+        /// </summary>
+        private Dictionary<ButtonBase, string> conf_flags = new Dictionary<ButtonBase, string>();
+        /// <summary>
+        /// キーの無いテキストボックス（「$コントロール名$=値」）・リストボックス（空の値の行の後に1項目1行）
+        /// </summary>
+        private Control[] conf_texts;
 
         public Form2(Form1 form1)
         {
@@ -68,6 +76,11 @@ namespace DirectoryFileSearch
             common_encode.set_encode_str_for_comboBox(comboBox8, common_encode.encode_str_list.Length - 1);
 
             textBox9.Text = common.hankaku_change_setting;
+
+            // チェックボックス・ラジオボタンは全て変更時に保存する（圧縮・解凍の設定領域は後から作られるため含まない）
+            conf_flags_add(this, new string[] { ConfString.CHECK1_TRUE, ConfString.CHECK2_TRUE, ConfString.CHECK3_TRUE, ConfString.CHECK4_TRUE,
+                ConfString.CHECK5_TRUE, ConfString.CHECK6_TRUE, ConfString.CHECK7_TRUE, ConfString.CHECK8_TRUE, ConfString.CHECK9_TRUE });
+            conf_texts = new Control[] { textBox4, textBox5, textBox10, textBox12, textBox13, textBox18, textBox19, textBox20, textBox23, listBox1, listBox3, listBox4 };
 
             conf_load();
         }
@@ -90,6 +103,31 @@ namespace DirectoryFileSearch
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// 配下のチェックボックス・ラジオボタンをconf_flagsに登録し、変更時に保存する
+        /// </summary>
+        private void conf_flags_add(Control parent, string[] check_keys)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                int no;
+                if (c is CheckBox)
+                {
+                    ((CheckBox)c).CheckedChanged += setting_changed;
+                }
+                else if (c is RadioButton)
+                {
+                    ((RadioButton)c).CheckedChanged += setting_changed;
+                }
+                else
+                {
+                    conf_flags_add(c, check_keys);
+                    continue;
+                }
+                conf_flags.Add((ButtonBase)c, (int.TryParse(c.Name.Replace("checkBox", string.Empty), out no) && no <= check_keys.Length) ? check_keys[no - 1] : "$" + c.Name + "$=true");
+            }
         }
 
         /// <summary>
@@ -242,6 +280,47 @@ namespace DirectoryFileSearch
                     {
                         listView4.Items.Add(conf_list_item(value, true));
                     }
+                    else if (conf_get(line, "$comboBox3$=", out value))
+                    {
+                        comboBox3.SelectedIndex = common_encode.get_encode_index(value);
+                    }
+                    else
+                    {
+                        // コントロール名のキー
+                        foreach (KeyValuePair<ButtonBase, string> flag in conf_flags)
+                        {
+                            if (conf_get(line, flag.Value.Replace("=true", "="), out value))
+                            {
+                                if (flag.Key is CheckBox)
+                                {
+                                    ((CheckBox)flag.Key).Checked = (line == flag.Value);
+                                }
+                                else
+                                {
+                                    ((RadioButton)flag.Key).Checked = (line == flag.Value);
+                                }
+                            }
+                        }
+                        foreach (Control c in conf_texts)
+                        {
+                            if (conf_get(line, "$" + c.Name + "$=", out value))
+                            {
+                                ListBox list = c as ListBox;
+                                if (list == null)
+                                {
+                                    c.Text = value;
+                                }
+                                else if (value == string.Empty)
+                                {
+                                    list.Items.Clear();
+                                }
+                                else
+                                {
+                                    list.Items.Add(value);
+                                }
+                            }
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -315,6 +394,25 @@ namespace DirectoryFileSearch
             foreach (ListViewItem item in listView4.Items)
             {
                 lines.Add(ConfString.ADD_FILE_LIST + item.Text + def.encode_set_str + item.SubItems[1].Text);
+            }
+            lines.Add("$comboBox3$=" + comboBox3.Text);
+            foreach (KeyValuePair<ButtonBase, string> flag in conf_flags)
+            {
+                CheckBox check = flag.Key as CheckBox;
+                lines.Add(((check != null) ? check.Checked : ((RadioButton)flag.Key).Checked) ? flag.Value : flag.Value.Replace("=true", "=false"));
+            }
+            foreach (Control c in conf_texts)
+            {
+                // リストボックスは空の値の行（読込時に既定の項目を消す）の後に1項目1行
+                ListBox list = c as ListBox;
+                lines.Add("$" + c.Name + "$=" + ((list == null) ? c.Text : string.Empty));
+                if (list != null)
+                {
+                    foreach (string str in list.Items)
+                    {
+                        lines.Add("$" + c.Name + "$=" + str);
+                    }
+                }
             }
 
             try
@@ -959,14 +1057,48 @@ namespace DirectoryFileSearch
             }
         }
 
+        // 圧縮形式・解凍先・パスワードの使用はメインウインドウにも反映する（読込中はForm1がメインウインドウに反映する）
+        private void comboBox7_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (!load_flg)
+            {
+                form1.comboBox1.SelectedItem = comboBox7.SelectedItem;
+            }
+            change_flg_proc(true, false);
+        }
+
+        private void radioButton17_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!load_flg)
+            {
+                form1.radioButton4.Checked = radioButton17.Checked;
+            }
+        }
+
+        private void radioButton18_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!load_flg)
+            {
+                form1.radioButton5.Checked = radioButton18.Checked;
+            }
+        }
+
         private void checkBox18_CheckedChanged(object sender, EventArgs e)
         {
             common_compress.comp_password_flg = checkBox18.Checked;
+            if (!load_flg)
+            {
+                form1.checkBox11.Checked = checkBox18.Checked;
+            }
         }
 
         private void checkBox19_CheckedChanged(object sender, EventArgs e)
         {
             common_compress.uncomp_password_flg = checkBox19.Checked;
+            if (!load_flg)
+            {
+                form1.checkBox10.Checked = checkBox19.Checked;
+            }
         }
 
         //初回表示フォルダ参照ボタン

@@ -380,10 +380,10 @@ namespace DirectoryFileSearch {
                                             }
                                         }
                                         else if (SelbeZa.common_compress.file_exists(files, target_normal)) {
-                                            SelbeZa.common_path.add_path_list(target, false, del_item.target_list, true, true);
+                                            SelbeZa.common_path.add_path_list(SelbeZa.common_path.common_dir_delete(target_normal, del_item.arc_base), false, del_item.target_list, true, true);
                                         }
                                         else if (SelbeZa.common_compress.dir_exists(files, target_normal)) {
-                                            SelbeZa.common_path.add_path_list(target, true, del_item.target_list, true, true);
+                                            SelbeZa.common_path.add_path_list(SelbeZa.common_path.common_dir_delete(target_normal, del_item.arc_base), true, del_item.target_list, true, true);
                                         }
                                         else {
                                             del_name += target + "\n";

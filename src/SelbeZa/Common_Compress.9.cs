@@ -1178,25 +1178,26 @@ namespace SelbeZa
 
                 label_dll = new Label() { Text = "DLL名", AutoSize = true, Location = new Point(8, 22) };
                 textBox_dll = new TextBox() { Location = new Point(96, 19), Size = new Size(130, 19) };
-                label_func = new Label() { Text = "ファンクション", AutoSize = true, Location = new Point(236, 22) };
-                textBox_func = new TextBox() { Location = new Point(324, 19), Size = new Size(110, 19) };
-                label_dll_path = new Label() { Text = "DLLパス", AutoSize = true, Location = new Point(8, 49) };
-                textBox_dll_path = new TextBox() { Location = new Point(96, 46), Size = new Size(button_x - 104, 19), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-                label_ext = new Label() { Text = "拡張子", AutoSize = true, Location = new Point(8, 76) };
-                textBox_ext = new TextBox() { Location = new Point(96, 73), Size = new Size(70, 19) };
-                checkBox_priority = new CheckBox() { Text = "優先", AutoSize = true, Location = new Point(180, 74) };
-                checkBox_uncomp_onry = new CheckBox() { Text = "解凍のみ", AutoSize = true, Location = new Point(250, 74) };
-                label_div_str = new Label() { Text = "分割ファイル名", AutoSize = true, Location = new Point(8, 103) };
-                textBox_div_str = new TextBox() { Location = new Point(96, 100), Size = new Size(130, 19) };
-                label_para = new Label() { Text = "パラメータ", AutoSize = true, Location = new Point(8, 130) };
+                // 入力欄はボタンの列（button_x）より左に1項目1行で並べる
+                label_func = new Label() { Text = "ファンクション", AutoSize = true, Location = new Point(8, 49) };
+                textBox_func = new TextBox() { Location = new Point(96, 46), Size = new Size(130, 19) };
+                label_dll_path = new Label() { Text = "DLLパス", AutoSize = true, Location = new Point(8, 76) };
+                textBox_dll_path = new TextBox() { Location = new Point(96, 73), Size = new Size(button_x - 104, 19), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+                label_ext = new Label() { Text = "拡張子", AutoSize = true, Location = new Point(8, 103) };
+                textBox_ext = new TextBox() { Location = new Point(96, 100), Size = new Size(70, 19) };
+                checkBox_priority = new CheckBox() { Text = "優先", AutoSize = true, Location = new Point(96, 128) };
+                checkBox_uncomp_onry = new CheckBox() { Text = "解凍のみ", AutoSize = true, Location = new Point(166, 128) };
+                label_div_str = new Label() { Text = "分割ファイル名", AutoSize = true, Location = new Point(8, 157) };
+                textBox_div_str = new TextBox() { Location = new Point(96, 154), Size = new Size(130, 19) };
+                label_para = new Label() { Text = "パラメータ", AutoSize = true, Location = new Point(8, 184) };
                 textBox_para = new TextBox()
                 {
                     Multiline = true,
                     AcceptsReturn = true,
                     WordWrap = false,
                     ScrollBars = ScrollBars.Both,
-                    Location = new Point(96, 127),
-                    Size = new Size(button_x - 104, Math.Max(height - 135, 60)),
+                    Location = new Point(96, 181),
+                    Size = new Size(button_x - 104, Math.Max(height - 189, 60)),
                     Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
                 };
 
@@ -1207,6 +1208,9 @@ namespace SelbeZa
                 reflesh_button = new Button() { Text = "再確認", Location = new Point(button_x, 125), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
                 association_button = new Button() { Text = "関連付け", Location = new Point(button_x, 152), Size = new Size(80, 25), Anchor = AnchorStyles.Top | AnchorStyles.Right };
 
+                add_button.Click += new EventHandler(Add_Button_Click);
+                reference_button.Click += new EventHandler(Reference_Button_Click);
+                del_button.Click += new EventHandler(Del_Button_Click);
                 sample_button.Click += new EventHandler(Sample_Button_Click);
                 association_button.Click += new EventHandler(Association_Button_Click);
                 reflesh_button.Click += (sender, e) => Reflesh();
@@ -1239,6 +1243,56 @@ namespace SelbeZa
                 {
                     setting_area.Controls.Add(groupbox_setting);
                 }
+            }
+
+            /// <summary>
+            /// 入力欄に表示中の拡張子情報データ（DLL名と拡張子が一致するもの、無ければnull）
+            /// </summary>
+            private Ext_Data get_disp_ext_data()
+            {
+                string extension = "." + textBox_ext.Text.TrimStart('.');
+                return ext_items.Find(x => x.extension.ToLower() == extension.ToLower() && get_dll_item(x.dll_kind).dll_file_name.ToLower() == textBox_dll.Text.ToLower());
+            }
+
+            //追加・更新ボタン（実行有効フラグは表示中の拡張子のまま、新規は有効）
+            private void Add_Button_Click(object sender, EventArgs e)
+            {
+                Ext_Data ex_data = get_disp_ext_data();
+                if (!add_extension_dll_data(textBox_dll.Text, textBox_func.Text, textBox_dll_path.Text,
+                    (textBox_para.Text != string.Empty) ? new List<string>(textBox_para.Lines) : null, textBox_ext.Text,
+                    (ex_data == null) || ex_data.exec_flg, checkBox_priority.Checked, checkBox_uncomp_onry.Checked,
+                    (textBox_div_str.Text != string.Empty) ? textBox_div_str.Text : null, false))
+                {
+                    MessageBox.Show(err_msg, "DLL・拡張子情報追加エラー", MessageBoxButtons.OK);
+                }
+            }
+
+            //参照ボタン（DLLファイルを選択し、DLL名とDLLパスに設定）
+            private void Reference_Button_Click(object sender, EventArgs e)
+            {
+                if (common_dialog.file_reference(textBox_dll_path, string.Empty, textBox_dll.Text, "DLLファイル (*.dll)|*.dll|すべてのファイル (*.*)|*.*", 1, true))
+                {
+                    textBox_dll.Text = Path.GetFileName(textBox_dll_path.Text);
+                }
+            }
+
+            //削除ボタン（表示中の拡張子情報を削除、先頭3件の固定機能は削除しない）
+            private void Del_Button_Click(object sender, EventArgs e)
+            {
+                Ext_Data ex_data = get_disp_ext_data();
+                if (ext_items.IndexOf(ex_data) < 3)
+                {
+                    MessageBox.Show("DLL「" + textBox_dll.Text + "」の拡張子「" + textBox_ext.Text + "」は、固定機能か登録されていないため、削除できません。", "DLL・拡張子情報削除エラー", MessageBoxButtons.OK);
+                    return;
+                }
+                ex_data.checkBox.Dispose();
+                ex_data.dll_label.Dispose();
+                ext_items.Remove(ex_data);
+
+                //チェックボックスを並べ直し、圧縮形式を作り直してから変更を伝える
+                disp_all_CheckBox();
+                comp_ext_area_update(null);
+                if (change_callback != null) change_callback(true);
             }
             #endregion
 

@@ -298,5 +298,146 @@ namespace DirectoryFileSearch.Tests
                 Assert.Equal("aaa", File.ReadAllText(Path.Combine(root, "a.txt")));
             }
         }
+
+        string ConfPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.conf");
+
+        [Fact]
+        public void CheckBoxesRadioButtonsTextsAndListsOfTheWindowAreSavedAsTheyChange()
+        {
+            using (Form1 form = Ui.Open())
+            {
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                f2.checkBox9.Checked = true;
+                f2.checkBox28.Checked = false;
+                f2.radioButton6.Checked = true;
+                f2.radioButton13.Checked = true;
+                f2.textBox12.Text = "[";
+                f2.textBox5.Text = "editor.exe";
+                f2.comboBox3.SelectedIndex = 8;
+                f2.textBox6.Text = "node_modules";
+                Ui.Click(f2, "button7_Click");
+                f2.listBox1.SelectedItem = ".js";
+                Ui.Click(f2, "button21_Click");
+
+                // checkBox1-9 take ConfString's flag keys, the rest a key named after the control
+                Assert.Contains(ConfString.CHECK9_TRUE, File.ReadAllLines(ConfPath));
+                using (var f = new Form2(form))
+                {
+                    Assert.True(f.checkBox9.Checked);
+                    Assert.False(f.checkBox28.Checked);
+                    Assert.True(f.radioButton6.Checked);
+                    Assert.False(f.radioButton5.Checked);
+                    Assert.True(f.radioButton13.Checked);
+                    Assert.Equal("[", f.textBox12.Text);
+                    Assert.Equal("editor.exe", f.textBox5.Text);
+                    Assert.Equal(8, f.comboBox3.SelectedIndex);
+                    Assert.Equal(new[] { "node_modules" }, f.listBox3.Items.Cast<object>());
+                    Assert.Equal(new[] { ".txt", ".c", ".h", ".cs", ".cpp", ".java" }, f.listBox1.Items.Cast<object>());
+                }
+            }
+        }
+
+        [Fact]
+        public void CompressSettingsChangedInTheWindowAreSavedAndShownOnTheMainWindow()
+        {
+            using (Form1 form = Ui.Open())
+            {
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                try
+                {
+                    Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked = true;
+                    f2.comboBox7.SelectedItem = ".cab";
+                    Assert.Equal(".cab", form.comboBox1.SelectedItem);
+                    // the chosen format is saved by this change alone
+                    Assert.Contains(File.ReadAllLines(ConfPath), l => l.StartsWith(ConfString.COMPRESS_SETTING) && l.Split('\t')[3] == ".cab" && l.Split('\t')[7] == "True");
+
+                    f2.radioButton18.Checked = true;
+                    Assert.True(form.radioButton5.Checked);
+                    Assert.False(form.radioButton4.Checked);
+                    f2.checkBox18.Checked = true;
+                    f2.checkBox19.Checked = true;
+                    Assert.True(form.checkBox11.Checked);
+                    Assert.True(form.checkBox10.Checked);
+                }
+                finally
+                {
+                    // the password use is shared by every window of the process
+                    f2.checkBox18.Checked = false;
+                    f2.checkBox19.Checked = false;
+                }
+            }
+        }
+
+        [Fact]
+        public void DllPanelAddsChoosesAndDeletesAnEntry()
+        {
+            string dir = NewDir();
+            string dll = Path.Combine(dir, "foo32.dll");
+            File.WriteAllText(dll, string.Empty);
+            using (Form1 form = Ui.Open())
+            {
+                Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                object comp_data = typeof(common_compress).GetField("comp_data", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                Func<string, TextBox> box = name => Ui.Field<TextBox>(comp_data, name);
+                Action<string> click = text => Ui.Call(Ui.All(f2.panel2).OfType<Button>().Single(b => b.Text == text), "OnClick", EventArgs.Empty);
+                Func<string[]> exts = () => Ui.All(f2.panel1).OfType<CheckBox>().Select(c => c.Text).ToArray();
+
+                // 参照 puts the chosen DLL into the DLL name and path
+                var texts = new List<string>();
+                FileDialogs(texts, () => click("参照"), dll);
+                Assert.Equal("foo32.dll", box("textBox_dll").Text);
+                Assert.Equal(dll, box("textBox_dll_path").Text);
+
+                box("textBox_func").Text = "Foo";
+                box("textBox_ext").Text = ".foo";
+                texts = Ui.Dialogs(() => click("追加・更新"));
+                Assert.Contains("DLL「foo32.dll」情報に拡張子「.foo」情報を追加しました。", texts.Last());
+                Assert.Equal(new[] { ".zip", ".cab", ".rar", ".foo" }, exts());
+                Assert.Contains(File.ReadAllLines(ConfPath), l => l.StartsWith(ConfString.COMPRESS_SETTING + "foo32.dll\tFoo\t" + dll + "\t.foo\t"));
+
+                // a refused entry shows why
+                box("textBox_ext").Text = "a.b";
+                texts = Ui.Dialogs(() => click("追加・更新"));
+                Assert.Equal(new[] { "DLL・拡張子情報追加エラー\n拡張子の「.」の位置が不適切です。\n拡張子：a.b" }, texts);
+
+                box("textBox_ext").Text = ".foo";
+                Assert.Empty(Ui.Dialogs(() => click("削除")));
+                Assert.Equal(new[] { ".zip", ".cab", ".rar" }, exts());
+                Assert.DoesNotContain(File.ReadAllLines(ConfPath), l => l.Contains("foo32.dll"));
+
+                // the built-in entries stay
+                box("textBox_dll").Text = "固定機能：Zip";
+                box("textBox_ext").Text = ".zip";
+                Assert.Single(Ui.Dialogs(() => click("削除")));
+                Assert.Equal(new[] { ".zip", ".cab", ".rar" }, exts());
+            }
+        }
+
+        [Fact]
+        public void CommandLineExtractsEachTargetGivenAsAFullArchivePath()
+        {
+            string dir = NewDir();
+            string zip = Ui.MakeZip(Path.Combine(dir, "a.zip"), ("x1.txt", "one"), ("sub/y.txt", "why"), ("x2.txt", "two"));
+            Form1 f = null;
+            try
+            {
+                var texts = new List<string>();
+                Ui.Dialogs(() =>
+                {
+                    f = Ui.Start(new[] { "-xs", Path.Combine(zip, "x1.txt"), Path.Combine(zip, "sub", "y.txt") });
+                    f.Show();
+                    Ui.WaitJob(f, () => texts.Any(t => t.StartsWith("圧縮・解凍結果")));
+                }, t => { texts.Add(t); return DialogResult.OK; });
+                Assert.Contains("【成功】", texts.Last());
+                string root = Ui.ExtractRoot(f, dir, zip);
+                Assert.Equal("one", File.ReadAllText(Path.Combine(root, "x1.txt")));
+                Assert.Equal("why", File.ReadAllText(Path.Combine(root, "sub", "y.txt")));
+                Assert.False(File.Exists(Path.Combine(root, "x2.txt")));
+            }
+            finally
+            {
+                Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
+            }
+        }
     }
 }
