@@ -767,7 +767,7 @@ namespace DirectoryFileSearch
                                 }
                                 if (item_add == false)
                                 {
-                                    foreach (ListViewItem item in listView2.Items)
+                                    foreach (ListViewItem item in listView2.Items.Cast<ListViewItem>().ToList())
                                     {
                                         bool find = false;
                                         foreach (SelbeZa.common_compress.File_Data f_name in file_l)
@@ -840,7 +840,7 @@ namespace DirectoryFileSearch
 
                                 if (item_add == false)
                                 {
-                                    foreach (ListViewItem item in listView2.Items)
+                                    foreach (ListViewItem item in listView2.Items.Cast<ListViewItem>().ToList())
                                     {
                                         bool find = false;
                                         foreach (SelbeZa.common_compress.Level_File_Data f_name in file_l_level)

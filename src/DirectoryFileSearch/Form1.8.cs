@@ -1120,6 +1120,18 @@ namespace DirectoryFileSearch
 
             string select_path = this.get_one_of_select_path(true);
 
+            // A paste into an archive adds to it: it passes the trial check first, as the other
+            // archive jobs do, and on success the archive is shown again, as a queued add does.
+            string arc_dest = System.IO.File.Exists(select_path) ? path : select_path;
+            if (SelbeZa.common_compress.arc_path_check(arc_dest) && SelbeZa.common_DD_and_CP.PasteCheck())
+            {
+                if (un_auth_exec_check() && SelbeZa.common_undo.paste(arc_dest))
+                {
+                    this.compress_mode_start(arc_dest);
+                }
+                return;
+            }
+
             //ファイル選択時は表示中の場所に貼り付け
             if (System.IO.File.Exists(select_path))
             {

@@ -748,6 +748,13 @@ namespace DirectoryFileSearch
                 return;
             }
 
+            // A drop into an archive adds to it, so it passes the trial check first, as the other
+            // archive jobs do.
+            if (common_compress.arc_path_check(input) && !un_auth_exec_check())
+            {
+                return;
+            }
+
             // A drop on the list targets the current folder. A drop on the tree passes null
             // instead.
             if (common_undo.DragDrop_for_FileDrop(sender, e, input))
@@ -788,6 +795,15 @@ namespace DirectoryFileSearch
 
         private void treeView1_DragDrop(object sender, DragEventArgs e)
         {
+            // A drop onto an archive node adds to it, so it passes the trial check first, as the
+            // other archive jobs do.
+            TreeNode drop_node = treeView1.GetNodeAt(treeView1.PointToClient(new Point(e.X, e.Y)));
+            if (drop_node != null && common_compress.arc_path_check(drop_node.GetFullPath()) && !un_auth_exec_check())
+            {
+                common_DD_and_CP.DragLeave_for_Explorer(sender, e);
+                return;
+            }
+
             if (common_undo.DragDrop_for_FileDrop(sender, e, null))
             {
                 if ((string.IsNullOrEmpty(common_DD_and_CP.drop_dest) == false) &&

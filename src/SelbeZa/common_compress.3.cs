@@ -161,9 +161,9 @@ namespace SelbeZa
                     {
                         disp_value = (int)(value / unit);
                     }
-                    // value is clamped against the Maximum in place before this call. A new max
-                    // given in the same call is applied only afterwards.
-                    if (state_data.Maximum < disp_value)
+                    // value is clamped against a Maximum set before this call (none while it is
+                    // -1). A new max given in the same call is applied only afterwards.
+                    if ((state_data.Maximum >= 0) && (state_data.Maximum < disp_value))
                     {
                         disp_value = state_data.Maximum;
                     }

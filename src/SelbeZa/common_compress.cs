@@ -1467,7 +1467,8 @@ namespace SelbeZa
 					}
 					else if (DialogResult.No == result)
 					{
-						return add_file(arc_path, string.Empty, path_list, path_base, retry_level, s_data);
+						ret = add_file(arc_path, string.Empty, path_list, path_base, retry_level, s_data);
+						return ret;
 					}
 					else
 					{

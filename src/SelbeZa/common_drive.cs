@@ -2178,7 +2178,14 @@ namespace SelbeZa
             IntPtr howner = new IntPtr();
             string objectname = path;
 
-            result = SHObjectProperties(howner, SHOP_FILEPATH, objectname, string.Empty);
+            try
+            {
+                result = SHObjectProperties(howner, SHOP_FILEPATH, objectname, string.Empty);
+            }
+            catch (DllNotFoundException)
+            {
+                result = false;
+            }
             if (result == true)
             {
                 Console.WriteLine("成功しました");

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SelbeZa;
 using Xunit;
@@ -200,6 +202,135 @@ namespace DirectoryFileSearch.Tests
                     Assert.Equal(saved, common_compress.get_setting_all());
                 }
             }
+        }
+
+        [Fact]
+        public void PasteIntoAZipInCompressModeAddsShowsAndCountsAndAtTheTrialLimitPasteAndDropAreRefused()
+        {
+            string dir = Ui.NewDir();
+            string kept = TrialCount();
+            try
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("m1.txt", "1"));
+                File.WriteAllText(Path.Combine(dir, "p.txt"), "p");
+                File.WriteAllText(Path.Combine(dir, "q.txt"), "q");
+                // as at program start: no job has set the progress range yet
+                typeof(common_compress).GetField("state_data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new common_compress.State_Data());
+                InCompressMode(dir, (f, texts) =>
+                {
+                    Pick(f, "p.txt");
+                    Ui.Click(f, "CompModeCopyToolStripMenuItem_Click");
+                    f.compress_mode_start(zip);
+                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "m1.txt" }));
+                    Pick(f);
+                    TrialCount("5");
+                    Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
+                    Assert.Empty(texts);
+                    Assert.Equal(new[] { "m1.txt", "p.txt" }, List(zip));
+                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "m1.txt", "p.txt" }), 5000);
+                    Assert.Equal("6", TrialCount());
+
+                    // at the limit, paste and drops onto the list and onto the zip's node are refused
+                    TrialCount(Form1.un_auth_exec_max.ToString());
+                    Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
+                    IDataObject q = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "q.txt") });
+                    Ui.Call(f, "listView2_DragDrop", Files(f), new DragEventArgs(q, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    TreeView tree = Ui.Field<TreeView>(f, "treeView1");
+                    Point at = tree.PointToScreen(tree.SelectedNode.Bounds.Location + new Size(2, 2));
+                    Ui.Call(f, "treeView1_DragDrop", tree, new DragEventArgs(q, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Assert.Equal(3, texts.Count(t => t.Contains("試用回数の上限")));
+                    Assert.Equal(new[] { "m1.txt", "p.txt" }, List(zip));
+                });
+            }
+            finally
+            {
+                TrialCount(kept ?? "0");
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void InCompressModeAnAddToAnExistingZipEndsDoneDeletingSeveralMembersDropsTheirRowsAndPropertiesLeaveTheWindowOpen()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "a.zip"), ("m1.txt", "1"), ("m2.txt", "2"), ("m3.txt", "3"), ("m4.txt", "4"));
+                File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+                InCompressMode(dir, (f, texts) =>
+                {
+                    // ここで圧縮 of a.txt meets a.zip: 追加 (No) adds to it
+                    Pick(f, "a.txt");
+                    Ui.Click(f, "CompModeCompHereToolStripMenuItem_Click");
+                    Ui.WaitJob(f, () => texts.Any(t => t.StartsWith("圧縮・解凍結果")));
+                    Assert.Equal(new[] { "a.txt", "m1.txt", "m2.txt", "m3.txt", "m4.txt" }, List(zip));
+                    Assert.StartsWith("圧縮完了", Ui.Field<Label>(f, "label2").Text);
+
+                    f.compress_mode_start(zip);
+                    Ui.Until(() => Rows(f).Length == 5);
+                    Pick(f, "m1.txt", "m2.txt", "m3.txt", "m4.txt");
+                    Ui.Click(f, "CompModeDeleteToolStripMenuItem_Click");
+                    Ui.WaitJob(f, () => texts.Count(t => t.StartsWith("圧縮・解凍結果")) == 2);
+                    Assert.Equal(new[] { "a.txt" }, List(zip));
+                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "a.txt" }), 5000);
+
+                    // the shell's property sheet is not there under Mono: the window stays
+                    Pick(f, "a.txt");
+                    Ui.Click(f, "CompModePropertyToolStripMenuItem_Click");
+                    Assert.True(f.Visible);
+                });
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>
+        /// Starts Form1 with "-p dir" and waits for its list; runs the body with every dialog recorded and
+        /// answered (追加 for an existing archive, OK otherwise), then closes the window.
+        /// </summary>
+        static void InCompressMode(string dir, Action<Form1, List<string>> body)
+        {
+            Form1 f = null;
+            var texts = new List<string>();
+            try
+            {
+                Ui.Dialogs(() =>
+                {
+                    f = Ui.Start(new[] { "-p", dir });
+                    f.Show();
+                    Ui.Until(() => Rows(f).Length > 0);
+                });
+                Ui.Dialogs(() => body(f, texts), t => { texts.Add(t); return t.StartsWith("圧縮実行確認") ? DialogResult.No : DialogResult.OK; });
+            }
+            finally { Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } }); }
+        }
+
+        static ListView Files(Form1 f) => Ui.Field<ListView>(f, "listView2");
+
+        static string[] Rows(Form1 f) =>
+            Files(f).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s, StringComparer.Ordinal).ToArray();
+
+        /// <summary>Selects the named rows with the list holding the focus (none: an empty selection).</summary>
+        static void Pick(Form1 f, params string[] names)
+        {
+            Ui.SetField(f, "tree_forcus_flg", false);
+            Ui.SetField(f, "list_forcus_flg", true);
+            foreach (ListViewItem i in Files(f).Items)
+            {
+                i.Selected = names.Contains(i.Text);
+                if (i.Selected) i.Focused = true;
+            }
+        }
+
+        /// <summary>The trial run count under the program's own key; a value given is written first.</summary>
+        static string TrialCount(string value = null)
+        {
+            Assembly program = Assembly.GetEntryAssembly() ?? typeof(Form1).Assembly;
+            string name = program.GetCustomAttribute<AssemblyProductAttribute>().Product;
+            string ver = program.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? program.GetName().Version.ToString();
+            if (value != null) common.set_setting_reg(name, ver, "un_auth_exec_count", value);
+            string count = null;
+            common.get_setting_reg(name, ver, "un_auth_exec_count", ref count);
+            return count;
         }
     }
 }
