@@ -1123,6 +1123,13 @@ namespace DirectoryFileSearch
             all = false;
           }
         }
+        // A cancel seen inside the last folder's walk ends the loop without the check above.
+        if (e.Cancel)
+        {
+          sw.Close();
+          System.IO.File.Delete(dir_info_path_tmp);
+          return;
+        }
 
         // エンドマークを含めたフッターを出力
         sw.WriteLine(Info_File_Data.header_end_make(Info_File_Data.Header_Kind.dir_info, dir_info_path));

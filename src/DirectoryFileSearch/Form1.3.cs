@@ -166,7 +166,7 @@ namespace DirectoryFileSearch
                             // 隠しファイルまたは隠しフォルダの場合...
 
                             // 除外設定確認
-                            if (WinForms.CheckState.Checked == Form2Obj.checkBox3.CheckState)
+                            if (WinForms.CheckState.Checked == Form2Obj.checkBox2.CheckState)
                             {
                                 // CheckState.Checked → 出力しない
                                 continue;
@@ -178,7 +178,7 @@ namespace DirectoryFileSearch
                             // システムファイルの場合...
 
                             // 除外設定確認
-                            if (WinForms.CheckState.Checked == Form2Obj.checkBox2.CheckState)
+                            if (WinForms.CheckState.Checked == Form2Obj.checkBox3.CheckState)
                             {
                                 // CheckState.Checked → 出力しない
                                 continue;

@@ -968,7 +968,7 @@ namespace DirectoryFileSearch
         //ディレクトリ指定追加
         private void button7_Click(object sender, EventArgs e)
         {
-            string add_dir = Path.GetFullPath(textBox2.Text);
+            string add_dir = Directory.Exists(textBox2.Text) ? Path.GetFullPath(textBox2.Text) : textBox2.Text;
             string msg = string.Empty;
 
             // add_dir fills msg with the reason when it returns false.

@@ -914,7 +914,7 @@ namespace DirectoryFileSearch
             else
             {
                 BackgroundWorker wk;
-                if (!compress_mode)
+                if (!compress_mode || backgroundWorker2.IsBusy)
                 {
                     wk = backgroundWorker2;
                 }
@@ -951,7 +951,7 @@ namespace DirectoryFileSearch
         /// <param name="e"></param>
         private void button5_Click(object sender, System.EventArgs e)
         {
-            if (!compress_mode)
+            if (!compress_mode || backgroundWorker2.IsBusy)
             {
                 //通常検索
                 backgroundWorker2.CancelAsync();                

@@ -320,6 +320,81 @@ namespace DirectoryFileSearch.Tests
         }
 
         [Fact]
+        public void FolderInfoFileLeavesOutHiddenEntriesAndAStoppedBuildKeepsTheOldFile()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "alpha.txt"));
+                Touch(Path.Combine(dir, ".alpha_hidden.txt"));     // hidden under Mono
+                for (int i = 0; i < 3000; i++) Directory.CreateDirectory(Path.Combine(dir, "d" + i));     // a walk long enough to stop in
+                var set = Settings(form);
+                string msg = string.Empty;
+                Assert.True(set.add_dir(dir, ref msg), msg);
+                set.checkBox2.Checked = true;      // 隠しファイル・フォルダを除外する
+                string info = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.info");
+                var worker = Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1");
+                Action build = () => Assert.Empty(Ui.Dialogs(() =>
+                {
+                    Ui.Click(form, "button3_Click");
+                    Ui.Until(() => !worker.IsBusy);
+                }));
+
+                build();
+                string built = File.ReadAllText(info);
+                Assert.Contains("alpha.txt", built);
+                Assert.DoesNotContain(".alpha_hidden.txt", built);
+
+                // キャンセル pressed while the only (so the last) folder is walked
+                var progress = Ui.Field<Form_Progress>(form, "FormProcressObj");
+                worker.ProgressChanged += (s, e) => { if (e.ProgressPercentage < 0) progress.button1.PerformClick(); };
+                build();
+                Assert.Equal("情報再生成はキャンセルされました。", progress.label1.Text);
+                Assert.Equal(built, File.ReadAllText(info));
+                Assert.False(File.Exists(Path.Combine(Form1.temporary_dir, "DirectoryFileSearch.info")));
+            });
+        }
+
+        [Fact]
+        public void SearchStartedInCompressModeIsCancelledByTheCancelButton()
+        {
+            WithForm((form, dir) =>
+            {
+                for (int i = 0; i < 2000; i++) Touch(Path.Combine(dir, "d" + i % 20, "f" + i + ".txt"));
+                Ui.Dialogs(() => form.compress_mode_start(dir));
+                Assert.True(Ui.Field<bool>(form, "compress_mode"));
+                var button5 = Ui.Field<Button>(form, "button5");
+                form.textBox1.Text = "needle";
+                form.textBox2.Text = dir;
+                form.checkBox9.Checked = true;
+                bool enabled = false;
+                Ui.Dialogs(() =>
+                {
+                    form.button1_Click(null, EventArgs.Empty);
+                    enabled = button5.Enabled;
+                    button5.PerformClick();
+                    Ui.Until(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker2").IsBusy && Ui.Field<Button>(form, "button1").Enabled);
+                });
+                Assert.True(enabled);
+                Assert.Equal("検索がキャンセルされました。", Status(form));
+            });
+        }
+
+        [Fact]
+        public void AddingAnEmptyOrInvalidFolderBoxIsRefusedAsMissing()
+        {
+            WithForm((form, dir) =>
+            {
+                foreach (string text in new[] { "", "   " })
+                {
+                    form.textBox2.Text = text;
+                    var texts = Ui.Dialogs(() => Ui.Click(form, "button7_Click"));
+                    Assert.Equal(new[] { "ディレクトリ指定追加エラー\nディレクトリ「" + text + "」が存在しません。\n" }, texts);
+                }
+                Assert.Empty(Settings(form).checkedListBox1.Items);
+            });
+        }
+
+        [Fact]
         public void SearchBoxMenuNormalisesTheQueryAndRestoresIt()
         {
             WithForm((form, dir) =>
