@@ -34,6 +34,7 @@ namespace DirectoryFileSearch
         private string now_comp_disp_path = string.Empty;
         private bool tree_forcus_flg = false;
         private bool list_forcus_flg = false;
+        private bool watcher_reflect_flg = false;           // 監視の反映中
         private TreeNode context_node = null;
         private common_ListView.ListViewItemComparer listViewItemSorter = null;
         private FileSystemWatcher dir_watcher = null;
@@ -105,7 +106,7 @@ namespace DirectoryFileSearch
             dir_info_path = get_dir_info_path();
 
             // SelbeZaの初期化
-            common_undo.init_proc(comp_uncomp_exec, comp_que_add, comp_del_proc, list_update, SetCompStateLabel);
+            common_undo.init_proc(comp_uncomp_exec, comp_que_add, comp_del_proc, path => specified_path_disp(path, false), SetCompStateLabel);
             common_drive.init_proc(tree_list_update_callback, SetCompStateLabel);
             common_compress.init_proc(new common_compress.Init_Data
             {

@@ -473,6 +473,7 @@ namespace DirectoryFileSearch
 
             //ＩＮＤＥＸ
             int index = -1;
+            string before_disp_path = now_comp_disp_path;
 
             // BeginUpdate is called only when this returns true. The early return therefore
             // happens before the try, and no EndUpdate is needed.
@@ -480,6 +481,14 @@ namespace DirectoryFileSearch
             {
                 System.Windows.Forms.MessageBox.Show("前のアイコンの表示で停止しています。ツールを再起動して下さい。", "リスト表示エラー", System.Windows.Forms.MessageBoxButtons.OK);
                 return;       //処理を中止して戻る
+            }
+            // list_disp_start may pump messages, and a display run there (such as the one after a
+            // job's result box) is the newer one. This one then stops rather than add its rows to
+            // that list.
+            if (before_disp_path != now_comp_disp_path)
+            {
+                this.list_disp_end();
+                return;
             }
 
             try

@@ -614,8 +614,15 @@ namespace DirectoryFileSearch
             watcher.Deleted += new System.IO.FileSystemEventHandler(watcher_Changed);       // 削除
             watcher.Renamed += new System.IO.RenamedEventHandler(watcher_Renamed);          // リネーム
 
-            // Begin watching.
-            watcher.EnableRaisingEvents = true;
+            // Begin watching. Under Mono a folder with a subfolder it may not read (such as "/",
+            // which holds /proc) cannot be watched, and is then shown without watching.
+            try
+            {
+                watcher.EnableRaisingEvents = true;
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void watcher_Changed(object source, System.IO.FileSystemEventArgs e)
@@ -659,11 +666,25 @@ namespace DirectoryFileSearch
                 parent_path = SelbeZa.common_path.get_parent_path(change_path);
             }
 
-            this.tree_list_update(parent_path);
-
-            if (parent_path2 != string.Empty)
+            // list_disp_start pumps messages, so the next watcher event would run inside this
+            // refresh, and so on while a job keeps writing. One refresh runs at a time; an event
+            // raised during it gets no refresh of its own.
+            if (!watcher_reflect_flg)
             {
-                tree_list_update(parent_path2);
+                watcher_reflect_flg = true;
+                try
+                {
+                    this.tree_list_update(parent_path);
+
+                    if (parent_path2 != string.Empty)
+                    {
+                        tree_list_update(parent_path2);
+                    }
+                }
+                finally
+                {
+                    watcher_reflect_flg = false;
+                }
             }
 
             // Cached archive information is updated for the new path, not the old one.

@@ -383,6 +383,7 @@ namespace DirectoryFileSearch
         internal void comp_que_add(common_compress.Comp_Param param)
         {
             comp_que_data.add_que_data(param, null, null, false, false);
+            comp_que_exec();
         }
 
         /// <summary>
@@ -454,6 +455,12 @@ namespace DirectoryFileSearch
                     // The failed entry is removed too. Otherwise the while loop would pick the
                     // same head entry again and never end.
                     comp_que_data.Clear(low_flg, 0);
+                }
+                finally
+                {
+                    // A job that started has released the reservation already. A declined, failed
+                    // or refused entry releases it here, so later jobs can still reserve.
+                    comp_reserve_que = false;
                 }
             }
             // The form closes only if this pass started no job, both queues are empty, and

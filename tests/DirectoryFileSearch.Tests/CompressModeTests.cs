@@ -219,5 +219,104 @@ namespace DirectoryFileSearch.Tests
 
         static string Found(string dir, string name) =>
             Directory.Exists(dir) ? Directory.GetFiles(dir, name, SearchOption.AllDirectories).FirstOrDefault() : null;
+
+        [Fact]
+        public void WatcherEventsDuringARefreshDoNotNestAndADisplayMeanwhileIsNotMixedWithTheFolder()
+        {
+            Run((f, dir, texts) =>
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("in.txt", "x"));
+                Ui.Until(() => Items(f).Contains("pack.zip"));
+                var watcher = Ui.Field<FileSystemWatcher>(f, "dir_watcher");
+                // a display leaves the icon worker running, so the next refresh pumps messages while it waits
+                f.list_item_disp(dir, string.Empty, false);
+                // a job writing into the folder: change after change, queued on the window's thread,
+                // then the job's end shows the new archive
+                int depth = 0, deepest = 0, left = 101;
+                for (int i = 0; i < 100; i++)
+                {
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        deepest = Math.Max(deepest, ++depth);
+                        Ui.Call(f, "watcher_Changed", watcher, new FileSystemEventArgs(WatcherChangeTypes.Changed, dir, "pack.zip"));
+                        depth--;
+                        left--;
+                    }));
+                }
+                f.BeginInvoke((Action)(() => { f.compress_mode_start(zip); left--; }));
+                Ui.Until(() => left == 0);
+                Assert.True(deepest <= 2, "watcher refreshes nested " + deepest + " deep");
+                Ui.Until(() => zip == SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
+                Assert.Equal(new[] { "in.txt" }, Items(f));
+
+                // the root is shown like any folder
+                f.compress_mode_start("/");
+                Ui.Until(() => Items(f).Contains("tmp"));
+                Assert.Equal("/", SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
+                Assert.Empty(texts);
+            });
+        }
+
+        [Fact]
+        public void AJobDeclinedAtItsConfirmationLeavesTheQueueFreeForTheNext()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string a = Path.Combine(dir, "a.txt");
+                File.WriteAllText(a, "a");
+                using (var form = Ui.Open())
+                {
+                    string err = string.Empty;
+                    var asked = Ui.Dialogs(() => Assert.True(form.comp_proc(null, new List<string> { a }, string.Empty, false, ref err, true)),
+                        t => DialogResult.Cancel);
+                    Assert.Contains(asked, t => t.StartsWith("圧縮実行確認"));
+                    Assert.False(File.Exists(Path.Combine(dir, "a.zip")));
+
+                    var boxes = Ui.RunJob(form, () => form.comp_proc(null, new List<string> { a }, string.Empty, false, ref err));
+                    Assert.Contains(boxes, t => t.StartsWith("圧縮・解凍結果\n完了"));
+                    Assert.True(File.Exists(Path.Combine(dir, "a.zip")));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void RedoOfACompressRunsItAgain()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Ui.Click(f, "CompModeCompHereToolStripMenuItem_Click");
+                string zip = Path.Combine(dir, "a.zip");
+                Ui.WaitJob(f, () => File.Exists(zip));
+
+                Ui.Click(f, "CompModeUndoToolStripMenuItem_Click");
+                Assert.False(File.Exists(zip));
+                Ui.Click(f, "CompModeRedoToolStripMenuItem_Click");
+                Ui.WaitJob(f, () => File.Exists(zip));
+                Assert.Equal(2, texts.Count(t => t.StartsWith("圧縮・解凍結果\n完了")));
+            });
+        }
+
+        [Fact]
+        public void UndoShowsItsFolderInTheTreeTheListAndTheStatus()
+        {
+            Run((f, dir, texts) =>
+            {
+                Select(f, "a.txt");
+                Ui.Click(f, "CompModeNewDirToolStripMenuItem_Click");
+                Select(f, "sub");
+                Ui.Click(f, "CompModeExecuteToolStripMenuItem_Click");
+                Ui.Until(() => Items(f).SequenceEqual(new[] { "b.txt" }));
+
+                // the new folder was made in dir, so undo shows dir, not only in the list
+                Ui.Click(f, "CompModeUndoToolStripMenuItem_Click");
+                Ui.Until(() => Items(f).SequenceEqual(new[] { "a.txt", "sub" }));
+                Ui.Until(() => dir == SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode));
+                Assert.Equal(dir, Ui.Field<ToolStripStatusLabel>(f, "toolStripStatusLabel4").Text);
+                Assert.Empty(texts);
+            });
+        }
     }
 }
