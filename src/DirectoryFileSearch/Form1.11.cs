@@ -74,6 +74,8 @@ namespace DirectoryFileSearch
         public Form1(string[] args)
         {
             InitializeComponent();
+            // 検索文字列の右クリックで contextMenuStrip3 を出す（Mono の TextBox は独自の ContextMenu を持ち、そちらを先に出すため外す）
+            textBox1.ContextMenu = null;
             // ツリーのイメージリストはハンドルを先に作り、追加したアイコンをその場で取り込ませる
             // （common_tree は追加後にアイコンを破棄するため。Windows ではツリー表示時に作られる）
             IntPtr image_handle = imageList2.Handle;
@@ -310,7 +312,13 @@ namespace DirectoryFileSearch
             para.find_divide_str.Clear();
             para.or_find_divide_str.Clear();
             para.out_find_divide_str.Clear();
-            return find_string_divide_proc(find, para.find_divide_str, para.or_find_divide_str, para.out_find_divide_str, para.separator_char, false);
+            bool ret = find_string_divide_proc(find, para.find_divide_str, para.or_find_divide_str, para.out_find_divide_str, para.separator_char, false);
+            // search_procは検索対象から半角・全角スペースを除いて比べるため、検索語からも同じく除く
+            Converter<string, string> space_delete = str => str.Replace(" ", string.Empty).Replace("　", string.Empty);
+            para.find_divide_str = para.find_divide_str.ConvertAll(space_delete);
+            para.or_find_divide_str = para.or_find_divide_str.ConvertAll(or_str => or_str.ConvertAll(space_delete));
+            para.out_find_divide_str = para.out_find_divide_str.ConvertAll(space_delete);
+            return ret;
         }
         #endregion
     }

@@ -398,6 +398,13 @@ namespace DirectoryFileSearch
         public void button1_Click(object sender, System.EventArgs e)
         {
             //検索開始
+            // Only one normal search may run at a time, and RunWorkerAsync throws on a busy
+            // worker. Checked first, so a running search keeps its list, history and search_param.
+            if (backgroundWorker2.IsBusy)
+            {
+                MessageBox.Show("すでに検索を実行中のため、実施できません。", "検索エラー", MessageBoxButtons.OK);
+                return;
+            }
             crean_and_history_create(search_param);
             // The history entry is built from the previous search_param before it is cleared for
             // this run.
@@ -412,17 +419,7 @@ namespace DirectoryFileSearch
             if (Form2Obj.checkBox11.Checked && valid_path_check(find) && 
                 (compress_mode || Form2Obj.radioButton31.Checked))
             {
-                // This path returns before the busy check below, so it can start even while
-                // backgroundWorker2 is running.
                 compress_mode_start(find);
-                return;
-            }
-
-            // Only one normal search may run at a time, and RunWorkerAsync throws on a busy
-            // worker.
-            if (backgroundWorker2.IsBusy)
-            {
-                MessageBox.Show("すでに検索を実行中のため、実施できません。", "検索エラー", MessageBoxButtons.OK);
                 return;
             }
 
@@ -576,8 +573,10 @@ namespace DirectoryFileSearch
                     {
                         //自動でフォルダ情報更新中の場合のフラグをしまい
                         under_generation = true;
-                        //事前のフォルダ情報作成
-                        if (dir_info_file_create(search_param))
+                        //事前のフォルダ情報作成（生成処理は受け取ったデータを最後に破棄するため、button3_Clickと同じく検索とは別のデータで）
+                        Search_Data para = new Search_Data();
+                        if (Search_Data_Set(para, Search_Data.SpecificSearchKind.Both, Form2Obj.checkBox10.Checked, Form2Obj.checkBox26.Checked) &&
+                            dir_info_file_create(para))
                         {
                             dir_info_flg = true;
                         }

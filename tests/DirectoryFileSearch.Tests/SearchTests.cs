@@ -332,5 +332,102 @@ namespace DirectoryFileSearch.Tests
                 Assert.Equal("-old (x  y) red  red", form.textBox1.Text);
             });
         }
+
+        [Fact]
+        public void RightClickOnTheSearchBoxOpensTheProgramsMenu()
+        {
+            WithForm((form, dir) =>
+            {
+                var menu = Ui.Field<ContextMenuStrip>(form, "contextMenuStrip3");
+                var box = form.textBox1;
+                // the message a right click sends, at the middle of the box
+                var pt = box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2));
+                var m = Message.Create(box.Handle, 0x007B, box.Handle, (IntPtr)((pt.Y << 16) | (pt.X & 0xFFFF)));
+                // Mono's own TextBox menu (its field menu) runs a loop of its own until it is hidden: another
+                // thread hides it, so that the test fails rather than waits
+                const System.Reflection.BindingFlags inner = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var own = typeof(TextBox).GetField("menu", inner)?.GetValue(box) as Menu;
+                new System.Threading.Thread(() =>
+                {
+                    System.Threading.Thread.Sleep(2000);
+                    (typeof(Menu).GetField("Wnd", inner).GetValue(own) as Control)?.Hide();
+                }) { IsBackground = true }.Start();
+                Ui.Call(box, "WndProc", m);
+                Assert.True(menu.Visible);
+                Assert.Same(box, menu.SourceControl);
+                menu.Close();
+            });
+        }
+
+        [Fact]
+        public void RestartFromTheHistoryWhileSearchingIsRefusedAndTheRunningSearchEndsWhole()
+        {
+            WithForm((form, dir) =>
+            {
+                for (int i = 0; i < 20; i++) Touch(Path.Combine(dir, "alpha" + i + ".txt"));
+                Search(form, "alpha", dir);
+                var texts = Ui.Dialogs(() =>
+                {
+                    form.button1_Click(null, EventArgs.Empty);
+                    // the first search is in the history now; 再検索 it while the second runs
+                    form.Form3Obj.listBox1.SelectedIndex = 0;
+                    Ui.Click(form.Form3Obj, "searchToolStripMenuItem_Click");
+                    Ui.Until(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker2").IsBusy && Ui.Field<Button>(form, "button1").Enabled);
+                });
+                Assert.Equal(new[] { "検索エラー\nすでに検索を実行中のため、実施できません。" }, texts);
+                Assert.Single(form.Form3Obj.listBox1.Items);
+                Assert.Equal(20, form.listView1.Items.Count);
+                Assert.Equal("検索終了　総ヒット数：20", Status(form));
+            });
+        }
+
+        [Fact]
+        public void FastSearchWithoutAnInfoFileBuildsItAndKeepsListedAndSpecifiedFiles()
+        {
+            WithForm((form, dir) =>
+            {
+                string conf = Path.Combine(dir, "conf");
+                Touch(Path.Combine(conf, "alpha.txt"));
+                Touch(Path.Combine(conf, "notes.log"), "an alpha line\n");
+                string listed = Path.Combine(dir, "listed.txt");
+                Touch(listed, "listed alpha\n");
+                var set = Settings(form);
+                string msg = string.Empty;
+                Assert.True(set.add_dir(conf, ref msg), msg);
+                Assert.True(set.add_file(listed, null, ref msg), msg);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+                Ui.Dialogs(() => form.checkBox5.Checked = true, t => DialogResult.No);
+                form.textBox2.Text = string.Empty;
+
+                // the first search builds the info file, the second reads it: both give the same rows
+                for (int run = 0; run < 2; run++)
+                {
+                    var rows = Search(form, "alpha", null);
+                    Assert.Contains(rows, r => r[1] == "listed alpha");
+                    Assert.Contains(rows, r => r[1] == "an alpha line");
+                    Assert.Contains(rows, r => r[1].EndsWith("alpha.txt"));
+                    Assert.Equal("検索終了　総ヒット数：" + rows.Count, Status(form));
+                }
+            });
+        }
+
+        [Fact]
+        public void TermsWithSpacesMatchTheTextTheyAreComparedWith()
+        {
+            WithForm((form, dir) =>
+            {
+                Touch(Path.Combine(dir, "notes.log"), "apple cherry\napple pie\npie apple\n");
+                var set = Settings(form);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+
+                // AND/OR off: the whole query is one term
+                Assert.Equal(new[] { "apple cherry" }, Search(form, "apple cherry", dir).Select(r => r[1]));
+                // AND/OR on: an enclosed phrase is one term
+                form.checkBox4.Checked = true;
+                Assert.Equal(new[] { "apple pie" }, Search(form, "\"apple pie\"", dir).Select(r => r[1]));
+            });
+        }
     }
 }
