@@ -28,6 +28,11 @@ namespace DirectoryFileSearch.Tests
         public static Form1 Start(params string[] args)
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // Drawing objects left by the previous test are finalized now, while this thread waits:
+            // Mono's libgdiplus is not safe to use from the finalizer thread and this one at once
+            // (the heap was seen corrupted, and the run to crash, when they overlapped).
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             return new Form1(args);
         }
 
