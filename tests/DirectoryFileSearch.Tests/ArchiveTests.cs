@@ -218,23 +218,23 @@ namespace DirectoryFileSearch.Tests
                 typeof(common_compress).GetField("state_data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new common_compress.State_Data());
                 InCompressMode(dir, (f, texts) =>
                 {
-                    Pick(f, "p.txt");
+                    CompressModeTests.Select(f, "p.txt");
                     Ui.Click(f, "CompModeCopyToolStripMenuItem_Click");
                     f.compress_mode_start(zip);
-                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "m1.txt" }));
-                    Pick(f);
+                    Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "m1.txt" }));
+                    CompressModeTests.Select(f);
                     TrialCount("5");
                     Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
                     Assert.Empty(texts);
                     Assert.Equal(new[] { "m1.txt", "p.txt" }, List(zip));
-                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "m1.txt", "p.txt" }), 5000);
+                    Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "m1.txt", "p.txt" }), 5000);
                     Assert.Equal("6", TrialCount());
 
                     // at the limit, paste and drops onto the list and onto the zip's node are refused
                     TrialCount(Form1.un_auth_exec_max.ToString());
                     Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
                     IDataObject q = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "q.txt") });
-                    Ui.Call(f, "listView2_DragDrop", Files(f), new DragEventArgs(q, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Ui.Call(f, "listView2_DragDrop", CompressModeTests.List(f), new DragEventArgs(q, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                     TreeView tree = Ui.Field<TreeView>(f, "treeView1");
                     Point at = tree.PointToScreen(tree.SelectedNode.Bounds.Location + new Size(2, 2));
                     Ui.Call(f, "treeView1_DragDrop", tree, new DragEventArgs(q, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
@@ -260,22 +260,22 @@ namespace DirectoryFileSearch.Tests
                 InCompressMode(dir, (f, texts) =>
                 {
                     // ここで圧縮 of a.txt meets a.zip: 追加 (No) adds to it
-                    Pick(f, "a.txt");
+                    CompressModeTests.Select(f, "a.txt");
                     Ui.Click(f, "CompModeCompHereToolStripMenuItem_Click");
                     Ui.WaitJob(f, () => texts.Any(t => t.StartsWith("圧縮・解凍結果")));
                     Assert.Equal(new[] { "a.txt", "m1.txt", "m2.txt", "m3.txt", "m4.txt" }, List(zip));
                     Assert.StartsWith("圧縮完了", Ui.Field<Label>(f, "label2").Text);
 
                     f.compress_mode_start(zip);
-                    Ui.Until(() => Rows(f).Length == 5);
-                    Pick(f, "m1.txt", "m2.txt", "m3.txt", "m4.txt");
+                    Ui.Until(() => CompressModeTests.Items(f).Length == 5);
+                    CompressModeTests.Select(f, "m1.txt", "m2.txt", "m3.txt", "m4.txt");
                     Ui.Click(f, "CompModeDeleteToolStripMenuItem_Click");
                     Ui.WaitJob(f, () => texts.Count(t => t.StartsWith("圧縮・解凍結果")) == 2);
                     Assert.Equal(new[] { "a.txt" }, List(zip));
-                    Ui.Until(() => Rows(f).SequenceEqual(new[] { "a.txt" }), 5000);
+                    Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "a.txt" }), 5000);
 
                     // the shell's property sheet is not there under Mono: the window stays
-                    Pick(f, "a.txt");
+                    CompressModeTests.Select(f, "a.txt");
                     Ui.Click(f, "CompModePropertyToolStripMenuItem_Click");
                     Assert.True(f.Visible);
                 });
@@ -291,33 +291,21 @@ namespace DirectoryFileSearch.Tests
         {
             Form1 f = null;
             var texts = new List<string>();
+            IDisposable conf = Ui.KeepConf(fresh: true);
             try
             {
                 Ui.Dialogs(() =>
                 {
                     f = Ui.Start(new[] { "-p", dir });
                     f.Show();
-                    Ui.Until(() => Rows(f).Length > 0);
+                    Ui.Until(() => CompressModeTests.Items(f).Length > 0);
                 });
                 Ui.Dialogs(() => body(f, texts), t => { texts.Add(t); return t.StartsWith("圧縮実行確認") ? DialogResult.No : DialogResult.OK; });
             }
-            finally { Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } }); }
-        }
-
-        static ListView Files(Form1 f) => Ui.Field<ListView>(f, "listView2");
-
-        static string[] Rows(Form1 f) =>
-            Files(f).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s, StringComparer.Ordinal).ToArray();
-
-        /// <summary>Selects the named rows with the list holding the focus (none: an empty selection).</summary>
-        static void Pick(Form1 f, params string[] names)
-        {
-            Ui.SetField(f, "tree_forcus_flg", false);
-            Ui.SetField(f, "list_forcus_flg", true);
-            foreach (ListViewItem i in Files(f).Items)
+            finally
             {
-                i.Selected = names.Contains(i.Text);
-                if (i.Selected) i.Focused = true;
+                Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
+                conf.Dispose();
             }
         }
 

@@ -192,13 +192,13 @@ namespace DirectoryFileSearch.Tests
 
         static TreeView Tree(Form1 f) => Ui.Field<TreeView>(f, "treeView1");
 
-        static ListView List(Form1 f) => Ui.Field<ListView>(f, "listView2");
+        internal static ListView List(Form1 f) => Ui.Field<ListView>(f, "listView2");
 
-        static string[] Items(Form1 f) =>
+        internal static string[] Items(Form1 f) =>
             List(f).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s, StringComparer.Ordinal).ToArray();
 
-        /// <summary>Selects the named list items with the list holding the focus (as a click would).</summary>
-        static void Select(Form1 f, params string[] names)
+        /// <summary>Selects the named list items with the list holding the focus (as a click would; none: an empty selection).</summary>
+        internal static void Select(Form1 f, params string[] names)
         {
             Ui.SetField(f, "tree_forcus_flg", false);
             Ui.SetField(f, "list_forcus_flg", true);
