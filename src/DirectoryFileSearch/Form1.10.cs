@@ -102,6 +102,7 @@ namespace DirectoryFileSearch
 			#region データ
 			public string find_str = string.Empty;
 			public DateTime start_time;		//検索開始日時
+			public bool divide_flg;			//AND/OR検索で分割したか（表示用）
 			public System.Collections.Generic.List<string> find_divide_str = new System.Collections.Generic.List<string>();
 			public System.Collections.Generic.List<System.Collections.Generic.List<string>> or_find_divide_str = new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
 			public System.Collections.Generic.List<string> out_find_divide_str = new System.Collections.Generic.List<string>();

@@ -108,7 +108,14 @@ namespace DirectoryFileSearch
             dir_info_path = get_dir_info_path();
 
             // SelbeZaの初期化
-            common_undo.init_proc(comp_uncomp_exec, comp_que_add, comp_del_proc, path => specified_path_disp(path, false), SetCompStateLabel);
+            // undo・redoの表示：選択を外してから移る（選択中のノードが消されると別のノードが選ばれ、表示先がそこに変わるため）。
+            // バックアップから戻した圧縮ファイルは読み直す
+            common_undo.init_proc(comp_uncomp_exec, comp_que_add, comp_del_proc, path =>
+            {
+                treeView1.SelectedNode = null;
+                common_compress.change_file_info(path);
+                specified_path_disp(path, false);
+            }, SetCompStateLabel);
             common_drive.init_proc(tree_list_update_callback, SetCompStateLabel);
             common_compress.init_proc(new common_compress.Init_Data
             {
@@ -310,17 +317,12 @@ namespace DirectoryFileSearch
 
             para.find_str = find;
             para.start_time = DateTime.Now;
+            para.divide_flg = checkBox4.Checked;
             // 分割結果はクリアしないため、ここでクリア
             para.find_divide_str.Clear();
             para.or_find_divide_str.Clear();
             para.out_find_divide_str.Clear();
-            bool ret = find_string_divide_proc(find, para.find_divide_str, para.or_find_divide_str, para.out_find_divide_str, para.separator_char, false);
-            // search_procは検索対象から半角・全角スペースを除いて比べるため、検索語からも同じく除く
-            Converter<string, string> space_delete = str => str.Replace(" ", string.Empty).Replace("　", string.Empty);
-            para.find_divide_str = para.find_divide_str.ConvertAll(space_delete);
-            para.or_find_divide_str = para.or_find_divide_str.ConvertAll(or_str => or_str.ConvertAll(space_delete));
-            para.out_find_divide_str = para.out_find_divide_str.ConvertAll(space_delete);
-            return ret;
+            return find_string_divide_proc(find, para.find_divide_str, para.or_find_divide_str, para.out_find_divide_str, para.separator_char, false);
         }
         #endregion
     }

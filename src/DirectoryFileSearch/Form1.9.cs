@@ -765,6 +765,11 @@ namespace DirectoryFileSearch
                 {
                     tree_target_update(common_DD_and_CP.drop_dest);
                 }
+                // A drop into the archive that is shown shows it again, as a paste into it does.
+                else if (common_path.path_equals(common_DD_and_CP.drop_dest, now_comp_disp_path))
+                {
+                    this.compress_mode_start(common_DD_and_CP.drop_dest);
+                }
             }
         }
 
@@ -810,6 +815,11 @@ namespace DirectoryFileSearch
                     (common_compress.arc_path_check(common_DD_and_CP.drop_dest) == false))
                 {
                     tree_target_update(common_DD_and_CP.drop_dest);
+                }
+                // A drop into the archive that is shown shows it again, as a paste into it does.
+                else if (common_path.path_equals(common_DD_and_CP.drop_dest, now_comp_disp_path))
+                {
+                    this.compress_mode_start(common_DD_and_CP.drop_dest);
                 }
             }
         }

@@ -313,7 +313,11 @@ namespace DirectoryFileSearch
         public string find_disp_str_make(Search_Exec_Param para)
         {
             // Rebuilds a query string from the parsed lists, in the order AND terms, OR groups,
-            // exclusions.
+            // exclusions. Without AND/OR splitting the one term is shown as it is.
+            if (!para.divide_flg && para.find_divide_str.Count == 1)
+            {
+                return para.find_divide_str[0];
+            }
             return find_disp_str_make(para.find_divide_str, para.or_find_divide_str, para.out_find_divide_str, para.separator_char);
         }
 
@@ -995,10 +999,12 @@ namespace DirectoryFileSearch
             //半角、全角変換は検索対象の文字列変換後に検索され、スペースなどをいれてついてない文字をつけるとヒットしないことの修正
             replace_search_str = replace_search_str.Replace(" ", string.Empty);
             replace_search_str = replace_search_str.Replace("　", string.Empty);
+            // 検索対象からスペースを除いたため、検索語からも同じく除いて比べる
+            Converter<string, string> space_delete = str => str.Replace(" ", string.Empty).Replace("　", string.Empty);
 
 
             //AND検索
-            foreach (string and_str in para.find_divide_str)
+            foreach (string and_str in para.find_divide_str.ConvertAll(space_delete))
             {
                 if (CheckState.Checked == checkBox2.CheckState)
                 {
@@ -1032,7 +1038,7 @@ namespace DirectoryFileSearch
             foreach (List<string> or_find_str in para.or_find_divide_str)
             {
                 or_arr_flg = false;
-                foreach (string or_str in or_find_str)
+                foreach (string or_str in or_find_str.ConvertAll(space_delete))
                 {
                     if (CheckState.Checked == checkBox2.CheckState)
                     {
@@ -1073,7 +1079,7 @@ namespace DirectoryFileSearch
             // marks only under that setting.
             if (Form2Obj.checkBox6.CheckState == CheckState.Checked)
             {
-                foreach (string out_str in para.out_find_divide_str)
+                foreach (string out_str in para.out_find_divide_str.ConvertAll(space_delete))
                 {
                     if (CheckState.Checked == checkBox2.CheckState)
                     {

@@ -80,7 +80,7 @@ namespace DirectoryFileSearch
             // チェックボックス・ラジオボタンは全て変更時に保存する（圧縮・解凍の設定領域は後から作られるため含まない）
             conf_flags_add(this, new string[] { ConfString.CHECK1_TRUE, ConfString.CHECK2_TRUE, ConfString.CHECK3_TRUE, ConfString.CHECK4_TRUE,
                 ConfString.CHECK5_TRUE, ConfString.CHECK6_TRUE, ConfString.CHECK7_TRUE, ConfString.CHECK8_TRUE, ConfString.CHECK9_TRUE });
-            conf_texts = new Control[] { textBox4, textBox5, textBox10, textBox12, textBox13, textBox18, textBox19, textBox20, textBox23, listBox1, listBox3, listBox4 };
+            conf_texts = new Control[] { textBox4, textBox5, textBox10, textBox12, textBox13, textBox19, textBox20, textBox23, listBox1, listBox3, listBox4 };
 
             conf_load();
         }

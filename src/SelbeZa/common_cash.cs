@@ -234,10 +234,14 @@ namespace SelbeZa
                 {
                     Item item = Items[i];
                     // Expired entries are cleaned up while searching, without force and waiting
-                    // only 10 ms.
+                    // only 10 ms. A protected one stays in the list and is moved past.
                     if (toDay > item.expire_time)
                     {
                         delete_item(item, false, 10);
+                        if (Items.Contains(item))
+                        {
+                            i++;
+                        }
                     }
                     else
                     {

@@ -106,6 +106,8 @@ namespace SelbeZa
 							return false;
 						}
 						use_add_path_list = new List<string>(overlap_chk_add_path_list);
+						// 残した対象の共通ディレクトリは深くなり得るため、継続時と同じ名前になる格納先にする
+						arc_base = common_path.common_dir_add(arc_base,common_path.common_dir_delete(common_path.get_common_dir(use_add_path_list,path_base,true),add_common_dir));
 					}
 				}
 				else

@@ -72,6 +72,20 @@ namespace SelbeZa
 			return new List<string>(path.Substring(root_len).Split(sep_chars, StringSplitOptions.RemoveEmptyEntries));
 		}
 
+		//ルート以降の連続した区切り文字を1つにする（split_pathと同じく1つの区切りと数える）
+		static string collapse_sep(string path)
+		{
+			StringBuilder sb = new StringBuilder(path.Substring(0, root_length(path)));
+			for (int i = sb.Length; i < path.Length; i++)
+			{
+				if (!is_sep(path[i]) || !is_sep(path[i - 1]))
+				{
+					sb.Append(path[i]);
+				}
+			}
+			return sb.ToString();
+		}
+
 		//ルートの比較用文字列（区切り文字を統一）
 		static string root_key(string root)
 		{
@@ -103,7 +117,8 @@ namespace SelbeZa
 			{
 				return full;
 			}
-			string b = base_dir.TrimEnd(sep_chars);
+			full = collapse_sep(full);
+			string b = collapse_sep(base_dir).TrimEnd(sep_chars);
 			if (full.Length < b.Length || string.Compare(full, 0, b, 0, b.Length, StringComparison.OrdinalIgnoreCase) != 0)
 			{
 				return string.Empty;

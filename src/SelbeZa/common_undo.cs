@@ -185,7 +185,10 @@ namespace SelbeZa
 							}
 						}
 						// force_flg is true because s_data was already checked for entries above.
-						item_add_proc(ctrl_kind, s_data, comp_data, true, null);
+						// 表示先：圧縮ファイル内の操作は圧縮ファイル、圧縮・解凍は圧縮ファイルのフォルダ
+						common_file.Ctrl_Data main_data = s_data.data.Find(d => d.kind == ctrl_kind);
+						string disp_path = main_data == null ? null : (main_data.arc_path ?? System.IO.Path.GetDirectoryName(ctrl_kind == common_file.Ctrl_Kind.comp ? main_data.dest_path : main_data.src_path));
+						item_add_proc(ctrl_kind, s_data, comp_data, true, disp_path);
 					}
 				}
 				else 

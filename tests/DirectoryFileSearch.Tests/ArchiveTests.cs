@@ -46,33 +46,36 @@ namespace DirectoryFileSearch.Tests
                 ZipFile.CreateFromDirectory(src, zip);
                 string add = Path.Combine(dir, "add");
                 Directory.CreateDirectory(add);
-                File.WriteAllText(Path.Combine(add, "c.txt"), "ccc");
+                Directory.CreateDirectory(Path.Combine(add, "x"));
+                File.WriteAllText(Path.Combine(add, "x", "c.txt"), "ccc");
                 File.WriteAllText(Path.Combine(add, "b.txt"), "new");
 
                 using (var form = Ui.Open())
                 {
                     Assert.Equal(new[] { "a.txt", "sub/b.txt" }, List(zip));
 
-                    // added under "sub"; b.txt is there already, and "重複を除く" (No) leaves it out
+                    // added under "sub"; b.txt is there already, and "重複を除く" (No) leaves it out; x/c.txt
+                    // keeps the name it has beside b.txt, also through a result-list marker "add//x"
                     string err = string.Empty;
-                    string box = RunJob(form, () => form.comp_add_proc(zip, "sub", new List<string> { "c.txt", "b.txt" }, add, ref err),
+                    string marked = add + Path.DirectorySeparatorChar + Path.DirectorySeparatorChar + Path.Combine("x", "c.txt");
+                    string box = RunJob(form, () => form.comp_add_proc(zip, "sub", new List<string> { marked, Path.Combine(add, "b.txt") }, string.Empty, ref err),
                         t => t.StartsWith("追加確認") ? DialogResult.No : DialogResult.OK);
                     Assert.Contains("sub" + Path.DirectorySeparatorChar + "b.txt", box);
                     Assert.True(box.Contains("完了"), box);
-                    Assert.Equal(new[] { "a.txt", "sub/b.txt", "sub/c.txt" }, List(zip));
+                    Assert.Equal(new[] { "a.txt", "sub/b.txt", "sub/x/c.txt" }, List(zip));
 
                     box = RunJob(form, () => (bool)Ui.Call(form, "comp_del_proc", zip, string.Empty, new List<string> { "a.txt" }, err));
                     Assert.True(box.Contains("完了"), box);
-                    Assert.Equal(new[] { "sub/b.txt", "sub/c.txt" }, List(zip));
+                    Assert.Equal(new[] { "sub/b.txt", "sub/x/c.txt" }, List(zip));
 
                     box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, "sub", "b.txt", "d.txt", err));
                     Assert.True(box.Contains("完了"), box);
-                    Assert.Equal(new[] { "sub/c.txt", "sub/d.txt" }, List(zip));
+                    Assert.Equal(new[] { "sub/d.txt", "sub/x/c.txt" }, List(zip));
                 }
                 using (var z = ZipFile.OpenRead(zip))
                 {
                     Assert.Equal("bbb", new StreamReader(z.GetEntry("sub/d.txt").Open()).ReadToEnd());
-                    Assert.Equal("ccc", new StreamReader(z.GetEntry("sub/c.txt").Open()).ReadToEnd());
+                    Assert.Equal("ccc", new StreamReader(z.GetEntry("sub/x/c.txt").Open()).ReadToEnd());
                 }
             }
             finally { Directory.Delete(dir, true); }
@@ -229,17 +232,20 @@ namespace DirectoryFileSearch.Tests
                     Assert.Equal(new[] { "m1.txt", "p.txt" }, List(zip));
                     Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "m1.txt", "p.txt" }), 5000);
                     Assert.Equal("6", TrialCount());
+                    // a drop onto the shown zip lists the new member at once
+                    IDataObject q = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "q.txt") });
+                    Ui.Call(f, "listView2_DragDrop", CompressModeTests.List(f), new DragEventArgs(q, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "m1.txt", "p.txt", "q.txt" }), 5000);
 
                     // at the limit, paste and drops onto the list and onto the zip's node are refused
                     TrialCount(Form1.un_auth_exec_max.ToString());
                     Ui.Click(f, "CompModePasteToolStripMenuItem_Click");
-                    IDataObject q = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "q.txt") });
                     Ui.Call(f, "listView2_DragDrop", CompressModeTests.List(f), new DragEventArgs(q, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                     TreeView tree = Ui.Field<TreeView>(f, "treeView1");
                     Point at = tree.PointToScreen(tree.SelectedNode.Bounds.Location + new Size(2, 2));
                     Ui.Call(f, "treeView1_DragDrop", tree, new DragEventArgs(q, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
                     Assert.Equal(3, texts.Count(t => t.Contains("試用回数の上限")));
-                    Assert.Equal(new[] { "m1.txt", "p.txt" }, List(zip));
+                    Assert.Equal(new[] { "m1.txt", "p.txt", "q.txt" }, List(zip));
                 });
             }
             finally
@@ -273,6 +279,9 @@ namespace DirectoryFileSearch.Tests
                     Ui.WaitJob(f, () => texts.Count(t => t.StartsWith("圧縮・解凍結果")) == 2);
                     Assert.Equal(new[] { "a.txt" }, List(zip));
                     Ui.Until(() => CompressModeTests.Items(f).SequenceEqual(new[] { "a.txt" }), 5000);
+                    // undo of the delete lists the members again
+                    Ui.Click(f, "CompModeUndoToolStripMenuItem_Click");
+                    Ui.Until(() => CompressModeTests.Items(f).Length == 5, 5000);
 
                     // the shell's property sheet is not there under Mono: the window stays
                     CompressModeTests.Select(f, "a.txt");
@@ -281,6 +290,19 @@ namespace DirectoryFileSearch.Tests
                 });
             }
             finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void TheArchiveCachePassesOverAnExpiredEntryThatIsStillProtected()
+        {
+            var cash = new common_cash(50, 100);
+            cash.set_item("a", "A");
+            Assert.Equal("A", cash.get_data("a", true));
+            cash.set_item("b", "B", 60000);
+            System.Threading.Thread.Sleep(100);
+            var get = System.Threading.Tasks.Task.Run(() => cash.get_data("b"));
+            Assert.True(get.Wait(5000));
+            Assert.Equal("B", get.Result);
         }
 
         /// <summary>

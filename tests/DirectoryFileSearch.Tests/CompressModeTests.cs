@@ -290,9 +290,13 @@ namespace DirectoryFileSearch.Tests
                 Ui.Click(f, "CompModeCompHereToolStripMenuItem_Click");
                 string zip = Path.Combine(dir, "a.zip");
                 Ui.WaitJob(f, () => File.Exists(zip));
+                f.compress_mode_start(zip);
+                Ui.Until(() => Items(f).SequenceEqual(new[] { "a.txt" }));
 
+                // undo deletes the shown archive and shows its folder
                 Ui.Click(f, "CompModeUndoToolStripMenuItem_Click");
                 Assert.False(File.Exists(zip));
+                Ui.Until(() => dir == SelbeZa.TreeNodeExt.GetFullPath(Tree(f).SelectedNode) && Items(f).SequenceEqual(new[] { "a.txt", "sub" }));
                 Ui.Click(f, "CompModeRedoToolStripMenuItem_Click");
                 Ui.WaitJob(f, () => File.Exists(zip));
                 Assert.Equal(2, texts.Count(t => t.StartsWith("圧縮・解凍結果\n完了")));

@@ -192,6 +192,9 @@ namespace DirectoryFileSearch.Tests
             // common parent of the targets; other drives have none
             Assert.Equal(a, common_path.get_common_dir(new List<string> { P(ab, "1.txt"), P(a, "2.txt") }, true));
             Assert.Null(common_path.get_common_dir(new List<string> { P(ab, "1.txt"), P("D:" + S + "x", "2.txt") }, true));
+            // a run of separators (the search-root marker "a//b") counts as one in both
+            string marked = a + S + S + P("b", "1.txt");
+            Assert.Equal("1.txt", common_path.common_dir_delete(marked, common_path.get_common_dir(new List<string> { marked }, true)));
             Assert.Equal(P(R + "d", "e"), common_path.path_match_str(P(R + "d", "e", "f"), P(R + "D", "E", "g")));
         }
     }

@@ -496,12 +496,16 @@ namespace DirectoryFileSearch.Tests
                 var set = Settings(form);
                 set.checkBox1.Checked = true;
                 set.listView2.Items.Add(new ListViewItem(new[] { "*.log", common_encode.encode_str_list[0] }));
+                // the box shows the query rebuilt from its terms, with the spaces as typed
+                set.radioButton10.Checked = true;
 
                 // AND/OR off: the whole query is one term
                 Assert.Equal(new[] { "apple cherry" }, Search(form, "apple cherry", dir).Select(r => r[1]));
+                Assert.Equal("apple cherry", form.textBox1.Text);
                 // AND/OR on: an enclosed phrase is one term
                 form.checkBox4.Checked = true;
                 Assert.Equal(new[] { "apple pie" }, Search(form, "\"apple pie\"", dir).Select(r => r[1]));
+                Assert.Equal("\"apple pie\"", form.textBox1.Text);
             });
         }
     }

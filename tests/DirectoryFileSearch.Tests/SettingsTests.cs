@@ -307,6 +307,7 @@ namespace DirectoryFileSearch.Tests
             using (Form1 form = Ui.Open())
             {
                 Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                f2.textBox18.Text = "pw123";
                 f2.checkBox9.Checked = true;
                 f2.checkBox28.Checked = false;
                 f2.radioButton6.Checked = true;
@@ -321,6 +322,8 @@ namespace DirectoryFileSearch.Tests
 
                 // checkBox1-9 take ConfString's flag keys, the rest a key named after the control
                 Assert.Contains(ConfString.CHECK9_TRUE, File.ReadAllLines(ConfPath));
+                // the archive password is not kept
+                Assert.DoesNotContain(File.ReadAllLines(ConfPath), l => l.Contains("pw123"));
                 using (var f = new Form2(form))
                 {
                     Assert.True(f.checkBox9.Checked);
