@@ -108,12 +108,10 @@ namespace DirectoryFileSearch
             dir_info_path = get_dir_info_path();
 
             // SelbeZaの初期化
-            // undo・redoの表示：選択を外してから移る（選択中のノードが消されると別のノードが選ばれ、表示先がそこに変わるため）。
-            // バックアップから戻した圧縮ファイルは読み直す
+            // undo・redoの表示：選択を外してから移る（選択中のノードが消されると別のノードが選ばれ、表示先がそこに変わるため）
             common_undo.init_proc(comp_uncomp_exec, comp_que_add, comp_del_proc, path =>
             {
                 treeView1.SelectedNode = null;
-                common_compress.change_file_info(path);
                 specified_path_disp(path, false);
             }, SetCompStateLabel);
             common_drive.init_proc(tree_list_update_callback, SetCompStateLabel);

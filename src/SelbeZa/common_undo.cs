@@ -588,6 +588,8 @@ namespace SelbeZa
 									err_msg += "バックアップファイル「" + item.dest_path + "」の復旧に失敗\n";
 									ret = false;
 								}
+								// 戻した圧縮ファイルの一覧のキャッシュは古いため破棄する
+								common_compress.change_file_info(item.src_path);
 							}
 							else if (System.IO.Directory.Exists(item.dest_path))
 							{
