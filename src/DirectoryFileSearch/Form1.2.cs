@@ -253,7 +253,7 @@ namespace DirectoryFileSearch
                     if (biko_data.path.IndexOf(base_path_last, StringComparison.CurrentCultureIgnoreCase) == 0)
                     {
                       // （親から下の結果か判定して、結果であった場合除外）
-                      if (radioButton2.Checked || radioButton3.Checked
+                      if (biko_data.path.Length == base_path_last.Length
                         || (biko_data.path.Length > base_path_last.Length && (biko_data.path[base_path_last.Length] == Path.DirectorySeparatorChar || biko_data.path[base_path_last.Length - 1] == Path.DirectorySeparatorChar)))
                       {
                         continue;
@@ -385,13 +385,13 @@ namespace DirectoryFileSearch
       else if (para.search_range == Search_Exec_Param.Search_Range.set_after)
       {
         // In set_after mode only the text after the first base separator is searched. base_index
-        // is set to the separator's position, not to the position after it.
+        // is set to the position after the separator, where the returned text starts.
         src_target_str = path;
         index = src_target_str.IndexOf(Info_File_Data.base_sep);
         if (index != -1)
         {
           src_target_str = src_target_str.Substring(index + Info_File_Data.base_sep.Length);
-          base_index = index;
+          base_index = index + Info_File_Data.base_sep.Length;
         }
       }
       else
@@ -767,6 +767,7 @@ namespace DirectoryFileSearch
       catch (Exception ex)
       {
         MessageBox.Show("圧縮ファイルを展開して検索時、エラーが発生\n" + ex.Message, "圧縮ファイル検索エラー", MessageBoxButtons.OK);
+        ret = false;
       }
       finally
       {
@@ -1091,6 +1092,7 @@ namespace DirectoryFileSearch
         if (!common_file.parent_dir_make(dir_info_path_tmp))
         {
           MessageBox.Show("テンポラリーディレクトリ「" + temporary_dir + "」の生成に失敗しました。", "ディレクトリ情報ファイル生成エラー", MessageBoxButtons.OK);
+          para.Dispose();
           return;
         }
 
@@ -1109,6 +1111,7 @@ namespace DirectoryFileSearch
             // On cancel the partial temporary file is removed, and the existing info file stays in
             // place.
             System.IO.File.Delete(dir_info_path_tmp);
+            para.Dispose();
             return;
           }
           string target_dir = para.dir_search[count];
@@ -1128,6 +1131,7 @@ namespace DirectoryFileSearch
         {
           sw.Close();
           System.IO.File.Delete(dir_info_path_tmp);
+          para.Dispose();
           return;
         }
 

@@ -454,7 +454,7 @@ namespace DirectoryFileSearch
             {
                 // Access denied while listing the folder itself is logged and still counts as
                 // success, so one unreadable folder does not fail its parent.
-                err_msg += "・ディレクトリ「" + work_path + "」（アクセス拒否）\n";
+                err_msg += "・ディレクトリ「" + path + "」（アクセス拒否）\n";
 
                 result_flg = true;
             }

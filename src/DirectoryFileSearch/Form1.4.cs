@@ -588,7 +588,7 @@ namespace DirectoryFileSearch
                                 else
                                 {
                                     // パラメータ指定なしの場合ファイルのみ
-                                    command_param = command_path;
+                                    command_param = SelbeZa.common_path.add_double_quot(command_path);
                                 }
                             }
                         }

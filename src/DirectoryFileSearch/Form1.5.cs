@@ -1160,12 +1160,14 @@ namespace DirectoryFileSearch
                     if (DialogResult.Cancel == MessageBox.Show(confi_str, "解凍実行確認", MessageBoxButtons.OKCancel))
                     {
                         err_msg += "キャンセルしました。\n";
+                        param.Dispose();
                         return false;
                     }
                 }
                 else
                 {
                     err_msg += "以下のパスは圧縮ファイルではありません。解凍可能な圧縮ファイルはありません。\n\n" + err_msg1;
+                    param.Dispose();
                     return false;
                 }
             }

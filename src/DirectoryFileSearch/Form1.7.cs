@@ -1455,7 +1455,7 @@ namespace DirectoryFileSearch
                     {
                         biko += (data.ratio / 10) + "%";
                     }
-                    else if (data.file_size != -1 && data.pack_size != -1 && data.pack_size != 0)
+                    else if (data.file_size != -1 && data.file_size != 0 && data.pack_size != -1 && data.pack_size != 0)
                     {
                         // Fallback: packed size divided by original size. For example, 300 of 1000
                         // bytes is shown as "30%".

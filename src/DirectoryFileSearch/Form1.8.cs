@@ -1178,7 +1178,7 @@ namespace DirectoryFileSearch
             string path = this.get_node_path();
             if (string.IsNullOrEmpty(path)) { return; }
 
-            if (this.list_forcus_flg && SelbeZa.common_drive.Exists(path, false))
+            if (this.list_forcus_flg && SelbeZa.common_compress.arc_path_check(path))
             {
                 MessageBox.Show("圧縮ファイル内のファイルのコピー・切り取りは対応しておりません。",
                     "圧縮ファイル操作エラー", MessageBoxButtons.OK);

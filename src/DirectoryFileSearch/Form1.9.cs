@@ -434,6 +434,7 @@ namespace DirectoryFileSearch
                 input = get_node_path();
                 if (String.IsNullOrEmpty(input))
                 {
+                    e.Cancel = true;
                     return;
                 }
                 if (common_drive.Exists(input, true))

@@ -223,7 +223,7 @@ namespace DirectoryFileSearch
                         if (-1 != (diff_close_index = find_str.IndexOf(diff_close, index + diff_open.Length)))
                         {
                             adstr = find_str.Substring(index + diff_open.Length, diff_close_index - index - diff_open.Length);
-                            index = diff_close_index + diff_open.Length;
+                            index = diff_close_index + diff_close.Length;
                         }
                     }
 
@@ -856,33 +856,33 @@ namespace DirectoryFileSearch
                         }
                         if (0 < search_param.count.file_name)
                         {
-                            if (str != string.Empty)
+                            if (0 < search_param.count.dir_name)
                             { str += "、"; }
                             str += string.Format("ファイル名：{0}", search_param.count.file_name);
                         }
                     }
                     if (0 < search_param.count.in_file)
                     {
-                        if (str != string.Empty)
+                        if (!str.EndsWith("（"))
                         { str += "、"; }
                         str += string.Format("ファイル内文字列：{0}", search_param.count.in_file);
                     }
                     if (0 < search_param.count.in_arc)
                     {
-                        if (str != string.Empty)
+                        if (!str.EndsWith("（"))
                         { str += "、"; }
                         str += "圧縮ファイル内ファイル名：" + search_param.count.in_arc.ToString();
                     }
                     if (0 < search_param.count.in_arc_in_file)
                     {
-                        if (str != string.Empty)
+                        if (!str.EndsWith("（"))
                         { str += "、"; }
                         str += "圧縮ファイル内の指定ファイル内：" + search_param.count.in_arc_in_file.ToString();
                     }
 
                     if (0 < search_param.count.info)
                     {
-                        if (str != string.Empty)
+                        if (!str.EndsWith("（"))
                         { str += "、"; }
                         str += "情報表示数：" + search_param.count.info.ToString();
                     }

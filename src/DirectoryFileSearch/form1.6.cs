@@ -173,7 +173,7 @@ namespace DirectoryFileSearch {
                                 break;
                             case "-cd":// 作業ディレクトリ
                             case "-pb":// 圧縮基準ディレクトリ-a/-at
-                            case "-ab":// 圧縮基準ディレクトリ-d/-cと圧縮内変更フォルダ基準ディレクトリ-xd/-td/-x/-xs
+                            case "-ab":// 圧縮基準ディレクトリ-d/-cと圧縮内変更フォルダ基準ディレクトリ-xd/-td/-xs
                             case "-t":
                                 chg_param = target;
                                 break;
@@ -210,13 +210,13 @@ namespace DirectoryFileSearch {
                     switch (chg_param) {
                         case "-cd":// 作業フォルダ
                             cd_path = target;
-                            // With an operation already set, chg_param stays "-cd", so every later
-                            // value up to the next switch replaces cd_path. E.g. "-x -cd C:\w
-                            // a.zip" makes a.zip the working directory rather than an archive.
+                            // Like the other modifiers, -cd takes one value and returns to the
+                            // operation's value mode, so "-x -cd C:\w a.zip" extracts C:\w\a.zip.
                             // Without an operation the mode is cleared and the next value is a
                             // bare path.
                             if (!(string.IsNullOrEmpty(before_valid_param_flg))) {
-                                continue;
+                                chg_param = before_valid_param_flg;
+                                break;
                             }
                             chg_param = string.Empty;
                             break;
@@ -402,7 +402,7 @@ namespace DirectoryFileSearch {
                                 break;
                             }
                         case "-ab":// -xt+-d/-cの基準フォルダ、-rのターゲットフォルダの基準
-                            if (before_valid_param_flg == "-x" || before_valid_param_flg == "-xs" || before_valid_param_flg == "-d" || before_valid_param_flg == "-r" || before_valid_param_flg == "-a" || before_valid_param_flg == "-at") {
+                            if (before_valid_param_flg == "-xs" || before_valid_param_flg == "-d" || before_valid_param_flg == "-r" || before_valid_param_flg == "-a" || before_valid_param_flg == "-at") {
                                 // -ab may be given once per operation. A second one is reported
                                 // and ignored without aborting.
                                 if (before_valid_param_flg == "-r") {

@@ -89,6 +89,14 @@ namespace DirectoryFileSearch.Tests
                 Assert.True(File.Exists(Path.Combine(dir, "a.txt")));
                 Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "sub", "a.txt")));
                 Assert.Empty(texts);
+
+                // inside an archive's folder, copy is refused
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("in/x.txt", "x"));
+                f.compress_mode_start(Path.Combine(zip, "in"));
+                Ui.Until(() => Items(f).SequenceEqual(new[] { "x.txt" }));
+                Select(f, "x.txt");
+                Ui.Click(f, "CompModeCopyToolStripMenuItem_Click");
+                Assert.Contains(texts, t => t.Contains("圧縮ファイル内のファイルのコピー・切り取りは対応しておりません。"));
             });
         }
 
@@ -154,6 +162,41 @@ namespace DirectoryFileSearch.Tests
                 Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
                 Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public void CommandLineSwitchesAfterTheExtractSwitchLeaveItsArchivesToIt()
+        {
+            string root = Ui.NewDir();
+            try
+            {
+                Ui.MakeZip(Path.Combine(root, "pack.zip"), ("in.txt", "packed"));
+                // -cd takes one folder, the next value is an archive again; -ab does not apply to -x
+                // and is reported, the archive is still extracted
+                foreach (string[] args in new[] {
+                    new[] { "-x", "-cd", root, "pack.zip", "-xo", Path.Combine(root, "cd") },
+                    new[] { "-x", Path.Combine(root, "pack.zip"), "-ab", "sub", "-xo", Path.Combine(root, "ab") } })
+                {
+                    Form1 f = null;
+                    var texts = new List<string>();
+                    try
+                    {
+                        Ui.Dialogs(() =>
+                        {
+                            f = Ui.Start(args);
+                            f.Show();
+                            Ui.Until(() => Found(args.Last(), "in.txt") != null && (f.IsDisposed || Ui.Field<object>(f, "comp_res") == null), 30000);
+                        }, t => { texts.Add(t); return DialogResult.OK; });
+                    }
+                    finally
+                    {
+                        Ui.Dialogs(() => { if (f != null && !f.IsDisposed) { f.Close(); f.Dispose(); } });
+                    }
+                    Assert.Contains(texts, t => t.StartsWith("圧縮・解凍結果\n完了"));
+                    Assert.Equal(args.Contains("-ab"), texts.Any(t => t.Contains("「-ab」は無効です。")));
+                }
+            }
+            finally { Directory.Delete(root, true); }
         }
 
         // ---- helpers ----

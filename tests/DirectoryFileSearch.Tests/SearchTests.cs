@@ -488,6 +488,68 @@ namespace DirectoryFileSearch.Tests
         }
 
         [Fact]
+        public void FastSearchUnderAHitFolderKeepsEntriesOfAnArchiveWhoseNameOnlyStartsLikeIt()
+        {
+            WithForm((form, dir) =>
+            {
+                // a folder and an archive named like it, in four folders: in those whose listing
+                // gives the folder first, its hit is the last one before the archive's lines
+                string[] names = { "hita", "hitb", "hitc", "hitd" };
+                foreach (string n in names)
+                {
+                    Directory.CreateDirectory(Path.Combine(dir, n.Substring(3), n));
+                    Ui.MakeZip(Path.Combine(dir, n.Substring(3), n + "2.zip"), (n + "_dir/", ""), (n + "_dir/in.txt", "x"));
+                }
+                var set = Settings(form);
+                set.checkBox10.Checked = true;     // archive members
+                string msg = string.Empty;
+                Assert.True(set.add_dir(dir, ref msg), msg);
+                Ui.Dialogs(() => form.checkBox5.Checked = true, t => DialogResult.No);
+                string info = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DirectoryFileSearch.info");
+                Ui.Dialogs(() =>
+                {
+                    Ui.Click(form, "button3_Click");
+                    Ui.Until(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker1").IsBusy && File.Exists(info));
+                });
+                form.checkBox6.Checked = true;     // folder names only
+                form.checkBox3.Checked = false;
+                form.radioButton2.Checked = true;  // a hit folder shows its direct children
+                form.textBox2.Text = string.Empty;
+
+                var rows = Search(form, "hit", null);
+                Assert.Equal(names, rows.Where(r => r[0] == "D-D").Select(r => Path.GetFileName(r[1])).OrderBy(x => x));
+                Assert.Equal(names.Select(n => n + "_dir/"), rows.Where(r => r[0] == "D-A-D").Select(r => r[1]).OrderBy(x => x));
+            });
+        }
+
+        [Fact]
+        public void NoteFileOpensInTheEditorAsOneArgumentWithAnEmptyTemplate()
+        {
+            WithForm((form, dir) =>
+            {
+                string notes = Path.Combine(dir, "my notes.txt");
+                Touch(notes, "an alpha line\n");
+                string args = Path.Combine(dir, "args.out");
+                string editor = Path.Combine(dir, "editor.sh");
+                File.WriteAllText(editor, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + args + "'\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + editor).WaitForExit();
+                var set = Settings(form);
+                set.checkBox1.Checked = true;
+                set.listView2.Items.Add(new ListViewItem(new[] { "*.txt", common_encode.encode_str_list[0] }));
+                set.radioButton44.Checked = true;  // open .txt notes with the editor
+                set.textBox5.Text = editor;
+                set.textBox23.Text = string.Empty;
+                var rows = Search(form, "alpha", dir);
+                form.listView1.Items[rows.FindIndex(r => r[0] == "E-S")].Selected = true;
+
+                Ui.Click(form, "BikoFileDispMenuItem_Click");
+                Ui.Until(() => File.Exists(args) && File.ReadAllText(args).EndsWith("\n"), 10000);
+                // one argument: the note path (it keeps the search root's double separator)
+                Assert.Equal(notes, Path.GetFullPath(Assert.Single(File.ReadAllLines(args))));
+            });
+        }
+
+        [Fact]
         public void TermsWithSpacesMatchTheTextTheyAreComparedWith()
         {
             WithForm((form, dir) =>
@@ -506,6 +568,10 @@ namespace DirectoryFileSearch.Tests
                 form.checkBox4.Checked = true;
                 Assert.Equal(new[] { "apple pie" }, Search(form, "\"apple pie\"", dir).Select(r => r[1]));
                 Assert.Equal("\"apple pie\"", form.textBox1.Text);
+                // open and close marks of different lengths
+                set.textBox12.Text = "[";
+                set.textBox13.Text = "]]";
+                Assert.Equal(new[] { "apple pie" }, Search(form, "[apple pie]]", dir).Select(r => r[1]));
             });
         }
     }
