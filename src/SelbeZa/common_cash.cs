@@ -57,13 +57,24 @@ namespace SelbeZa
             valid_interval = valid_time;
             exec_expire = exec_wait;
         }
+        /// <summary>
+        /// Callers on several threads and the delete tasks share Items, so it is read through this
+        /// copy and changed only under lock (Items).
+        /// </summary>
+        private Item[] items()
+        {
+            lock (Items)
+            {
+                return Items.ToArray();
+            }
+        }
         public void set_item(string ident_info, object data_obj, int valid_time = 0)
         {
             try
             {
                 // An existing entry with the same key is deleted first, with force, so the key
                 // holds one entry.
-                foreach (var p in Items)
+                foreach (var p in items())
                 {
                     if (p.ident_info == ident_info)
                     {
@@ -82,7 +93,10 @@ namespace SelbeZa
                 {
                     expire_time = DateTime.Now.AddMilliseconds(valid_interval);
                 }
-                Items.Add(new Item(ident_info, data_obj, expire_time));
+                lock (Items)
+                {
+                    Items.Add(new Item(ident_info, data_obj, expire_time));
+                }
             }
             catch
             {
@@ -94,7 +108,7 @@ namespace SelbeZa
             Item del_item = null;
             try
             {
-                foreach (var p in Items)
+                foreach (var p in items())
                 {
                     if (ident_info == p.ident_info)
                     {
@@ -153,7 +167,10 @@ namespace SelbeZa
                         }
                     }
                     item.Clear();
-                    Items.Remove(item);
+                    lock (Items)
+                    {
+                        Items.Remove(item);
+                    }
                     item = null;
                 });
 
@@ -182,7 +199,10 @@ namespace SelbeZa
                     if (item != null & force_delete)
                     {
                         item.Clear();
-                        Items.Remove(item);
+                        lock (Items)
+                        {
+                            Items.Remove(item);
+                        }
                     }
                 }
             }
@@ -194,19 +214,11 @@ namespace SelbeZa
         {
             try {
                 DateTime toDay = DateTime.Now;
-                int i = 0;
-                while (Items.Count > i)
+                foreach (Item item in items())
                 {
-                    Item item = Items[i];
                     if (toDay > item.expire_time)
                     {
                         delete_item(item);
-                    }
-                    else
-                    {
-                        // The index advances only for kept entries, because a removal shifts the
-                        // next entry into slot i.
-                        i++;
                     }
                 }
             }
@@ -229,19 +241,13 @@ namespace SelbeZa
             DateTime toDay = DateTime.Now;
             try
             {
-                int i = 0;
-                while (Items.Count > i)
+                foreach (Item item in items())
                 {
-                    Item item = Items[i];
                     // Expired entries are cleaned up while searching, without force and waiting
                     // only 10 ms. A protected one stays in the list and is moved past.
                     if (toDay > item.expire_time)
                     {
                         delete_item(item, false, 10);
-                        if (Items.Contains(item))
-                        {
-                            i++;
-                        }
                     }
                     else
                     {
@@ -250,31 +256,44 @@ namespace SelbeZa
                             // Waits up to exec_wait ms for another caller's protection to end. If
                             // the entry is still protected after that, ret_item stays null and
                             // null is returned.
+                            bool wait_end = false;
                             Task.Run(() =>
                             {
-                                while (item.protect_flg)
+                                // Another caller may protect the entry between the wait and the
+                                // lock, so the flag is checked again under the lock and the wait
+                                // repeats.
+                                while (ret_item == null && !wait_end && !item.delete_flg)
                                 {
-                                    common.Delay(10);
-                                }
-                                lock (item)
-                                {
-                                    // Entries already marked for deletion are never handed out.
-                                    if (!item.delete_flg)
+                                    while (item.protect_flg && !wait_end)
                                     {
-                                        if (protect_flg)
+                                        common.Delay(10);
+                                    }
+                                    lock (item)
+                                    {
+                                        // Entries already marked for deletion are never handed
+                                        // out, and nothing is taken once the caller stopped waiting.
+                                        if (!item.delete_flg && !item.protect_flg && !wait_end)
                                         {
-                                            // The caller must later call protect_rel, or a forced
-                                            // delete waits until it times out.
-                                            item.protect_flg = true;
+                                            if (protect_flg)
+                                            {
+                                                // The caller must later call protect_rel, or a
+                                                // forced delete waits until it times out.
+                                                item.protect_flg = true;
 
+                                            }
+                                            ret_item = item;
                                         }
-                                        ret_item = item;
                                     }
                                 }
                             }).Wait(exec_expire);
+                            // From here the task takes nothing, so no protection is set that the
+                            // caller, already given null, would never release.
+                            lock (item)
+                            {
+                                wait_end = true;
+                            }
                             break;
                         }
-                        i++;
                     }
                 }
             }
@@ -286,7 +305,7 @@ namespace SelbeZa
         public void protect_rel(string ident_info)
         {
             try {
-                foreach (Item item in Items)
+                foreach (Item item in items())
                 {
                     if (ident_info == item.ident_info)
                     {
@@ -306,11 +325,11 @@ namespace SelbeZa
         {
             try
             {
-                while (Items.Count > 0)
+                foreach (Item item in items())
                 {
-                    // Each forced delete removes Items[0], so the loop ends once the list is
-                    // empty.
-                    delete_item(Items[0]);
+                    // Each forced delete removes its entry, a protected one once the wait times
+                    // out.
+                    delete_item(item);
                 }
             }
             catch

@@ -305,6 +305,44 @@ namespace DirectoryFileSearch.Tests
             Assert.Equal("B", get.Result);
         }
 
+        [Fact]
+        public void TheArchiveCacheHandsAProtectedEntryToOneCallerAtATime()
+        {
+            // two callers that both find the entry free: only one gets it protected
+            var cash = new common_cash(60000, 2000);
+            cash.set_item("a", "A");
+            var item = Ui.Field<List<common_cash.Item>>(cash, "Items")[0];
+            var gets = new System.Threading.Tasks.Task<object>[2];
+            lock (item)
+            {
+                for (int n = 0; n < 2; n++)
+                {
+                    gets[n] = System.Threading.Tasks.Task.Factory.StartNew(() => cash.get_data("a", true), System.Threading.Tasks.TaskCreationOptions.LongRunning);
+                }
+                System.Threading.Thread.Sleep(500);
+            }
+            Assert.True(System.Threading.Tasks.Task.WaitAll(gets, 10000));
+            Assert.Single(gets, g => g.Result != null);
+
+            // a caller that gave up waiting leaves no protection behind once the entry is released
+            cash = new common_cash(60000, 100);
+            cash.set_item("b", "B");
+            Assert.Equal("B", cash.get_data("b", true));
+            Assert.Null(cash.get_data("b", true));
+            cash.protect_rel("b");
+            System.Threading.Thread.Sleep(200);
+            Assert.Equal("B", cash.get_data("b"));
+
+            // entries set from two threads at once are all kept
+            cash = new common_cash(60000, 100);
+            var sets = Enumerable.Range(0, 2).Select(t => System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                for (int n = 0; n < 2000; n++) cash.set_item(t + "_" + n, n);
+            }, System.Threading.Tasks.TaskCreationOptions.LongRunning)).ToArray();
+            Assert.True(System.Threading.Tasks.Task.WaitAll(sets, 60000));
+            Assert.Equal(4000, Ui.Field<List<common_cash.Item>>(cash, "Items").Count);
+        }
+
         /// <summary>
         /// Starts Form1 with "-p dir" and waits for its list; runs the body with every dialog recorded and
         /// answered (追加 for an existing archive, OK otherwise), then closes the window.
