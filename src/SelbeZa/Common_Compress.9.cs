@@ -876,7 +876,7 @@ namespace SelbeZa
                         {
                             foreach (Ext_Data ex_info in ext_items)
                             {
-                                if (ex_info.extension == extension)
+                                if (ex_info.extension.ToLower() == extension.ToLower())
                                 {
                                     ex_info.priority_flg = false;
                                 }

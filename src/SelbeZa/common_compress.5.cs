@@ -488,6 +488,10 @@ namespace SelbeZa
             Compress_Data.Dll_Data dll_data;
             private string arc_path = string.Empty;
             public List<File_Data> file_data;
+            /// <summary>
+            /// Set once file_data holds a complete listing, from the cache or the archive.
+            /// </summary>
+            private bool read_end_flg = false;
 
             private Comp_Kind kind = Comp_Kind.non;
             /// <summary>
@@ -513,14 +517,16 @@ namespace SelbeZa
                     file_data.Clear();
                     file_data = null;
                 }
+                // The finalizer would delete the registration a second time.
+                GC.SuppressFinalize(this);
             }
             public bool read()
             {
                 bool ret = false;
 
-                // A non-null list means the archive was already listed, and read() returns at once
-                // without reopening it.
-                if(file_data != null)
+                // A complete list means the archive was already listed, and read() returns at once
+                // without reopening it. After a failed read the archive is listed again.
+                if(file_data != null && read_end_flg)
                 {
                     return true;
                 }
@@ -531,6 +537,7 @@ namespace SelbeZa
                 // the archive isn't opened.
                 if(common_compress.get_cash_data(arc_path,ref file_data))
                 {
+                    read_end_flg = true;
                     return true;
                 }
                 try
@@ -553,6 +560,7 @@ namespace SelbeZa
 
                         }
                         ret = true;
+                        read_end_flg = true;
                     }
 
                 }

@@ -57,7 +57,9 @@ namespace SelbeZa {
 								string src_bef_path = common_path.dir_sep_char_change(arc_date.FullName);
 								if (common_compress.target_judge(src_name, arc_base, src_bef_path)) {
 									string full_name = arc_date.FullName;
-									string dest_tmp_path = full_name.Replace(src_target_path, dest_target_path);
+									// Only the leading folder is renamed; the same text deeper in the
+									// name stays.
+									string dest_tmp_path = full_name.StartsWith(src_target_path, StringComparison.Ordinal) ? dest_target_path + full_name.Substring(src_target_path.Length) : full_name;
 									string dest_tmp_path_disp = common_path.dir_sep_char_change(dest_tmp_path);
 									common_compress.state_disp_label(common_compress.Comp_Kind.rename, this.arc_path, this.dll_data.dll_file_name, src_bef_path, dest_tmp_path_disp);
 
@@ -132,6 +134,7 @@ namespace SelbeZa {
 		private class UnCab : IDisposable {
 			private Compress_Data.Dll_Data dll_data = null; //DLL情報
 			public List<File_Data> file_data = null;    //圧縮ファイル一覧
+			private bool read_end_flg = false;          //一覧の取得完了
 			private string arc_path = string.Empty;     //圧縮ファイルのパス
 			private Comp_Kind kind = Comp_Kind.non;     //動作用途
 
@@ -163,13 +166,15 @@ namespace SelbeZa {
 					this.file_data.Clear();
 					this.file_data = null;
 				}
+				// The finalizer would delete the execution-state entry a second time.
+				GC.SuppressFinalize(this);
 			}
 
 			//圧縮ファイル一覧取得
 			public bool read() {
 				bool ret = false;
-				//ファイル一覧が取得済みなら終了
-				if (null != this.file_data) {
+				//ファイル一覧が取得済みなら終了（失敗した読込は再度行う）
+				if (null != this.file_data && this.read_end_flg) {
 					return true;
 				}
 
@@ -177,6 +182,7 @@ namespace SelbeZa {
 
 				//キャッシュがあればインポートして終了
 				if (common_compress.get_cash_data(arc_path, ref this.file_data)) {
+					this.read_end_flg = true;
 					return true;
 				}
 				try {
@@ -198,6 +204,7 @@ namespace SelbeZa {
 						}
 					}
 					ret = true;
+					this.read_end_flg = true;
 				} catch (System.Exception e) {
 					common_compress.err_msg += e.Message + "\n";
 				}
@@ -417,6 +424,7 @@ namespace SelbeZa {
 			private const Int32 ERAR_BAD_PASSWORD = 24;
 
 			public List<File_Data> file_data = null;    //圧縮ファイル一覧
+			private bool read_end_flg = false;          //一覧の取得完了
 
 			public IntPtr hmod = IntPtr.Zero;
 			private Compress_Data.Dll_Data dll_data = null; //DLL情報
@@ -521,6 +529,8 @@ namespace SelbeZa {
 					this.file_data.Clear();
 					this.file_data = null;
 				}
+				// The finalizer would delete the execution-state entry a second time.
+				GC.SuppressFinalize(this);
 			}
 
 			//DLLオープン
@@ -805,8 +815,8 @@ namespace SelbeZa {
 				bool ret = true;
 				int res = -1;
 
-				//ファイル一覧が取得済みなら終了
-				if (null != this.file_data) {
+				//ファイル一覧が取得済みなら終了（失敗した読込は再度行う）
+				if (null != this.file_data && this.read_end_flg) {
 					return true;
 				}
 
@@ -814,6 +824,7 @@ namespace SelbeZa {
 
 				//キャッシュがあればインポートして終了
 				if (common_compress.get_cash_data(arc_path, ref this.file_data)) {
+					this.read_end_flg = true;
 					return true;
 				}
 
@@ -890,6 +901,7 @@ namespace SelbeZa {
 					ret = false;
 				}
 
+				this.read_end_flg = ret;
 				return ret;
 			}
 		}

@@ -368,8 +368,8 @@ namespace SelbeZa
                         {
                             string rel_path = dir_sep_char_change(HeaderDataEx.FileNameW);
                             DateTime file_date = HeaderDataEx.getFileTime();
-                            long file_size = HeaderDataEx.UnpSize + HeaderDataEx.UnpSizeHigh;
-                            long comp_size = HeaderDataEx.PackSize + HeaderDataEx.PackSizeHigh;
+                            long file_size = (long)HeaderDataEx.UnpSize + ((long)HeaderDataEx.UnpSizeHigh << 32);
+                            long comp_size = (long)HeaderDataEx.PackSize + ((long)HeaderDataEx.PackSizeHigh << 32);
 
                             OverWriteKind res_kind = overwrite_check_and_backup(dest_path, new File_Data(rel_path, file_date, file_size, comp_size, -1, File_Data.KIND.FILE), s_data);
                             // Cancel here ends the whole run, not only this entry.
@@ -719,7 +719,9 @@ namespace SelbeZa
                 catch (Exception e)
                 {
                     err_msg += "DLL「" + dll_data.dll_file_name + "」は統合アーカイバに基準しておらず、対応できません。" + e.Message + "\n";
-                    // hmod is reset so Dispose and the finalizer do not free the library again.
+                    // hmod is reset so Dispose and the finalizer do not free the library again,
+                    // and so the registration is removed here.
+                    exec_data.delete(dll_data.dll_file_name, kind, arc_path);
                     common_dll.free(hmod);
                     hmod = IntPtr.Zero;
                     return;
@@ -790,10 +792,14 @@ namespace SelbeZa
 
             public int get_data_count = 0;
             /// <summary>
-            /// Fills file_data with the archive listing. Without reflesh, an existing list is
-            /// returned as is, and the cache is tried before the DLL. With reflesh the list is
-            /// emptied and always rebuilt from the DLL. get_data_count counts entries reported by
-            /// the DLL, duplicates included.
+            /// Set once file_data holds a complete listing, from the cache or the DLL.
+            /// </summary>
+            private bool read_end_flg = false;
+            /// <summary>
+            /// Fills file_data with the archive listing. Without reflesh, a complete list is
+            /// returned as is, and the cache is tried before the DLL; a list left by a failed read
+            /// is read again. With reflesh the list is emptied and always rebuilt from the DLL.
+            /// get_data_count counts entries reported by the DLL, duplicates included.
             /// </summary>
             public bool read(bool reflesh = false)
             {
@@ -813,7 +819,7 @@ namespace SelbeZa
                 }
                 else
                 {
-                    if (file_data != null)
+                    if (file_data != null && read_end_flg)
                     {
                         return true;
                     }
@@ -824,10 +830,13 @@ namespace SelbeZa
                         if (get_cash_data(arc_path, ref file_data))
                         {
                             get_data_count = file_data.Count;
+                            read_end_flg = true;
                             return true;
                         }
                     }
                 }
+                get_data_count = 0;
+                read_end_flg = false;
 
                 // ctrl_dir is true for every DLL except uniso32.dll. It decides whether the
                 // directory attribute adds a trailing separator to a name.
@@ -858,8 +867,8 @@ namespace SelbeZa
                 // loop.
                 do
                 {
-                    // アーカイブをオープンする
-                    IntPtr hand = openArchive(hwnd, arc_path, "-p");
+                    // アーカイブをオープンする（モード0：DLLの既定）
+                    IntPtr hand = openArchive(hwnd, arc_path, 0);
                     if (hand == IntPtr.Zero)
                     {
                         err_msg += "DLL「" + dll_data.dll_file_name + "」で「" + arc_path + "のオープンに失敗\n";
@@ -1122,6 +1131,7 @@ namespace SelbeZa
                     }
                 }
                 while (homeDir_set && res);
+                read_end_flg = res;
                 return res;
             }
         }

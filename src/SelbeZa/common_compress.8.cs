@@ -188,8 +188,10 @@ namespace SelbeZa
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions become err_msg text instead of propagating to the caller.
+                    // Exceptions become err_msg text and a failed call instead of propagating to
+                    // the caller.
                     err_msg += ex.Message + "\n";
+                    result = false;
                 }
                 finally
                 {
@@ -346,6 +348,7 @@ namespace SelbeZa
                 catch (Exception ex)
                 {
                     err_msg += ex.Message + "\n";
+                    result = false;
                 }
                 finally
                 {
@@ -459,6 +462,7 @@ namespace SelbeZa
                 catch (Exception ex)
                 {
                     err_msg += ex.Message + "\n";
+                    result = false;
                 }
                 finally
                 {
@@ -579,6 +583,7 @@ namespace SelbeZa
                 catch (Exception ex)
                 {
                     err_msg += ex.Message + "\n";
+                    result = false;
                 }
                 finally
                 {
@@ -642,6 +647,7 @@ namespace SelbeZa
                 catch (Exception ex)
                 {
                     err_msg += ex.Message + "\n";
+                    result = false;
                 }
                 return result;
             }
@@ -785,7 +791,7 @@ namespace SelbeZa
             /// caller here passes a null output and size 0.
             /// </summary>
             private delegate int Main(IntPtr hwnd, string szCmdLine, string szOutput, int dwSize);
-            private delegate IntPtr OpenArchive(IntPtr hwnd, string szOutput, string dwMode);
+            private delegate IntPtr OpenArchive(IntPtr hwnd, string szOutput, int dwMode);
         }
 
         // Tracks which DLLs are currently running on which archives

@@ -38,7 +38,7 @@ namespace SelbeZa
             uint Flags);
 
         // ライブラリ読込の外部DLL宣言
-        [DllImport("kernel32", SetLastError = false)]
+        [DllImport("kernel32", SetLastError = false, CharSet = CharSet.Unicode)]
         private static extern IntPtr LoadLibrary(string lpLibFileName);
 
         // ライブラリ解放の外部DLL宣言

@@ -343,6 +343,48 @@ namespace DirectoryFileSearch.Tests
             Assert.Equal(4000, Ui.Field<List<common_cash.Item>>(cash, "Items").Count);
         }
 
+        [Fact]
+        public void AZipFolderRenameRenamesOnlyTheLeadingFolder()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("sub/b.txt", "bbb"), ("sub/x/sub/c.txt", "ccc"));
+                string S = Path.DirectorySeparatorChar.ToString();
+                using (var form = Ui.Open())
+                {
+                    string box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, string.Empty,
+                        common_compress.get_arc_target_name(zip, zip + S + "sub"), common_compress.get_arc_target_name(zip, zip + S + "dir"), string.Empty));
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "dir/b.txt", "dir/x/sub/c.txt" }, List(zip));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void AZipOrCabListingThatFailedIsNotTakenAsReadTheNextTime()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                var flags = BindingFlags.NonPublic | BindingFlags.Public;
+                Type dll_data = typeof(common_compress).GetNestedType("Compress_Data", flags).GetNestedType("Dll_Data");
+                foreach (string kind in new[] { "UnZip", "UnCab" })
+                {
+                    string arc = Path.Combine(dir, "broken." + kind);
+                    File.WriteAllText(arc, "not an archive");
+                    var dll = Activator.CreateInstance(dll_data, 0, true, kind, "", "", false);
+                    using (var reader = (IDisposable)Activator.CreateInstance(typeof(common_compress).GetNestedType(kind, flags), dll, common_compress.Comp_Kind.date_get, arc))
+                    {
+                        Assert.False((bool)Ui.Call(reader, "read"));
+                        Assert.False((bool)Ui.Call(reader, "read"));
+                    }
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
         /// <summary>
         /// Starts Form1 with "-p dir" and waits for its list; runs the body with every dialog recorded and
         /// answered (追加 for an existing archive, OK otherwise), then closes the window.
