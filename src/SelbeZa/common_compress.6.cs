@@ -65,6 +65,8 @@ namespace SelbeZa {
 
 									//1件名称変更
 									ZipArchiveEntry dest_date = archive.CreateEntry(dest_tmp_path);
+									// The renamed entry keeps its time instead of taking the present one.
+									dest_date.LastWriteTime = arc_date.LastWriteTime;
 									// Directory entries (names ending in '/') carry no data, so
 									// only the new name is created and nothing is copied.
 									if (full_name.EndsWith("/") == false) {
@@ -108,6 +110,7 @@ namespace SelbeZa {
 
 							//1件名称変更
 							ZipArchiveEntry dest_date = archive.CreateEntry(dest_target_path);
+							dest_date.LastWriteTime = arc_date.LastWriteTime;
 							using (Stream src = arc_date.Open()) {
 								using (Stream dest = dest_date.Open()) {
 									src.CopyTo(dest);

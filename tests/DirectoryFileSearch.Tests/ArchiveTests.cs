@@ -344,12 +344,14 @@ namespace DirectoryFileSearch.Tests
         }
 
         [Fact]
-        public void AZipFolderRenameRenamesOnlyTheLeadingFolder()
+        public void AZipFolderRenameRenamesOnlyTheLeadingFolderAndKeepsTheMembersTime()
         {
             string dir = Ui.NewDir();
             try
             {
                 string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("sub/b.txt", "bbb"), ("sub/x/sub/c.txt", "ccc"));
+                var time = new DateTime(2020, 1, 2, 3, 4, 6);
+                using (var z = ZipFile.Open(zip, ZipArchiveMode.Update)) foreach (var e in z.Entries) e.LastWriteTime = time;
                 string S = Path.DirectorySeparatorChar.ToString();
                 using (var form = Ui.Open())
                 {
@@ -358,6 +360,8 @@ namespace DirectoryFileSearch.Tests
                     Assert.True(box.Contains("完了"), box);
                     Assert.Equal(new[] { "dir/b.txt", "dir/x/sub/c.txt" }, List(zip));
                 }
+                // the renamed members keep their time
+                using (var z = ZipFile.OpenRead(zip)) Assert.All(z.Entries, e => Assert.Equal(time, e.LastWriteTime.DateTime));
             }
             finally { Directory.Delete(dir, true); }
         }
