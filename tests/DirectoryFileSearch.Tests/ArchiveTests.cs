@@ -305,6 +305,90 @@ namespace DirectoryFileSearch.Tests
             Assert.Equal("B", get.Result);
         }
 
+        [Fact]
+        public void TheArchiveCacheHandsAProtectedEntryToOneCallerAtATime()
+        {
+            // two callers that both find the entry free: only one gets it protected
+            var cash = new common_cash(60000, 2000);
+            cash.set_item("a", "A");
+            var item = Ui.Field<List<common_cash.Item>>(cash, "Items")[0];
+            var gets = new System.Threading.Tasks.Task<object>[2];
+            lock (item)
+            {
+                for (int n = 0; n < 2; n++)
+                {
+                    gets[n] = System.Threading.Tasks.Task.Factory.StartNew(() => cash.get_data("a", true), System.Threading.Tasks.TaskCreationOptions.LongRunning);
+                }
+                System.Threading.Thread.Sleep(500);
+            }
+            Assert.True(System.Threading.Tasks.Task.WaitAll(gets, 10000));
+            Assert.Single(gets, g => g.Result != null);
+
+            // a caller that gave up waiting leaves no protection behind once the entry is released
+            cash = new common_cash(60000, 100);
+            cash.set_item("b", "B");
+            Assert.Equal("B", cash.get_data("b", true));
+            Assert.Null(cash.get_data("b", true));
+            cash.protect_rel("b");
+            System.Threading.Thread.Sleep(200);
+            Assert.Equal("B", cash.get_data("b"));
+
+            // entries set from two threads at once are all kept
+            cash = new common_cash(60000, 100);
+            var sets = Enumerable.Range(0, 2).Select(t => System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                for (int n = 0; n < 2000; n++) cash.set_item(t + "_" + n, n);
+            }, System.Threading.Tasks.TaskCreationOptions.LongRunning)).ToArray();
+            Assert.True(System.Threading.Tasks.Task.WaitAll(sets, 60000));
+            Assert.Equal(4000, Ui.Field<List<common_cash.Item>>(cash, "Items").Count);
+        }
+
+        [Fact]
+        public void AZipFolderRenameRenamesOnlyTheLeadingFolderAndKeepsTheMembersTime()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("sub/b.txt", "bbb"), ("sub/x/sub/c.txt", "ccc"));
+                var time = new DateTime(2020, 1, 2, 3, 4, 6);
+                using (var z = ZipFile.Open(zip, ZipArchiveMode.Update)) foreach (var e in z.Entries) e.LastWriteTime = time;
+                string S = Path.DirectorySeparatorChar.ToString();
+                using (var form = Ui.Open())
+                {
+                    string box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, string.Empty,
+                        common_compress.get_arc_target_name(zip, zip + S + "sub"), common_compress.get_arc_target_name(zip, zip + S + "dir"), string.Empty));
+                    Assert.True(box.Contains("完了"), box);
+                    Assert.Equal(new[] { "dir/b.txt", "dir/x/sub/c.txt" }, List(zip));
+                }
+                // the renamed members keep their time
+                using (var z = ZipFile.OpenRead(zip)) Assert.All(z.Entries, e => Assert.Equal(time, e.LastWriteTime.DateTime));
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void AZipOrCabListingThatFailedIsNotTakenAsReadTheNextTime()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                var flags = BindingFlags.NonPublic | BindingFlags.Public;
+                Type dll_data = typeof(common_compress).GetNestedType("Compress_Data", flags).GetNestedType("Dll_Data");
+                foreach (string kind in new[] { "UnZip", "UnCab" })
+                {
+                    string arc = Path.Combine(dir, "broken." + kind);
+                    File.WriteAllText(arc, "not an archive");
+                    var dll = Activator.CreateInstance(dll_data, 0, true, kind, "", "", false);
+                    using (var reader = (IDisposable)Activator.CreateInstance(typeof(common_compress).GetNestedType(kind, flags), dll, common_compress.Comp_Kind.date_get, arc))
+                    {
+                        Assert.False((bool)Ui.Call(reader, "read"));
+                        Assert.False((bool)Ui.Call(reader, "read"));
+                    }
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
         /// <summary>
         /// Starts Form1 with "-p dir" and waits for its list; runs the body with every dialog recorded and
         /// answered (追加 for an existing archive, OK otherwise), then closes the window.
