@@ -624,7 +624,7 @@ namespace SelbeZa
 						}
 						catch(Exception e)
 						{
-							err_msg += ("リトライ時に失敗した圧縮ファイル「"+arc_path+"」の削除に失敗しました。\n"+e.Message+"\n");
+							err_msg_org += ("リトライ時に失敗した圧縮ファイル「"+arc_path+"」の削除に失敗しました。\n"+e.Message+"\n");
 							break;
 						}
 					}
@@ -1166,13 +1166,12 @@ namespace SelbeZa
 				//フォルダ単位とそうでない場合で処理を分ける
 				if(!dir_unit)
 				{
-					bool target_dir_find = false;
-
 					if(target_name_list != null && target_name_list.Count > 0)
 					{
 						//対象のファイル名リストが存在するとき（そのいずれかを含む）
 						foreach(string target_name in target_name_list)
 						{
+							bool target_dir_find = false;
 							string target_full_path = common_path.common_dir_add(arc_base,target_name);
 							// If no exact FILE entry is found, the target is treated as a folder
 							// prefix, and every entry under it is added.
@@ -1187,7 +1186,7 @@ namespace SelbeZa
 										many_name = false;
 
 										//リストに存在しないなら追加する
-										if(-1 == ret.IndexOf(f_data.file_name))
+										if(-1 == ret.IndexOf(common_path.common_dir_delete(f_data.file_name,arc_base)))
 										{
 											ret.Add(common_path.common_dir_delete(f_data.file_name,arc_base));
 										}
@@ -1209,7 +1208,7 @@ namespace SelbeZa
 									if(common_path.sub_dir_member_check(target_full_path,f_data.file_name))
 									{
 										//検索名フォルダを含むフォルダのとき
-										if(-1 == ret.IndexOf(f_data.file_name))
+										if(-1 == ret.IndexOf(common_path.common_dir_delete(f_data.file_name,arc_base)))
 										{
 											//リストに存在しないなら追加する
 											ret.Add(common_path.common_dir_delete(f_data.file_name,arc_base));
@@ -1221,7 +1220,7 @@ namespace SelbeZa
 							if(target_dir_find)
 							{
 								//対象がフォルダのとき(States.Dirはここにしか存在しない)
-								if (-1 == ret.IndexOf(target_full_path))
+								if (-1 == ret.IndexOf(common_path.common_dir_delete(target_full_path, arc_base)))
 								{
 									//リストに存在しないなら追加する
 									ret.Add(common_path.common_dir_delete(target_full_path, arc_base));
@@ -1289,8 +1288,8 @@ namespace SelbeZa
 							{
 								if(common_path.path_equals(f_data.file_name,complete_target_name))
 								{
-									if(!common_path.check_parent_item_exists(ret,complete_target_name) &&
-										-1 == ret.IndexOf(complete_target_name))
+									if(!common_path.check_parent_item_exists(ret,common_path.common_dir_delete(complete_target_name,arc_base)) &&
+										-1 == ret.IndexOf(common_path.common_dir_delete(complete_target_name,arc_base)))
 									{
 										ret.Add(common_path.common_dir_delete(complete_target_name,arc_base));
 										// Only a directory match triggers pruning of items beneath
@@ -1323,10 +1322,11 @@ namespace SelbeZa
 								//フォルダが追加された場合、そのフォルダにすべて含まれるフォルダを削除する
 								int i = 0;
 								// RemoveAt shifts later items down, so i advances only when
-								// nothing was removed.
+								// nothing was removed. The added folder itself stays.
 								while(ret.Count > i)
 								{
-									if(common_path.sub_dir_member_check(complete_target_name,ret[i]))
+									if(!common_path.path_equals(common_path.common_dir_delete(complete_target_name,arc_base),ret[i]) &&
+										common_path.sub_dir_member_check(common_path.common_dir_delete(complete_target_name,arc_base),ret[i]))
 									{
 										//削除
 										ret.RemoveAt(i);

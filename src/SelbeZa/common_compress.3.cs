@@ -468,6 +468,11 @@ namespace SelbeZa
             // and param "-x a".
             do
             {
+                //空になったら終了
+                if (param.Length == 0)
+                {
+                    break;
+                }
                 switch (param[0])
                 {
                     case '①':    //全角  「{①」としたいがソースとして不適当
@@ -950,7 +955,7 @@ namespace SelbeZa
                 info_msg_add(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str] + "系の指定が無いため、圧縮ファイル内のベースはルートとなります。\n");
             }
 
-            return common_param_replace(param, arc_path, false);
+            return common_param_replace(param, arc_path, true);
         }
 
 
@@ -1162,6 +1167,11 @@ namespace SelbeZa
                             err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.target_name] + "系のパラメータは複数指定できません。\n";
                             return null;
                         }
+                        else if (param_cnt == 0)
+                        {
+                            err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.target_name] + "系のパラメータが指定されておりません。\n";
+                            return null;
+                        }
                     }
 
                     if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str]) != -1
@@ -1298,8 +1308,8 @@ namespace SelbeZa
             }
 
             bool pass_flg = false;
-            // comp_flg selects which password flag applies. Every caller shown here passes false,
-            // so uncomp_password_flg decides.
+            // comp_flg selects which password flag applies: compress and add pass true, so
+            // comp_password_flg decides; extract, delete and rename pass false.
             if (((!comp_flg) &&(uncomp_password_flg)) || ((comp_flg) && (comp_password_flg)))
             {
                 pass_flg = true;

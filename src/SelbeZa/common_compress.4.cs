@@ -680,7 +680,9 @@ namespace SelbeZa
                     {
                         string src_path = common_path.common_dir_add(arc_base, src_name);
                         string dest_path = common_path.common_dir_add(arc_base, dest_name);
-                        s_data.Add(common_file.Ctrl_Kind.comp_rename, src_path, dest_path, dir_exists(arc_path, src_path, base_retry_level), false, arc_path);
+                        // The listing may still be the cached one from before the rename (old name) or
+                        // a new read (new name), so either name tells whether it is a folder.
+                        s_data.Add(common_file.Ctrl_Kind.comp_rename, src_path, dest_path, dir_exists(arc_path, src_path, base_retry_level) || dir_exists(arc_path, dest_path, base_retry_level), false, arc_path);
                     }
                     ret = true;
                 }
@@ -774,7 +776,7 @@ namespace SelbeZa
                         int str_idx1 = reg_str.IndexOf("\"");
                         if (str_idx1 != -1)
                         {
-                            int str_idx2 = reg_str.IndexOf("\"", 1);
+                            int str_idx2 = reg_str.IndexOf("\"", str_idx1 + 1);
                             if (str_idx2 != -1)
                             {
                                 string exe_path = common_path.common_dir_add(common_path.get_parent_path(reg_str.Substring(str_idx1 + 1, str_idx2 - str_idx1 - 1)), file_name);
@@ -848,9 +850,12 @@ namespace SelbeZa
             {
                 err_msg += ex.Message + "\n";
             }
-            // Released before the retry below, which creates its own Multi_Bind for the same
-            // archive.
-            mb.Dispose();
+            finally
+            {
+                // Released also on the early returns, and before the retry below, which creates
+                // its own Multi_Bind for the same archive.
+                mb.Dispose();
+            }
             mb = null;
             // A second listing is taken when the first came back empty, or always for unlha32.dll
             // (the name check ignores case).
@@ -877,7 +882,7 @@ namespace SelbeZa
         private static bool un_compress_for_multi(Compress_Data.Dll_Data dll_data, Compress_Data.Ext_Data ext_data, string arc_path, List<string> target_name_list,
                                                     string arc_base, string dest_dir, common_file.Success_Data s_data)
         {
-            bool ret = true;
+            bool ret = false;
 
             using (Multi_Bind mb = new Multi_Bind(dll_data, Comp_Kind.uncomp, arc_path, true))
             {
@@ -903,7 +908,7 @@ namespace SelbeZa
         private static bool compress_for_multi(Compress_Data.Dll_Data dll_data, Compress_Data.Ext_Data ext_data, List<string> src_path_list, string path_base, string arc_path, common_file.Success_Data s_data,
                                                     Individ_Level force_level = Individ_Level.ERR)
         {
-            bool ret = true;
+            bool ret = false;
             bool add_err_flg = false;
 
             using (Multi_Bind mb = new Multi_Bind(dll_data, Comp_Kind.comp, arc_path, true))
@@ -943,15 +948,15 @@ namespace SelbeZa
                         }
                         catch{}
                     }
-                    // The retry's result is not used; ret still holds the first attempt's result.
-                    compress_for_multi(dll_data, ext_data, src_path_list, path_base, arc_path, s_data, Individ_Level.Lump);
+                    // The lump attempt's result is the result.
+                    ret = compress_for_multi(dll_data, ext_data, src_path_list, path_base, arc_path, s_data, Individ_Level.Lump);
                 }
             }
             return ret;
         }
         private static bool delete_for_multi(Compress_Data.Dll_Data dll_data, Compress_Data.Ext_Data ext_data, string arc_path, string arc_base, List<string> del_list, common_file.Success_Data s_data)
         {
-            bool ret = true;
+            bool ret = false;
 
             using (Multi_Bind mb = new Multi_Bind(dll_data, Comp_Kind.delete, arc_path, true))
             {
@@ -977,7 +982,7 @@ namespace SelbeZa
         private static bool add_for_multi(Compress_Data.Dll_Data dll_data, Compress_Data.Ext_Data ext_data, string arc_path, string arc_base,
                                                 List<string> add_path_list, string path_base, common_file.Success_Data s_data)
         {
-            bool ret = true;
+            bool ret = false;
 
             using (Multi_Bind mb = new Multi_Bind(dll_data, Comp_Kind.add, arc_path, true))
             {
@@ -1003,7 +1008,7 @@ namespace SelbeZa
         private static bool rename_for_multi(Compress_Data.Dll_Data dll_data, Compress_Data.Ext_Data ext_data, string arc_path, string arc_base,
                                                     string src_name, string dest_name, common_file.Success_Data s_data)
         {
-            bool ret = true;
+            bool ret = false;
 
             using (Multi_Bind mb = new Multi_Bind(dll_data, Comp_Kind.rename, arc_path, true))
             {

@@ -54,8 +54,8 @@ namespace SelbeZa
 			// target_list.
 			string arc_target = common_path.common_dir_add(arc_base, target);
 
-			// The last matching queue item with the same archive and base is used, with no early
-			// break.
+			// The last matching queue item with the same archive, base and destination is used,
+			// with no early break.
 			foreach (Item_Base item in item_list)
 			{
 				if (common_path.path_equals(arc_path, item.arc_path) &&
@@ -63,7 +63,8 @@ namespace SelbeZa
 				{
 					Uncomp_Item check_item = (Uncomp_Item)item;
 
-					if (common_path.path_equals(arc_base, check_item.arc_base))
+					if (common_path.path_equals(arc_base, check_item.arc_base) &&
+						common_path.path_equals(dest_dir, check_item.dest_dir))
 					{
 						find_item = check_item;
 					}
@@ -102,6 +103,7 @@ namespace SelbeZa
 				item_list.Add(new_item);
 			}
 
+			ret = true;
 			return ret;
 		}
 		#endregion
@@ -371,12 +373,13 @@ namespace SelbeZa
 
 							// Widens check_str one character leftwards while its start still reads
 							// as a number. len and head_num keep the last successful width and
-							// value, so the whole digit run before the separator is used.
+							// value, so the whole digit run before the separator is used; a name
+							// that is all digits up to the separator ends at its first character.
 							check_str = file_name.Substring(num_index - 1);
 
 							while ((num = common.int_str_judge(check_str, ref tmp)) > 0)
 							{
-								check_str = file_name.Substring(num_index - 1 - num);
+								check_str = (num < num_index) ? file_name.Substring(num_index - 1 - num) : string.Empty;
 								len = num;
 								head_num = tmp;
 							}
@@ -504,7 +507,7 @@ namespace SelbeZa
 
 							while (0 < (num = common.int_str_judge(check_str, ref test)))
 							{
-								check_str = file_name.Substring(index - 1 - num);
+								check_str = (num < index) ? file_name.Substring(index - 1 - num) : string.Empty;
 								len = num;
 							}
 
@@ -1114,11 +1117,15 @@ namespace SelbeZa
 
 			int wait_time = 2000;
 
-			// Runs the listing on a worker task and waits at most 2000 ms. ret is returned only if
-			// the task finished in time. On timeout the answer is false and a message is appended
-			// to err_msg, but Wait does not stop the task.
-			if (Task.Run(() => ret = get_file_data_proc(arc_path, file_data, retry_level)).Wait(wait_time))
+			// Runs the listing on a worker task and waits at most 2000 ms. ret and the entries are
+			// handed back only if the task finished in time. On timeout the answer is false and a
+			// message is appended to err_msg, but Wait does not stop the task; it fills its own copy
+			// of the list.
+			List<File_Data> task_file_data = new List<File_Data>(file_data);
+			if (Task.Run(() => ret = get_file_data_proc(arc_path, task_file_data, retry_level)).Wait(wait_time))
 			{
+				file_data.Clear();
+				file_data.AddRange(task_file_data);
 				return ret;
 			}
 

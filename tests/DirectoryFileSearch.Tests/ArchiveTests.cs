@@ -121,6 +121,42 @@ namespace DirectoryFileSearch.Tests
         }
 
         [Fact]
+        public void ACabNamedOnlyByItsVolumeNumberIsAFirstVolumeAndExtractsIntoAFolderOfThatName()
+        {
+            string dir = Ui.NewDir();
+            using (Ui.KeepConf())
+            {
+                try
+                {
+                    string src = Path.Combine(dir, "src");
+                    Directory.CreateDirectory(src);
+                    File.WriteAllText(Path.Combine(src, "a.txt"), "aaa");
+                    // CAB's volume names are "[num].cab": "12.cab" has nothing before its number
+                    string cab = Path.Combine(dir, "12.cab");
+                    string dest = Path.Combine(dir, "out");
+                    Directory.CreateDirectory(dest);
+
+                    using (var form = Ui.Open())
+                    {
+                        Form2 f2 = Ui.Field<Form2>(form, "Form2Obj");
+                        Ui.All(f2.panel1).OfType<CheckBox>().Single(c => c.Text == ".cab").Checked = true;
+                        // 解凍先子ディレクトリ追加: the folder is named after the volume set
+                        f2.radioButton17.Checked = true;
+                        string err = string.Empty;
+                        string box = RunJob(form, () => form.comp_proc(cab, new List<string> { "a.txt" }, src, false, ref err));
+                        Assert.True(box.Contains("完了"), box);
+                        Assert.True(common_compress.arc_first_file_check(cab, true));
+
+                        box = RunJob(form, () => form.uncomp_proc(new List<string> { cab }, string.Empty, dest, false, ref err));
+                        Assert.True(box.Contains("完了"), box);
+                        Assert.Equal("aaa", File.ReadAllText(Path.Combine(dest, "12", "a.txt")));
+                    }
+                }
+                finally { Directory.Delete(dir, true); }
+            }
+        }
+
+        [Fact]
         public void CabIsCreatedListedAndExtractedOnceTurnedOnInTheSettings()
         {
             string dir = Ui.NewDir();
