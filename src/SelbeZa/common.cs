@@ -140,16 +140,18 @@ namespace SelbeZa
         /// 文字列の末尾から連番を取得する関数
         /// </summary>
         /// <param name="str">検索文字列</param>
-        /// <returns>なし=0</returns>
+        /// <returns>なし=-1</returns>
         public static Int32 get_last_int(string str)
         {
-            // A null or empty string returns -1 without parsing.
+            // A null or empty string, or one without trailing digits, returns -1.
             Int32 renban = -1;
             if (!string.IsNullOrEmpty(str))
             {
                 int len = 1;
-                while (0 < int_str_judge(str.Substring(str.Length - len), ref renban))
+                Int32 num = 0;
+                while (0 < int_str_judge(str.Substring(str.Length - len), ref num))
                 {
+                    renban = num;
                     len++;
                     if (len > str.Length)
                     {
@@ -343,7 +345,7 @@ namespace SelbeZa
         /// <returns>数値・小数点以外を削除した文字列のfloat型</returns>
         public static float decimal_string_to_float(string src)
         {
-            Regex regex = new Regex("[^0-9|.]");
+            Regex regex = new Regex("[^0-9.]");
             // Any parse failure, including an empty result, returns 0.
             float f_ret = 0;
             try
@@ -380,15 +382,15 @@ namespace SelbeZa
         public static bool ratio_double_to_int(double double_x, double double_y, out Int32 int_x, out Int32 int_y)
         {
             // Scales both values by 1, 10, 100 and so on until both products are whole. Example:
-            // 1.5 and 2.25 give 150 and 225 at x100. If both products pass Int32.MaxValue first,
+            // 1.5 and 2.25 give 150 and 225 at x100. If either product passes Int32.MaxValue first,
             // the result is false with -1 and -1.
-            Int32 int_num = 1;
+            Int64 int_num = 1;
 
             while (true)
             {
                 Int64 i_x = (Int64)(double_x * int_num);
                 Int64 i_y = (Int64)(double_y * int_num);
-                if ((Int32.MaxValue < i_x) && (Int32.MaxValue < i_y))
+                if ((Int32.MaxValue < i_x) || (Int32.MaxValue < i_y))
                 {
                     break;
                 }
@@ -590,6 +592,13 @@ namespace SelbeZa
                 {
                     wild_str = wild_str.ToLower();
                 }
+                // A pattern made only of '*' characters, or an empty one, is skipped, as in
+                // outsize_str_delete. Searching for an empty remainder would match at every
+                // position.
+                if (string.Empty == wild_str.Trim('*'))
+                {
+                    continue;
+                }
                 Int32 wild_pos = 0;
                 Int32 pos = 0;
                 Int32 add_pos = 0;
@@ -600,7 +609,7 @@ namespace SelbeZa
                         wild_str = wild_str.Substring(2);
                         while (-1 != (add_pos = chg_str.IndexOf(wild_str)))
                         {
-                            chg_str = chg_str.Substring(add_pos + 1);
+                            chg_str = chg_str.Substring(add_pos + wild_str.Length);
                         }
                     }
                     else
@@ -750,7 +759,7 @@ namespace SelbeZa
                         wild_str = wild_str.Substring(2);
                         while (-1 != (add_pos = chg_str.IndexOf(wild_str)))
                         {
-                            chg_str = chg_str.Substring(add_pos + 1);
+                            chg_str = chg_str.Substring(add_pos + wild_str.Length);
                         }
                     }
                     else
@@ -863,10 +872,10 @@ namespace SelbeZa
         public static string hankaku_change(string str, string change_setting)
         {
             string ret_str = string.Empty;
-            // Null or empty input returns null, not an empty string.
+            // Null or empty input is returned as it is.
             if (string.IsNullOrEmpty(str))
             {
-                return null;
+                return str;
             }
             // A null or empty change_setting falls back to hankaku_change_setting.
             if (change_setting == null || change_setting == string.Empty)

@@ -502,8 +502,9 @@ namespace SelbeZa
                             }
                         }
                     }
-                    // MRUList is the order of the letters, most recent first.
-                    string temp_str = (string)rk1.GetValue("MRUList");
+                    // MRUList is the order of the letters, most recent first. A missing one counts as
+                    // empty.
+                    string temp_str = (string)rk1.GetValue("MRUList", string.Empty);
                     if (set_flg)
                     {
                         if (!reg_flg)
@@ -518,8 +519,8 @@ namespace SelbeZa
                     else
                     {
                         // When unsetting and the tool is first, it moves to second place: "cba"
-                        // becomes "bca".
-                        if(reg_flg && 0 == temp_str.IndexOf(set_cnt))
+                        // becomes "bca". Alone in the list, it stays.
+                        if(reg_flg && 0 == temp_str.IndexOf(set_cnt) && 1 < temp_str.Length)
                         {
                             temp_str = temp_str.Substring(1).Insert(1, set_cnt.ToString());
                             rk1.SetValue("MRUList", temp_str);

@@ -298,7 +298,7 @@ namespace SelbeZa
                     {
                         if (get_serial_and_partition(LogicalDrive, out serial, out partition))
                         {
-                            if (serial.Trim() == id.Trim())
+                            if (serial != null && serial.Trim() == id.Trim())
                             {
                                 if (string.IsNullOrEmpty(partition_no) || partition_no == partition)
                                 {
@@ -644,6 +644,7 @@ namespace SelbeZa
                 {
                     inter_face = cash.inter_face;
                     name = cash.name;
+                    is_sucsess = true;
                 }
                 else
                 {
@@ -1443,7 +1444,11 @@ namespace SelbeZa
 
                         foreach (PSObject psObject in pipe.Invoke())
                         {
-                            ret = psObject.Members["DriveLetter"].Value.ToString();
+                            // A volume without a drive letter is passed over.
+                            if (psObject.Members["DriveLetter"].Value != null)
+                            {
+                                ret = psObject.Members["DriveLetter"].Value.ToString();
+                            }
                         }
                         pipe.Commands.Clear();
                     }
@@ -1456,7 +1461,11 @@ namespace SelbeZa
                         pipe.Commands.Add("Get-Volume");
                         foreach (PSObject psObject in pipe.Invoke())
                         {
-                            ret = psObject.Members["DriveLetter"].Value.ToString();
+                            // A volume without a drive letter is passed over.
+                            if (psObject.Members["DriveLetter"].Value != null)
+                            {
+                                ret = psObject.Members["DriveLetter"].Value.ToString();
+                            }
                         }
                         pipe.Commands.Clear();
                     }
@@ -2023,6 +2032,7 @@ namespace SelbeZa
 
             if (!is_work)
             {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(discMaster);
                 return false;
             }
 

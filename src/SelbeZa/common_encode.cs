@@ -456,7 +456,7 @@ namespace SelbeZa
             // index is a start offset into str, so text before it is skipped. An index past the
             // end of str throws.
             string check_str = str.Substring( index );
-            if( -1 != ( i = get_encode_index( check_str ) ) )
+            if( -1 != ( i = Array.IndexOf( encode_str_list, check_str ) ) )
             {
                 encode = encode_code_list[i];
             }

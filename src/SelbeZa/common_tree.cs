@@ -50,6 +50,9 @@ namespace SelbeZa
             t_view.Nodes.Clear();
 
             TreeNode set_node = new TreeNode(path);//カレントディスクを設定する
+            // GetFullPath builds from Name: the root holds the whole path, its children their
+            // folder names.
+            set_node.Name = path;
             // An empty placeholder child makes the node show an expand glyph before its folders
             // are loaded. child_node_set clears it first.
             set_node.Nodes.Add(new TreeNode());
@@ -183,6 +186,7 @@ namespace SelbeZa
 
                         
                         TreeNode set_node = new TreeNode(dir.Name);
+                        set_node.Name = dir.Name;
                         //子要素を追加
                         set_node.Nodes.Add(new TreeNode());
                         node.Nodes.Add(set_node);

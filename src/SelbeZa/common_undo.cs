@@ -696,9 +696,11 @@ namespace SelbeZa
 				}
 			}
 			// The position of the item just undone becomes the redo start. When no item was found,
-			// including when exec_index was already 0, this stores -1, the same state as having
-			// undone nothing.
-			undo_info.exec_index = new_index;
+			// including when exec_index was already 0, exec_index is kept, so a pending redo stays.
+			if (exec_item != null)
+			{
+				undo_info.exec_index = new_index;
+			}
 			return ret;
 		}
 
@@ -851,7 +853,10 @@ namespace SelbeZa
 								}
 								break;
 							case common_file.Ctrl_Kind.create:
-								common_file.create(item.dest_path, item.dir_flg, true, true, null);
+								if (!common_file.create(item.dest_path, item.dir_flg, true, true, null))
+								{
+									ret = false;
+								}
 								break;
 							// A permanent delete is not redone here. Its paths, up to 10, are only
 							// listed in the information message.
@@ -1087,7 +1092,7 @@ namespace SelbeZa
 				{
 					ret = common_compress.un_compress(src_path, target_list, arc_base, dest_dir, retry_level, s_data);
 					//初回起動時は格納先のオブジェクトを生成してから登録
-					undo_info.Add_Comp_Item(s_data, new common_undo.Undo_Info.CompData(src_path, dest_dir, target_list, retry_level, detail_flg, null));
+					undo_info.Add_Comp_Item(s_data, new common_undo.Undo_Info.CompData(src_path, dest_dir, target_list, retry_level, detail_flg, null, arc_base));
 				}
 			}
 			else 
@@ -1130,13 +1135,13 @@ namespace SelbeZa
 			{
 				using (common_file.Success_Data s_data = new common_file.Success_Data())
 				{
-					common_dialog.save_file_dialog_to_write(path, encode, header_str, line_header_str, out_put_str, end_str, true, s_data);
+					ret = common_dialog.save_file_dialog_to_write(path, encode, header_str, line_header_str, out_put_str, end_str, true, s_data);
 					undo_info.Add_Item(common_file.Ctrl_Kind.create, s_data, null);
 				}
 			}
 			else 
 			{
-				common_dialog.save_file_dialog_to_write(path, encode, header_str, line_header_str, out_put_str, end_str, true, null);
+				ret = common_dialog.save_file_dialog_to_write(path, encode, header_str, line_header_str, out_put_str, end_str, true, null);
 			}
 			return ret;
 		}
@@ -1220,7 +1225,8 @@ namespace SelbeZa
 				}
 
 				history.Add(obj);
-				if (history.Count > undo_count)
+				// As for the steps, an undo_count of 0 or less means no limit.
+				if (undo_count > 0 && history.Count > undo_count)
 				{
 					history.RemoveRange(0, history.Count - undo_count);
 				}

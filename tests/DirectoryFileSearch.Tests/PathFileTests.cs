@@ -10,7 +10,8 @@ namespace DirectoryFileSearch.Tests
 {
     /// <summary>
     /// common_path and common_file: through the jobs that rest on them (zip round trip through the
-    /// main window, undo of a rename and of a create) and the path rules their callers depend on.
+    /// main window, undo of a rename and of a create) and the path rules their callers depend on;
+    /// the text helpers (common, common_encode) and undo (common_undo).
     /// </summary>
     public class PathFileTests
     {
@@ -114,6 +115,102 @@ namespace DirectoryFileSearch.Tests
                 }
             }
             finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void TextHelpersGiveTheirResultForPlainInput()
+        {
+            // a name followed by its serial number; none gives -1 (the caller's "err" kind)
+            Assert.Equal(12, common.get_last_int("file12"));
+            Assert.Equal(-1, common.get_last_int("file"));
+            // a lone star or an empty pattern removes nothing (and must end)
+            var run = System.Threading.Tasks.Task.Run(() => common.wild_str_change(new List<string> { "*", "" }, false, string.Empty, false, "abc"));
+            Assert.True(run.Wait(5000), "wild_str_change did not end");
+            Assert.Equal("abc", run.Result);
+            // a leading "**" drops the whole match, as the single star does
+            Assert.Equal(" yy", common.wild_str_change(new List<string> { "**ab" }, false, string.Empty, false, "xxab yy"));
+            Assert.Equal(" yy", common.outsize_str_delete("xxab yy", new List<string> { "**ab" }, new[] { ' ' }, false, false, string.Empty, string.Empty));
+            // empty text with half-width and lower-case conversion stays empty
+            Assert.Equal(string.Empty, common.wild_str_change(new List<string> { "a" }, true, string.Empty, true, string.Empty));
+            Assert.Equal(string.Empty, common.outsize_str_delete(string.Empty, new List<string> { "a" }, new[] { ' ' }, true, true, string.Empty, string.Empty));
+            // a ratio with no short decimal form has no whole form
+            Assert.False(common.ratio_double_to_int(1.0 / 3, 0.5, out int x, out int y));
+            Assert.Equal(-1, x);
+            Assert.Equal(-1, y);
+            // an encoding name not in the list is refused when asked to
+            Assert.Throws<ArgumentException>(() => common_encode.get_encode("no-such-code", true));
+        }
+
+        [Fact]
+        public void UndoAndRedoOfAnExtractionFromAnArchiveFolderKeepItsBase()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string zip = Ui.MakeZip(Path.Combine(dir, "pack.zip"), ("sub/a.txt", "a"));
+                string dest = Path.Combine(dir, "out");
+                Directory.CreateDirectory(dest);
+                // the entry keeps its folder below the destination
+                string a = Path.Combine(dest, "sub", "a.txt");
+                using (var form = Ui.Start(new string[0]))
+                {
+                    string err = string.Empty;
+                    var boxes = Ui.Dialogs(() =>
+                    {
+                        Assert.True(common_undo.uncomp(zip, new List<string> { "a.txt" }, "sub", dest, 0, ref err), err);
+                        Assert.True(File.Exists(a));
+                        Assert.True(common_undo.undo());
+                        Assert.False(File.Exists(a));
+                        Assert.True(common_undo.redo());
+                        Assert.True(File.Exists(a));
+                    });
+                    Assert.Empty(boxes);
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void SavingThroughTheDialogReportsTheWrittenFile()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string file = Path.Combine(dir, "list.txt");
+                // the save dialog gets the file's name typed in and its Save button pressed
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                    {
+                        Button save = Ui.All(f).OfType<Button>().FirstOrDefault(b => b.Text == "Save");
+                        if (save == null) continue;
+                        Ui.All(f).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        save.PerformClick();
+                    }
+                };
+                timer.Start();
+                try { Assert.True(common_undo.save_file_for_dialog(dir, System.Text.Encoding.UTF8, "head", null, new List<string> { "a", "b" }, null)); }
+                finally { timer.Stop(); timer.Dispose(); }
+                Assert.Equal(new[] { "head", "a", "b" }, File.ReadAllLines(file));
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void DisplayHistoryWithoutALimitKeepsItsEntries()
+        {
+            int kept = common_undo.undo_count;
+            try
+            {
+                // an undo_count of 0 means no limit
+                common_undo.undo_count = 0;
+                common_undo.add_history("a");
+                common_undo.add_history("b");
+                Assert.Equal("a", common_undo.undo_history());
+                Assert.Equal("b", common_undo.redo_history());
+            }
+            finally { common_undo.undo_count = kept; }
         }
 
         [Fact]

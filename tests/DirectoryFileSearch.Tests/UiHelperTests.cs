@@ -12,7 +12,8 @@ namespace DirectoryFileSearch.Tests
 {
     /// <summary>
     /// UI helpers (common_ListView, common_WM, Form_OverWriteCheck, Form_Password) through the main
-    /// window's jobs that use them.
+    /// window's jobs that use them; the folder tree (common_tree) and the Open With list
+    /// (common_association).
     /// </summary>
     public class UiHelperTests
     {
@@ -141,6 +142,46 @@ namespace DirectoryFileSearch.Tests
                 }
             }
             finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void FolderTreeBuiltFromAFolderFindsItsNodesByPath()
+        {
+            string dir = Ui.NewDir();
+            try
+            {
+                string b = Path.Combine(dir, "a", "b");
+                Directory.CreateDirectory(b);
+                using (var tv = new TreeView())
+                {
+                    common_tree.node_init_set(tv, dir, false, false);
+                    Assert.Equal(dir, tv.Nodes[0].GetFullPath());
+                    Assert.True(common_tree.node_select(tv, b));
+                    Assert.Equal(b, common_tree.get_select_node_path(tv));
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void UnsettingOpenWithKeepsTheToolWhenItIsTheOnlyEntry()
+        {
+            string root = @"Software\DirectoryFileSearch.Tests";
+            try
+            {
+                // the tool's letter "a" holds the program's product name, the only one in the list
+                using (var rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(root + @"\FileExts\.dfst\OpenWithList"))
+                {
+                    rk.SetValue("a", typeof(common_association).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product);
+                    rk.SetValue("MRUList", "a");
+                }
+                Assert.True(common_association.current_open_setting(root + @"\FileExts", ".dfst", false));
+                using (var rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(root + @"\FileExts\.dfst\OpenWithList"))
+                {
+                    Assert.Equal("a", rk.GetValue("MRUList"));
+                }
+            }
+            finally { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(root, false); }
         }
 
         static object CompStatic(string name, params object[] args)
