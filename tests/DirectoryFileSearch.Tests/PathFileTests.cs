@@ -173,10 +173,11 @@ namespace DirectoryFileSearch.Tests
         [Fact]
         public void SavingThroughTheDialogReportsTheWrittenFile()
         {
-            string dir = Ui.NewDir();
+            // the file goes into a folder that stays: Mono's file dialogs start in the last one used
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(dir, "list.txt");
             try
             {
-                string file = Path.Combine(dir, "list.txt");
                 // the save dialog gets the file's name typed in and its Save button pressed
                 var timer = new Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
@@ -194,7 +195,7 @@ namespace DirectoryFileSearch.Tests
                 finally { timer.Stop(); timer.Dispose(); }
                 Assert.Equal(new[] { "head", "a", "b" }, File.ReadAllLines(file));
             }
-            finally { Directory.Delete(dir, true); }
+            finally { File.Delete(file); }
         }
 
         [Fact]

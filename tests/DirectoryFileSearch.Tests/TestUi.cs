@@ -33,7 +33,19 @@ namespace DirectoryFileSearch.Tests
             // (the heap was seen corrupted, and the run to crash, when they overlapped).
             GC.Collect();
             GC.WaitForPendingFinalizers();
-            return new Form1(args);
+            Form1 form = new Form1(args);
+            // The list's icon worker of a window that goes away is stopped with it: under Mono one
+            // left running past the last test keeps the test domain from unloading.
+            form.Disposed += (s, e) =>
+            {
+                var icons = Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker4");
+                icons.CancelAsync();
+                for (var end = DateTime.Now.AddSeconds(10); icons.IsBusy && DateTime.Now < end; Thread.Sleep(10))
+                {
+                    Application.DoEvents();
+                }
+            };
+            return form;
         }
 
         /// <summary>Start, then shows the window and lets it draw, as most tests need it.</summary>
