@@ -1280,6 +1280,8 @@ namespace SelbeZa
 						foreach(string target_name in target_name_list)
 						{
 							string complete_target_name = common_path.common_dir_add(arc_base,target_name);
+							// The name as it is added to ret, without the base.
+							string rel_target_name = common_path.common_dir_delete(complete_target_name,arc_base);
 
 							//レコードの完全一致、部分一致をここで判定する
 							bool match = false;
@@ -1288,10 +1290,10 @@ namespace SelbeZa
 							{
 								if(common_path.path_equals(f_data.file_name,complete_target_name))
 								{
-									if(!common_path.check_parent_item_exists(ret,common_path.common_dir_delete(complete_target_name,arc_base)) &&
-										-1 == ret.IndexOf(common_path.common_dir_delete(complete_target_name,arc_base)))
+									if(!common_path.check_parent_item_exists(ret,rel_target_name) &&
+										-1 == ret.IndexOf(rel_target_name))
 									{
-										ret.Add(common_path.common_dir_delete(complete_target_name,arc_base));
+										ret.Add(rel_target_name);
 										// Only a directory match triggers pruning of items beneath
 										// it.
 										add = (f_data.kind == File_Data.KIND.DIR);
@@ -1310,7 +1312,7 @@ namespace SelbeZa
 								{
 									if(common_path.sub_dir_member_check(complete_target_name,f_data.file_name))
 									{
-										ret.Add(common_path.common_dir_delete(complete_target_name,arc_base));
+										ret.Add(rel_target_name);
 										add = true;
 										break;
 									}
@@ -1325,8 +1327,8 @@ namespace SelbeZa
 								// nothing was removed. The added folder itself stays.
 								while(ret.Count > i)
 								{
-									if(!common_path.path_equals(common_path.common_dir_delete(complete_target_name,arc_base),ret[i]) &&
-										common_path.sub_dir_member_check(common_path.common_dir_delete(complete_target_name,arc_base),ret[i]))
+									if(!common_path.path_equals(rel_target_name,ret[i]) &&
+										common_path.sub_dir_member_check(rel_target_name,ret[i]))
 									{
 										//削除
 										ret.RemoveAt(i);
