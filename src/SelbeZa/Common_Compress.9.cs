@@ -45,11 +45,11 @@ namespace SelbeZa
                 param.Add(unneed_str);
 
                 //固定機能 Zip
-                dll_items.Add(new Compress_Data.Dll_Data(0, false, "固定機能：Zip", unneed_str, unneed_str, false));
+                dll_items.Add(new Compress_Data.Dll_Data((int)Dll_Kind.zip, false, "固定機能：Zip", unneed_str, unneed_str, false));
                 ext_items.Add(new Compress_Data.Ext_Data(
                     ".zip",
                     true,
-                    0,
+                    (int)Dll_Kind.zip,
                     param,
                     false,
                     false,
@@ -67,11 +67,11 @@ namespace SelbeZa
                 param.Add(unsurport_str);
 
                 //固定機能 CAB
-                dll_items.Add(new Compress_Data.Dll_Data(1, false, "固定機能：CAB", unneed_str, unneed_str, false));
+                dll_items.Add(new Compress_Data.Dll_Data((int)Dll_Kind.cab, false, "固定機能：CAB", unneed_str, unneed_str, false));
                 ext_items.Add(new Compress_Data.Ext_Data(
                     ".cab",
                     false,
-                    1,
+                    (int)Dll_Kind.cab,
                     param,
                     false,
                     false,
@@ -90,11 +90,11 @@ namespace SelbeZa
                 param.Add("rn [ARC] [SRC] [DEST]");
 
                 //固定機能 Rar
-                dll_items.Add(new Compress_Data.Dll_Data(2, true, "UnRAR.DLL", "RAR", string.Empty, false));
+                dll_items.Add(new Compress_Data.Dll_Data((int)Dll_Kind.rar, true, "UnRAR.DLL", "RAR", string.Empty, false));
                 ext_items.Add(new Compress_Data.Ext_Data(
                     ".rar",
                     true,
-                    2,
+                    (int)Dll_Kind.rar,
                     param,
                     false,
                     false,
@@ -142,10 +142,10 @@ namespace SelbeZa
                 // "==" binds tighter than "&", so this reads comp_flg and (dll_kind == 2), without
                 // short-circuit. Compressing through the RAR entry depends only on finding the
                 // WinRAR executable, not on the DLL's exist flag.
-                if (comp_flg & dll_kind == 2)
+                if (comp_flg & dll_kind == (int)Dll_Kind.rar)
                 {
                     //unrar.dllでの圧縮時
-                    if (!string.IsNullOrEmpty(get_exe_path_for_dll(get_dll_item(2), UnRAR.exec_file_name, @"WinRAR\shell\open\command", string.Empty)))
+                    if (!string.IsNullOrEmpty(get_exe_path_for_dll(get_dll_item((int)Dll_Kind.rar), UnRAR.exec_file_name, @"WinRAR\shell\open\command", string.Empty)))
                     {
                         //Winrarからパスの取得ができた場合は有効化する
 
@@ -488,12 +488,12 @@ namespace SelbeZa
                             // change but not a function change.
                             if ((dll_update_flg | dll_path_update_flg) & (!init_flg))
                             {
-                                if (dll_data.dll_kind == 0 | dll_data.dll_kind == 1)
+                                if (dll_data.dll_kind == (int)Dll_Kind.zip | dll_data.dll_kind == (int)Dll_Kind.cab)
                                 {
                                     err_msg += "固定機能のため、「ファンクション」、「DLLのパス」は更新できません。\n";
                                     return false;
                                 }
-                                else if (dll_data.dll_kind == 2 & dll_update_flg)
+                                else if (dll_data.dll_kind == (int)Dll_Kind.rar & dll_update_flg)
                                 {
                                     err_msg += "固定機能のため、「ファンクション」は更新できません。\n";
                                     return false;
@@ -519,15 +519,15 @@ namespace SelbeZa
                             #region 拡張子判定
 
                             //拡張子を取得した際の文字の先頭に「.」を付けるため、前に付けます
-                            int last_pos = extension.IndexOf(".");
+                            int dot_pos = extension.IndexOf(".");
                             // Only the first "." is looked at: "rar" becomes ".rar", ".tar.gz" is
                             // kept as is, and "tar.gz" is rejected because its first dot is at
                             // position 3.
-                            if (last_pos == -1)
+                            if (dot_pos == -1)
                             {
                                 extension = "." + extension;
                             }
-                            else if (last_pos != 0)
+                            else if (dot_pos != 0)
                             {
                                 err_msg += "拡張子の「.」の位置が不適切です。\n拡張子：" + extension;
                                 return false;
@@ -559,7 +559,7 @@ namespace SelbeZa
                                         #region パラメータ係数チェック
 
                                         //パラメータの内容別の係数チェック
-                                        if ((dll_data.dll_kind < 3) & init_flg)
+                                        if ((dll_data.dll_kind < (int)Dll_Kind.ATHER) & init_flg)
                                         {
                                             // For the built-in kinds during init, saved parameters
                                             // are merged into the defaults instead of replacing
@@ -703,7 +703,7 @@ namespace SelbeZa
                                         if (init_flg) break;
                                         
                                         //GUIでの確認処理
-                                        if ((dll_data.dll_kind == 0) | (dll_data.dll_kind == 1))
+                                        if ((dll_data.dll_kind == (int)Dll_Kind.zip) | (dll_data.dll_kind == (int)Dll_Kind.cab))
                                         {
                                             #region 固定機能（固定後に実行時パラメータか初期のみのアップデート）
                                             // Built-in Zip and CAB entries may still change
@@ -833,7 +833,7 @@ namespace SelbeZa
                     
                     // Kinds 0 and 1 keep only their built-in extension; kind 2 and user DLLs can
                     // gain new ones.
-                    if ((new_dll_kind == 0) | (new_dll_kind == 1))
+                    if ((new_dll_kind == (int)Dll_Kind.zip) | (new_dll_kind == (int)Dll_Kind.cab))
                     {
                         err_msg += "固定機能のため、拡張子情報を追加できません。\n";
                         return false;
@@ -994,7 +994,7 @@ namespace SelbeZa
 
             #region フォーム関係
 
-            private int next_ather_kind = 3;                                                                                        //dll情報の種類　0は固定圧縮　1は固定CAB　2は固定unrar　3以降は任意に追加
+            private int next_ather_kind = (int)Dll_Kind.ATHER;                                                                      //dll情報の種類　0は固定圧縮　1は固定CAB　2は固定unrar　3以降は任意に追加
 
             #region phase2用設計
 
@@ -1301,10 +1301,10 @@ namespace SelbeZa
             {
                 if (ext_checkBox_area == null) return false;
 
-                int ex_num = ext_items.IndexOf(ex_data);
+                int ex_index = ext_items.IndexOf(ex_data);
 
-                int checkBox_area_x_pos = ext_checkBox_area.ClientSize.Width;
-                int checkBox_area_y_pos = ext_checkBox_area.ClientSize.Height;
+                int checkBox_area_width = ext_checkBox_area.ClientSize.Width;
+                int checkBox_area_height = ext_checkBox_area.ClientSize.Height;
 
                 int y_offset = 0;
 
@@ -1318,25 +1318,25 @@ namespace SelbeZa
 
                     if (setting_area.Location.Y > setting_area.Height / 2)
                     {
-                        checkBox_area_y_pos = setting_area.Location.Y;
+                        checkBox_area_height = setting_area.Location.Y;
                     }
                     else
                     {
                         y_offset = setting_area.Location.Y + setting_area.Height;
-                        checkBox_area_y_pos = checkBox_area_y_pos - y_offset;
+                        checkBox_area_height = checkBox_area_height - y_offset;
                     }
                 }
 
                 //Y方向最大数
-                int y_checkbox_max = checkBox_area_y_pos / checkBox_next_y_pos - ((checkBox_area_y_pos % checkBox_next_y_pos) > 0 ? 1 : 0);
+                int y_checkbox_max = checkBox_area_height / checkBox_next_y_pos - ((checkBox_area_height % checkBox_next_y_pos) > 0 ? 1 : 0);
 
                 // Rows per column are the height divided by the row step, minus one when there is
                 // a remainder. Example: usable height 110 and step 20 give 5 - 1 = 4 rows, so
                 // entry index 9 lands in column 2, row 1. The usable height must give at least one
                 // row, since a result of 0 (for instance a height of 30 with step 20) is used as a
                 // divisor here.
-                int new_pos_x = checkBox_next_x_pos * ((int)(ex_num / (y_checkbox_max)));
-                int new_pos_y = y_offset + checkBox_next_y_pos * (ex_num % y_checkbox_max);
+                int new_pos_x = checkBox_next_x_pos * (ex_index / y_checkbox_max);
+                int new_pos_y = y_offset + checkBox_next_y_pos * (ex_index % y_checkbox_max);
 
                 DoubleClickCheckBox checkBox_enable_dll = new DoubleClickCheckBox();
                 checkBox_enable_dll.AutoSize = true;
@@ -1347,7 +1347,7 @@ namespace SelbeZa
                 // Toggling happens through double-click and Return/Space in the handlers below.
                 checkBox_enable_dll.AutoCheck = false;         //trueの場合はクリックの状態でチェックONできるようになる。
 
-                checkBox_enable_dll.Location = new Point(new_pos_x + 7, new_pos_y + init_y_pos);
+                checkBox_enable_dll.Location = new Point(new_pos_x + init_x_pos, new_pos_y + init_y_pos);
                 // Checked is set before CheckedChanged is attached, so building a checkbox does
                 // not write exec_flg or call change_callback.
                 checkBox_enable_dll.Checked = ex_data.exec_flg;
@@ -1638,7 +1638,7 @@ namespace SelbeZa
             private void Ex_Click(object sender, EventArgs e)
             {
                 Ext_Data now_data = null;
-                bool unknown_data_flg = false;
+                bool dll_label_flg = false;
 
                 foreach (Ext_Data ex_data in ext_items)
                 {
@@ -1650,7 +1650,7 @@ namespace SelbeZa
                     else if (ex_data.dll_label == sender)
                     {
                         now_data = ex_data;
-                        unknown_data_flg = true;
+                        dll_label_flg = true;
                         break;
                     }
                 }
@@ -1666,7 +1666,7 @@ namespace SelbeZa
 
                     // Clicking the DLL label fills only the DLL fields and blanks the extension
                     // fields.
-                    if (unknown_data_flg)
+                    if (dll_label_flg)
                     {
                         //DLL名ラベルの場合
 

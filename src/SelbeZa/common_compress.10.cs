@@ -252,13 +252,13 @@ namespace SelbeZa
 								}
 								if (!double_flg)
 								{
-									string get_ass = common_association.get_extension_association(ext_data.extension);
+									string ext_association = common_association.get_extension_association(ext_data.extension);
 									bool association_flg = false;
-									if (get_ass != null)
+									if (ext_association != null)
 									{
 										// An extension already opened by this tool is skipped
 										// without a prompt and does not count as a change.
-										if (get_ass == tool_name)
+										if (ext_association == tool_name)
 										{
 											continue;
 										}
@@ -317,11 +317,11 @@ namespace SelbeZa
 							// The expected command is the executable path in double quotes, a
 							// space, then "%1" in double quotes; a path P gives "P" "%1".
 							string assoc_param = "\"" + Application.ExecutablePath + "\" \"%1\"";
-							string get_tool = common_association.get_tool_association();
+							string tool_association = common_association.get_tool_association();
 							// The offer is made only when the registered tool command is missing
 							// or differs from the expected one. Otherwise nothing is asked and the
 							// run reports no change.
-							if ((get_tool == null) || assoc_param != get_tool)
+							if ((tool_association == null) || assoc_param != tool_association)
 							{
 								msg = "関連付けを行いませんでした。\nツールの情報のみ追加しますか？";
 								ret = System.Windows.Forms.MessageBox.Show(msg, "関連付け", System.Windows.Forms.MessageBoxButtons.YesNo);
@@ -530,7 +530,7 @@ namespace SelbeZa
 						add_extension_dll_data("7-zip32.DLL", "SevenZip", string.Empty, param, ".7z", true, false, false, null, false, true);
 						// Only the delete command changes for the ".zip" entry, which gets no
 						// "-ms=off"; the other five commands stay the same as for ".7z".
-						param[4] = @"d [ARC] -p[PASSWORD] [TARGET]";
+						param[(int)Para_Kind_Index.del] = @"d [ARC] -p[PASSWORD] [TARGET]";
 						add_extension_dll_data("7-zip32.DLL", "SevenZip", string.Empty, param, ".zip", false, false, false, null, false, true);
 						param.Clear();
 					}

@@ -76,14 +76,14 @@ namespace SelbeZa
 					mb.ButtonText.Yes = "継続";
 					mb.ButtonText.No = "重複を除く";
 					mb.ButtonText.Cancel = "キャンセル";
-					string info_msg = "以下の追加対象がすでに存在します。\n継続しますか？\n\n"+over_write_check_msg+"\n"+
+					string message = "以下の追加対象がすでに存在します。\n継続しますか？\n\n"+over_write_check_msg+"\n"+
 										"※同じファイルを追加した場合の動作はDLLやパラメータに依存します。\n\u3000"+
 										"また、同じファイル名が複数登録された場合の表示や操作にはこのツールでは対応しておりません。";
 
 					// Yes keeps every path, including those already in the archive. No keeps only
 					// the non-colliding paths. Cancel stops before the backup, so the archive is
 					// not touched.
-					DialogResult result = mb.Show(info_msg,"追加確認",MessageBoxButtons.YesNoCancel);
+					DialogResult result = mb.Show(message,"追加確認",MessageBoxButtons.YesNoCancel);
 
 					if(DialogResult.Cancel == result)
 					{
@@ -413,7 +413,7 @@ namespace SelbeZa
 			// caller's existing contents are kept.
 			List<File_Data> tmpdata = new List<File_Data>();
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			// Each attempt starts with an empty err_msg, so on success only the winning handler's
 			// messages remain. On total failure the original message is restored.
 			string err_msg_org = err_msg;
@@ -425,7 +425,7 @@ namespace SelbeZa
 				if(retry_check_for_dll(path,dll_data.dll_kind,retry_level,execed_kind))
 				{
 					info_msg += ("DLL「"+dll_data.dll_file_name+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -451,7 +451,7 @@ namespace SelbeZa
 				err_msg = err_msg_org;
 
 				// The retry summary is added only if at least one handler was actually tried.
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg += ("リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。");
 				}
@@ -524,7 +524,7 @@ namespace SelbeZa
 		{
 			bool ret = false;
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			string err_msg_org = err_msg;
 
 			foreach(Compress_Data.Ext_Data ext_data in Enumerable.Reverse(comp_data.ext_items))
@@ -532,7 +532,7 @@ namespace SelbeZa
 				if(retry_check_for_ext(arc_path,ext_data,retry_level,execed_item,false))
 				{
 					info_msg += ("DLL「"+comp_data.get_dll_item(ext_data.dll_kind).dll_file_name+"」の拡張子「"+ext_data.extension+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -550,7 +550,7 @@ namespace SelbeZa
 			{
 				err_msg = err_msg_org;
 
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg += ("リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。");
 				}
@@ -606,7 +606,7 @@ namespace SelbeZa
 		{
 			bool ret = false;
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			string err_msg_org = err_msg;
 
 			foreach(Compress_Data.Ext_Data ext_data in Enumerable.Reverse(comp_data.ext_items))
@@ -630,7 +630,7 @@ namespace SelbeZa
 					}
 
 					info_msg += ("DLL「"+comp_data.get_dll_item(ext_data.dll_kind).dll_file_name+"」の拡張子「"+ext_data.extension+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -648,7 +648,7 @@ namespace SelbeZa
 			{
 				err_msg = err_msg_org;
 
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg += ("リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。");
 				}
@@ -710,7 +710,7 @@ namespace SelbeZa
 		{
 			bool ret = false;
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			string err_msg_org = err_msg;
 
 			foreach(Compress_Data.Ext_Data ext_data in Enumerable.Reverse(comp_data.ext_items))
@@ -718,7 +718,7 @@ namespace SelbeZa
 				if(retry_check_for_ext(arc_path,ext_data,retry_level,execed_item,true))
 				{
 					info_msg += ("DLL「"+comp_data.get_dll_item(ext_data.dll_kind).dll_file_name+"」の拡張子「"+ext_data.extension+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -736,7 +736,7 @@ namespace SelbeZa
 			{
 				err_msg = err_msg_org;
 
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg +="リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。";
 				}
@@ -800,7 +800,7 @@ namespace SelbeZa
 		{
 			bool ret = false;
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			string err_msg_org = err_msg;
 
 			foreach(Compress_Data.Ext_Data ext_data in Enumerable.Reverse(comp_data.ext_items))
@@ -808,7 +808,7 @@ namespace SelbeZa
 				if(retry_check_for_ext(arc_path,ext_data,retry_level,execed_item,true))
 				{
 					info_msg += ("DLL「"+comp_data.get_dll_item(ext_data.dll_kind).dll_file_name+"」の拡張子「"+ext_data.extension+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -825,7 +825,7 @@ namespace SelbeZa
 			{
 				err_msg = err_msg_org;
 
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg += ("リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。");
 				}
@@ -885,7 +885,7 @@ namespace SelbeZa
 		{
 			bool ret = false;
 
-			bool compdata_comp = false;
+			bool retried_flg = false;
 			string err_msg_org = err_msg;
 
 			foreach(Compress_Data.Ext_Data ext_data in Enumerable.Reverse(comp_data.ext_items))
@@ -893,7 +893,7 @@ namespace SelbeZa
 				if(retry_check_for_ext(arc_path,ext_data,retry_level,execed_item,true))
 				{
 					info_msg += ("DLL「"+comp_data.get_dll_item(ext_data.dll_kind).dll_file_name+"」の拡張子「"+ext_data.extension+"」でリトライしました。\n");
-					compdata_comp = true;
+					retried_flg = true;
 
 					err_msg = string.Empty;
 
@@ -911,7 +911,7 @@ namespace SelbeZa
 			{
 				err_msg = err_msg_org;
 
-				if(compdata_comp)
+				if(retried_flg)
 				{
 					err_msg += ("リトライ（"+retry_level_str_list[retry_level]+"）を行いましたが失敗しました。");
 				}
@@ -1064,24 +1064,24 @@ namespace SelbeZa
 		/// <returns>.net時刻型</returns>
 		static DateTime MsDosTimeToDateTime(ushort ms_date,ushort ms_time)
 		{
-			ushort num = ms_date;
-			uint num2 = ms_time;
-			int day = (int)(num & 31);
+			ushort date_bits = ms_date;
+			uint time_bits = ms_time;
+			int day = date_bits & 31;
 			// Date layout: bits 0–4 are the day, bits 5–8 the month, and bits 9–15 the year as an
 			// offset from 1980. The shifts consume the day and then the month.
-			int num4 = (int)(num >>= 5);
-			int month = num4 & 15;
-			int year = (int)((num4 >>= 4) & 127) + 1980;
+			int month_year_bits = (int)(date_bits >>= 5);
+			int month = month_year_bits & 15;
+			int year = ((month_year_bits >>= 4) & 127) + 1980;
             
 			//この部分の(2を掛け算する箇所の意味がわからない・・・
 
-			int second = ((int)num2 & 31) * 2;
+			int second = ((int)time_bits & 31) * 2;
 			// Time layout: bits 0–4 are the seconds/2, bits 5–10 the minute, and bits 11–15 the
 			// hour. For example, 0x53CA gives hour 10, minute 30 and second 20.
-			num2 = (uint)(num2 >> 5);
-			int minute = (int)(num2 & 63);
-			num2 = (uint)(num2 >> 6);
-			int hour = (int)(num2 & 31);
+			time_bits = time_bits >> 5;
+			int minute = (int)(time_bits & 63);
+			time_bits = time_bits >> 6;
+			int hour = (int)(time_bits & 31);
 			// The DateTime constructor throws ArgumentOutOfRangeException when a field is out of
 			// range, such as a month or day field of 0 or a stored seconds value of 30 or 31. The
 			// result is marked as local time.
@@ -1249,10 +1249,10 @@ namespace SelbeZa
 								// With no targets, a directory entry is added only when no file
 								// lies beneath it, which keeps empty folders. Folders that contain
 								// files come from their files.
-								foreach(File_Data f_data2 in file_data)
+								foreach(File_Data sub_data in file_data)
 								{
-									if (f_data2.kind == File_Data.KIND.FILE && 
-										common_path.sub_dir_member_check(f_data.file_name,f_data2.file_name))
+									if (sub_data.kind == File_Data.KIND.FILE && 
+										common_path.sub_dir_member_check(f_data.file_name,sub_data.file_name))
 									{
 										dir_call = true;
 										break;
@@ -1459,11 +1459,11 @@ namespace SelbeZa
 			//パスワード入力フラグ（実行設定項目）かつパスワードの未取得状態であるかどうか
 			if(pass_flg && !pass_set_flg)
 			{
-				// An empty para skips this check. A non-empty para without Para_Name_str[13] fails
-				// before any dialog is shown.
-				if(!string.IsNullOrEmpty(para) && -1 == para.IndexOf(Para_Name_str[13]))
+				// An empty para skips this check. A non-empty para without the password placeholder
+				// fails before any dialog is shown.
+				if(!string.IsNullOrEmpty(para) && -1 == para.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]))
 				{
-					err_msg += "パラメータに"+Para_Name_str[13]+"が記載されておらず、パスワードを使用することができません。\n";
+					err_msg += "パラメータに"+Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]+"が記載されておらず、パスワードを使用することができません。\n";
 					return false;
 				}
 

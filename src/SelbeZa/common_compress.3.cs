@@ -106,15 +106,15 @@ namespace SelbeZa
         private static bool retry_check_for_dll(string path, int dll_kind, int retry_level, int execed_kind)
         {
             bool result = false;
-            int retry_flg;
+            int check_level;
 
             if (retry_level == -1)
             {
-                retry_flg = base_retry_level;
+                check_level = base_retry_level;
             }
             else
             {
-                retry_flg = retry_level;
+                check_level = retry_level;
             }
 
             if (dll_kind != execed_kind)
@@ -124,7 +124,7 @@ namespace SelbeZa
                 {
                     foreach (Compress_Data.Ext_Data target_data in target_list)
                     {
-                        if (retry_check_for_ext(path, target_data, retry_flg, null, false) == true)
+                        if (retry_check_for_ext(path, target_data, check_level, null, false) == true)
                         {
                             result = true;
                             break;
@@ -368,16 +368,16 @@ namespace SelbeZa
             if ((target_list != null) && (target_list.Count > 0))
             {
                 //ターゲット指定ありの場合
-                if ((ext_data.param.Count > 1) && (ext_data.param[1] != string.Empty))
+                if ((ext_data.param.Count > (int)Para_Kind_Index.un_comp_one) && (ext_data.param[(int)Para_Kind_Index.un_comp_one] != string.Empty))
                 {
-                    param = ext_data.param[1];
+                    param = ext_data.param[(int)Para_Kind_Index.un_comp_one];
                     kind = Para_Kind_Index.un_comp_one;
                 }
-                else if ((ext_data.param.Count > 0) && (ext_data.param[0] != string.Empty))
+                else if ((ext_data.param.Count > (int)Para_Kind_Index.un_comp_all) && (ext_data.param[(int)Para_Kind_Index.un_comp_all] != string.Empty))
                 {
-                    if (ext_data.param[0].LastIndexOf("*") != -1)
+                    if (ext_data.param[(int)Para_Kind_Index.un_comp_all].LastIndexOf("*") != -1)
                     {
-                        param = ext_data.param[0];
+                        param = ext_data.param[(int)Para_Kind_Index.un_comp_all];
                         ast_to_target_flg = true;
                         kind = Para_Kind_Index.un_comp_all;
                     }
@@ -394,9 +394,9 @@ namespace SelbeZa
             else
             {
                 //ターゲット指定無しの場合
-                if ((ext_data.param.Count > 0) && (ext_data.param[0] != string.Empty))
+                if ((ext_data.param.Count > (int)Para_Kind_Index.un_comp_all) && (ext_data.param[(int)Para_Kind_Index.un_comp_all] != string.Empty))
                 {
-                    param = ext_data.param[0];
+                    param = ext_data.param[(int)Para_Kind_Index.un_comp_all];
                     kind = Para_Kind_Index.un_comp_all;
                 }
                 else
@@ -1381,10 +1381,10 @@ namespace SelbeZa
 
             while ((ptr = para_line.IndexOf("[", ptr + 1)) != -1)
             {
-                int ptr2 = para_line.IndexOf("]", ptr);
-                if ((ptr2 != -1) && (ptr < ptr2))
+                int close_ptr = para_line.IndexOf("]", ptr);
+                if ((close_ptr != -1) && (ptr < close_ptr))
                 {
-                    ret_str += para_line.Substring(ptr, ptr2 - ptr + 1) + "\n";
+                    ret_str += para_line.Substring(ptr, close_ptr - ptr + 1) + "\n";
                 }
                 else
                 {

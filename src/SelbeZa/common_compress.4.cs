@@ -63,12 +63,12 @@ namespace SelbeZa
 
             // This appends to the caller's list without clearing it. Entries are appended even
             // when read() returns false, so a partial listing can come back with a false result.
-            using (UnCab uz = new UnCab(dll_data, Comp_Kind.date_get, arc_path))
+            using (UnCab uc = new UnCab(dll_data, Comp_Kind.date_get, arc_path))
             {
                 try
                 {
-                    ret = uz.read();
-                    file_data.AddRange(uz.file_data);
+                    ret = uc.read();
+                    file_data.AddRange(uc.file_data);
                 }
                 catch (Exception ex)
                 {
@@ -223,10 +223,10 @@ namespace SelbeZa
                     return false;
                 }
                 // 出力先のフォルダがない場合は、ここで生成しておく必要あり（コマンドラインが判を押したような状態となるため）
-                string parent1 = common_path.get_parent_path(arc_path);
-                if (!Directory.Exists(parent1) && !common_file.create(parent1, true, true, false, s_data))
+                string arc_parent = common_path.get_parent_path(arc_path);
+                if (!Directory.Exists(arc_parent) && !common_file.create(arc_parent, true, true, false, s_data))
                 {
-                    err_msg += "圧縮先「" + parent1 + "」が生成できませんでした。\n";
+                    err_msg += "圧縮先「" + arc_parent + "」が生成できませんでした。\n";
                     return false;
                 }
                 // The common parent of all sources; each entry is passed relative to it. err_msg
@@ -733,8 +733,8 @@ namespace SelbeZa
             // 最初にカレントディレクトリ（ファイル群が配置されているディレクトリ）
             if (!string.IsNullOrEmpty(dll_data.dll_path)) {
                 // First candidate: the folder that holds the DLL, when dll_path is set.
-                string dll_dir1 = common_path.get_parent_path(dll_data.dll_path);
-                string exe_path = common_path.common_dir_add(dll_dir1, file_name);
+                string dll_dir = common_path.get_parent_path(dll_data.dll_path);
+                string exe_path = common_path.common_dir_add(dll_dir, file_name);
                 if (File.Exists(exe_path))
                 {
                     return exe_path;
@@ -750,8 +750,8 @@ namespace SelbeZa
             string dll_path = common_dll.get_dll_path(null, dll_data.dll_file_name, null);
             if (!string.IsNullOrEmpty(dll_path))
             {
-                string dll_dir2 = common_path.get_parent_path(dll_path);
-                string exe_path = common_path.common_dir_add(dll_dir2, file_name);
+                string dll_dir = common_path.get_parent_path(dll_path);
+                string exe_path = common_path.common_dir_add(dll_dir, file_name);
                 if (File.Exists(exe_path))
                 {
                     return exe_path;
@@ -862,19 +862,19 @@ namespace SelbeZa
             if(file_data.Count == 0 || -1 != dll_data.dll_file_name.ToLower().IndexOf("unlha32.dll"))
             {
                 if (!retry_exec){
-                    List<File_Data> file_data2 = new List<File_Data>();
-                    if(filedata_get_for_multi(dll_data, arc_path, file_data2, true))
+                    List<File_Data> retry_file_data = new List<File_Data>();
+                    if(filedata_get_for_multi(dll_data, arc_path, retry_file_data, true))
                     {
                         // The retry replaces the first result only when it has strictly more
                         // entries. The return value still reflects the first read.
-                        if(file_data2.Count > file_data.Count)
+                        if(retry_file_data.Count > file_data.Count)
                         {
                             file_data.Clear();
-                            file_data.AddRange(file_data2);
+                            file_data.AddRange(retry_file_data);
                         }
                     }
-                    file_data2.Clear();
-                    file_data2 = null;
+                    retry_file_data.Clear();
+                    retry_file_data = null;
                 }
             }
             return ret;

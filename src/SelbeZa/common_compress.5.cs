@@ -271,7 +271,7 @@ namespace SelbeZa
             /// </summary>
             public void UnCompItemAdd(Uncomp_Item u_item)  //release all step for extract
             {
-                items.Add(new Uncomp_Item((Uncomp_Item)u_item));
+                items.Add(new Uncomp_Item(u_item));
             }
 
             public void UnCompItemAdd(string arc_path, string target, string arc_base, string dest_dir)  //uncomp,individ one
@@ -798,13 +798,11 @@ namespace SelbeZa
                 common_compress.state_disp_progress(total_size + 1, 1, -1, common_compress.progress_unit);
                 try
                 {
-                    ZipArchiveMode mode = System.IO.Compression.ZipArchiveMode.Create;
-                    Comp_Kind kind = Comp_Kind.comp;
                     // With ZipArchiveMode.Create, ZipFile.Open refuses an existing file. An
                     // archive already at arc_path makes this throw, and the call returns false. A
                     // cancel returns inside the using block, so the archive is still closed and
                     // keeps the entries added so far.
-                    using (ZipArchive arc = ZipFile.Open(arc_path, mode))
+                    using (ZipArchive arc = ZipFile.Open(arc_path, ZipArchiveMode.Create))
                     {
                         foreach (string src in src_path_list_expand)
                         {
@@ -813,7 +811,7 @@ namespace SelbeZa
                                 return false;
                             }
                             string src_path = common_path.common_dir_add(common_dir, src);
-                            common_compress.state_disp_label(kind, arc_path, dll_data.dll_file_name, src_path, src);
+                            common_compress.state_disp_label(Comp_Kind.comp, arc_path, dll_data.dll_file_name, src_path, src);
                             if (Directory.Exists(src_path))
                             {
                                 // ZIP entry names use '/', and a trailing '/' is what marks a
@@ -824,8 +822,8 @@ namespace SelbeZa
                                     entry_name += "/";
                                 }
                                 ZipArchiveEntry entry = arc.CreateEntry(entry_name);
-                                DirectoryInfo dirInfo = new DirectoryInfo(src_path);
-                                entry.LastWriteTime = dirInfo.LastWriteTime;
+                                DirectoryInfo dir_info = new DirectoryInfo(src_path);
+                                entry.LastWriteTime = dir_info.LastWriteTime;
 
                             }
                             else

@@ -268,12 +268,12 @@ namespace SelbeZa {
 										src_stream = engine.Unpack(stream, file_path_disp);
 										if (src_stream != null) {
 											//上書き確認＆バックアップ
-											OverWriteKind bret = common_compress.overwrite_check_and_backup(dest_tmp_path, data, s_data);
-											if (OverWriteKind.Cancel == bret) {
+											OverWriteKind over_write = common_compress.overwrite_check_and_backup(dest_tmp_path, data, s_data);
+											if (OverWriteKind.Cancel == over_write) {
 												common_compress.canceled_flg = true;
 												return false;
 											}
-											if (OverWriteKind.Skip == bret) {
+											if (OverWriteKind.Skip == over_write) {
 												// The finally block still runs on continue, so
 												// skipped files still advance the progress bar.
 												continue;
@@ -378,7 +378,7 @@ namespace SelbeZa {
 					common_compress.state_disp_progress(2, 1, -1, 1);	//とりあえず2進めておく
 					// Files in file_list are resolved relative to common_dir, and the archive is
 					// written to arc_path.
-					ArchiveFileStreamContext fileContext = new ArchiveFileStreamContext(arc_path, common_dir, null);
+					ArchiveFileStreamContext file_context = new ArchiveFileStreamContext(arc_path, common_dir, null);
 
 					// This is the last cancel point. Pack itself runs to completion.
 					if (common_compress.cancel_check()) {
@@ -386,7 +386,7 @@ namespace SelbeZa {
 					}
 
 					using (CabEngine engine = new CabEngine()) {
-						engine.Pack(fileContext, file_list);
+						engine.Pack(file_context, file_list);
 					}
 
 					//履歴追加
@@ -720,18 +720,18 @@ namespace SelbeZa {
 			}
 
 			//パスワード!!
-			protected int OnPasswordRequired(IntPtr p1, Int32 p2) {
+			protected int OnPasswordRequired(IntPtr pass_buf, Int32 buf_size) {
 				int ret = -1;
 
 				// If the dialog is declined or the password is empty, the callback returns -1.
 				if (common_compress.password_get_proc(true)) {
 					if (common_compress.passward_str.Length > 0) {
 						// Each character is written as a single byte (its low byte). The loop
-						// stops at p2 bytes.
-						for (int loop = 0; loop < (common_compress.passward_str.Length) && (loop < p2); loop++) {
-							Marshal.WriteByte(p1, loop, (byte)(common_compress.passward_str[loop]));
+						// stops at buf_size bytes.
+						for (int loop = 0; loop < (common_compress.passward_str.Length) && (loop < buf_size); loop++) {
+							Marshal.WriteByte(pass_buf, loop, (byte)(common_compress.passward_str[loop]));
 						}
-						Marshal.WriteByte(p1, (common_compress.passward_str.Length), 0);
+						Marshal.WriteByte(pass_buf, (common_compress.passward_str.Length), 0);
 						ret = 1;
 					}
 				}
@@ -740,14 +740,14 @@ namespace SelbeZa {
 			}//パスワード
 
 			//展開!!!
-			protected int OnDataAvailable(IntPtr p1, Int32 p2) {
+			protected int OnDataAvailable(IntPtr data_addr, Int32 data_size) {
 				int ret = 1;
 
 				if (cancel_check()) {
 					return 0;
 				}
 
-				BytesExtracted += p2;
+				BytesExtracted += data_size;
 
 				//展開
 				if (this.rar_operation == RAR_TEST && OpenMode.RAR_OM_EXTRACT == this.mode) {
@@ -762,17 +762,17 @@ namespace SelbeZa {
 
 					// The chunk is copied out of the native buffer because that buffer is only
 					// valid during the callback.
-					byte[] managedArray = new byte[p2];
-					Marshal.Copy(p1, managedArray, 0, p2);
+					byte[] data_buf = new byte[data_size];
+					Marshal.Copy(data_addr, data_buf, 0, data_size);
 
-					this.dest_stream.Write(managedArray, 0, p2);	//書込み
+					this.dest_stream.Write(data_buf, 0, data_size);	//書込み
 				}
 
 				//プログレスバー
 				if (this.disp_flg) {
 					// Progress advances only when display is enabled, by the bytes in this chunk.
-					if (p2 > 0) {
-						common_compress.state_disp_progress(-1, -1, p2, common_compress.progress_unit);
+					if (data_size > 0) {
+						common_compress.state_disp_progress(-1, -1, data_size, common_compress.progress_unit);
 					}
 				}
 

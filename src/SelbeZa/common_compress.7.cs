@@ -291,9 +291,9 @@ namespace SelbeZa
                     }
 
                     this.dest_dir = dest_dir;
-                    long not_skip = uncomp_target_total_size(file_data, target_name_list, arc_base);
-                    progress_unit = unit_anal(not_skip);
-                    state_disp_progress(not_skip + 1, 1, -1, progress_unit);
+                    long total_size = uncomp_target_total_size(file_data, target_name_list, arc_base);
+                    progress_unit = unit_anal(total_size);
+                    state_disp_progress(total_size + 1, 1, -1, progress_unit);
 
                     if (!Open(OpenMode.RAR_OM_EXTRACT))
                     {
@@ -406,16 +406,16 @@ namespace SelbeZa
                             // afterwards only files that are new or actually changed go into
                             // s_data. With exist_flg false, any file present afterwards counts as
                             // new.
-                            FileInfo fi = new FileInfo(dest_path);
-                            bool exist_flg = fi.Exists;
+                            FileInfo before_info = new FileInfo(dest_path);
+                            bool exist_flg = before_info.Exists;
                             DateTime before_time = DateTime.MinValue;
                             long before_size = 0;
                             if (exist_flg)
                             {
-                                before_time = fi.LastWriteTime;
-                                before_size = fi.Length;
+                                before_time = before_info.LastWriteTime;
+                                before_size = before_info.Length;
                             }
-                            fi = null;
+                            before_info = null;
                             // The DLL joins dest_dir with the entry's stored name itself.
                             // dest_path above is built separately with common_dir_add, and the
                             // containment check and the before/after comparison only apply to the
@@ -444,12 +444,12 @@ namespace SelbeZa
                                 {
                                     if (exist_flg)
                                     {
-                                        FileInfo fi2 = new FileInfo(dest_path);
-                                        if (before_time != fi2.LastWriteTime || before_size != fi2.Length)
+                                        FileInfo after_info = new FileInfo(dest_path);
+                                        if (before_time != after_info.LastWriteTime || before_size != after_info.Length)
                                         {
                                             s_data.Add(Ctrl_Kind.uncomp, arc_path, dest_path, false, false);
                                         }
-                                        fi2 = null;
+                                        after_info = null;
                                     }
                                     else
                                     {

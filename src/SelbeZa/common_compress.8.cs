@@ -427,7 +427,7 @@ namespace SelbeZa
                             {
                                 // dir_exists reads file_data, the listing taken before deletion,
                                 // so it tells whether the removed entry was a directory.
-                                s_data.Add(common_file.Ctrl_Kind.comp_del, arc_name, (string)null, dir_exists(file_data, arc_name), false, arc_path);
+                                s_data.Add(common_file.Ctrl_Kind.comp_del, arc_name, null, dir_exists(file_data, arc_name), false, arc_path);
                             }
                             state_disp_progress(-1L, -1L, uncomp_target_total_size(file_data, name, arc_base), progress_unit);
                         }
@@ -454,7 +454,7 @@ namespace SelbeZa
                                 string arc_name = common_path.common_dir_add(arc_base, name);
                                 // The batch path records every requested name without checking the
                                 // archive afterwards.
-                                s_data.Add(common_file.Ctrl_Kind.comp_del, arc_name, (string)null, dir_exists(file_data, arc_name), false, arc_path);
+                                s_data.Add(common_file.Ctrl_Kind.comp_del, arc_name, null, dir_exists(file_data, arc_name), false, arc_path);
                             }
                         }
                     }

@@ -366,7 +366,7 @@ namespace SelbeZa
 						{
 							// 番号が区切り文字列の前にある場合
 							string check_str;
-							int num = 0;
+							int num_len = 0;
 							int tmp = 0;
 							int len = 0;
 							int head_num = 0;
@@ -377,10 +377,10 @@ namespace SelbeZa
 							// that is all digits up to the separator ends at its first character.
 							check_str = file_name.Substring(num_index - 1);
 
-							while ((num = common.int_str_judge(check_str, ref tmp)) > 0)
+							while ((num_len = common.int_str_judge(check_str, ref tmp)) > 0)
 							{
-								check_str = (num < num_index) ? file_name.Substring(num_index - 1 - num) : string.Empty;
-								len = num;
+								check_str = (num_len < num_index) ? file_name.Substring(num_index - 1 - num_len) : string.Empty;
+								len = num_len;
 								head_num = tmp;
 							}
 
@@ -481,8 +481,8 @@ namespace SelbeZa
 						{
 							check_str = file_name.Substring(index + head_str.Length);
 
-							int num = 0;
-							if (0 < (num = common.int_str_judge(check_str)))
+							int num_len = 0;
+							if (0 < (num_len = common.int_str_judge(check_str)))
 							{
 								if (index > 0)
 								{
@@ -490,7 +490,7 @@ namespace SelbeZa
 								}
 								else if (index + head_str.Length < exts_index)
 								{
-									ret = common_path.get_file_name_out_ext(file_name.Substring(index + head_str.Length + num));
+									ret = common_path.get_file_name_out_ext(file_name.Substring(index + head_str.Length + num_len));
 								}
 							}
 						}
@@ -499,16 +499,16 @@ namespace SelbeZa
 					{
 						if (-1 != (index = file_name.ToLower().LastIndexOf(tail_str)))
 						{
-							int num = 0;
-							int test = 0;
+							int num_len = 0;
+							int renban = 0;
 							int len = 0;
 
 							check_str = file_name.Substring(index-1);
 
-							while (0 < (num = common.int_str_judge(check_str, ref test)))
+							while (0 < (num_len = common.int_str_judge(check_str, ref renban)))
 							{
-								check_str = (num < index) ? file_name.Substring(index - 1 - num) : string.Empty;
-								len = num;
+								check_str = (num_len < index) ? file_name.Substring(index - 1 - num_len) : string.Empty;
+								len = num_len;
 							}
 
 							if (len > 0)
@@ -722,9 +722,9 @@ namespace SelbeZa
 
 				bool target_flg = false;
 
-				foreach (string path1 in path_list)
+				foreach (string check_path in path_list)
 				{
-					if (common_path.path_equals(target_path, common_path.common_dir_add(path_base, path1)))
+					if (common_path.path_equals(target_path, common_path.common_dir_add(path_base, check_path)))
 					{
 						target_flg = true;
 
