@@ -148,10 +148,10 @@ namespace SelbeZa
             if (!string.IsNullOrEmpty(str))
             {
                 int len = 1;
-                Int32 num = 0;
-                while (0 < int_str_judge(str.Substring(str.Length - len), ref num))
+                Int32 tail_num = 0;
+                while (0 < int_str_judge(str.Substring(str.Length - len), ref tail_num))
                 {
-                    renban = num;
+                    renban = tail_num;
                     len++;
                     if (len > str.Length)
                     {
@@ -384,23 +384,23 @@ namespace SelbeZa
             // Scales both values by 1, 10, 100 and so on until both products are whole. Example:
             // 1.5 and 2.25 give 150 and 225 at x100. If either product passes Int32.MaxValue first,
             // the result is false with -1 and -1.
-            Int64 int_num = 1;
+            Int64 scale = 1;
 
             while (true)
             {
-                Int64 i_x = (Int64)(double_x * int_num);
-                Int64 i_y = (Int64)(double_y * int_num);
+                Int64 i_x = (Int64)(double_x * scale);
+                Int64 i_y = (Int64)(double_y * scale);
                 if ((Int32.MaxValue < i_x) || (Int32.MaxValue < i_y))
                 {
                     break;
                 }
-                if ((i_x == double_x * int_num) && (i_y == double_y * int_num))
+                if ((i_x == double_x * scale) && (i_y == double_y * scale))
                 {
                     int_x = (Int32)i_x;
                     int_y = (Int32)i_y;
                     return true;
                 }
-                int_num *= 10;
+                scale *= 10;
             }
             int_x = -1;
             int_y = -1;
@@ -1044,21 +1044,21 @@ namespace SelbeZa
             // Each character whose encoding takes more than one byte counts 2, and any other
             // counts 1. The total is multiplied by one_width. Example: "aあ" with one_width 8 gives
             // 24 in an encoding where あ takes several bytes.
-            int num = 0;
+            int width_sum = 0;
             System.Text.Encoding encd = SelbeZa.common_encode.get_encode(encode_index);
             foreach (char c in str)
             {
                 //全角は、2、半角は、1
                 if (isZenkaku(c, encd))
                 {
-                    num += 2;
+                    width_sum += 2;
                 }
                 else
                 {
-                    num += 1;
+                    width_sum += 1;
                 }
             }
-            return num * one_width;
+            return width_sum * one_width;
         }
 
         public static bool isZenkaku(char moji, System.Text.Encoding encode)
@@ -1082,8 +1082,7 @@ namespace SelbeZa
         /// </summary>
         public static void Delay(int m_sec)
         {
-            var task = Task.Delay(m_sec);
-            task.Wait();
+            Task.Delay(m_sec).Wait();
         }
     }
 }

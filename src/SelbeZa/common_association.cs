@@ -103,11 +103,11 @@ namespace SelbeZa
                     // the path kept.
                     if (-1 != (pos = temp.IndexOf("%1")))
                     {
-                        int pos1 = -1;
+                        int quot_pos = -1;
                         //コマンド中の「"%1"」は、executableに含まれている」
-                        if (-1 != (pos1 = temp.IndexOf("\"%1\"")))
+                        if (-1 != (quot_pos = temp.IndexOf("\"%1\"")))
                         {
-                            temp = temp.Substring(0, pos1);
+                            temp = temp.Substring(0, quot_pos);
                         }
                         else
                         {

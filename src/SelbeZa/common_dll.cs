@@ -104,12 +104,12 @@ namespace SelbeZa
         public static IntPtr load(string dll_name, string full_path, bool disp_flg)
         {
             // full_path is loaded directly when that file exists. When it is given but absent,
-            // exists_flg is set and the DLL is searched for by dll_name, and with disp_flg a
+            // not_exists_flg is set and the DLL is searched for by dll_name, and with disp_flg a
             // message shows which file replaced it.
             string res_path = string.Empty;
 
             // 指定されたファイルが存在するか
-            bool exists_flg = false;
+            bool not_exists_flg = false;
             if (!string.IsNullOrEmpty(full_path))
             {
                 if (File.Exists(full_path))
@@ -118,7 +118,7 @@ namespace SelbeZa
                 }
                 else
                 {
-                    exists_flg = true;
+                    not_exists_flg = true;
                 }
             }
 
@@ -136,7 +136,7 @@ namespace SelbeZa
                     if (disp_flg)
                     {
                         msg = "DLL「" + dll_name + "」を読み込み時、";
-                        if (exists_flg)
+                        if (not_exists_flg)
                             msg = msg + "指定された「" + full_path + "」に存在しなかったため、";
                         msg = msg + "検索しましたが、見つかりませんでした。";
 
@@ -148,7 +148,7 @@ namespace SelbeZa
 
             if (disp_flg)
             {
-                if (exists_flg)
+                if (not_exists_flg)
                     MessageBox.Show("DLL「" + dll_name + "」を読み込み時、指定された「" + full_path + "」に存在しなかったため、「" + res_path + "」を読み込みます。", "DLL読み込み情報", MessageBoxButtons.OK);
             }
 

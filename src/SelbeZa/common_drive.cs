@@ -132,7 +132,6 @@ namespace SelbeZa
 
                 if (Task.Run(() =>
                 {
-                    string p = path;
                     if (dir_flg)
                     {
                         info.dir_flg = true;
@@ -143,7 +142,7 @@ namespace SelbeZa
                         info.dir_flg = false;
                         info.exists = System.IO.File.Exists(path);
                     }
-                    Exist_data.set_item(p, info, 0);
+                    Exist_data.set_item(path, info, 0);
                 }
                 ).Wait(time_out))
                 {
@@ -151,10 +150,10 @@ namespace SelbeZa
                 }
                 else
                 {
-                    common_drive.Exists_Info obj = (common_drive.Exists_Info)Exist_data.get_data(path, true);
-                    if (obj != null)
+                    common_drive.Exists_Info cash = (common_drive.Exists_Info)Exist_data.get_data(path, true);
+                    if (cash != null)
                     {
-                        ret = obj.exists;
+                        ret = cash.exists;
                         Exist_data.protect_rel(path);
                     }
                 }
@@ -198,10 +197,10 @@ namespace SelbeZa
                 }
                 else
                 {
-                    common_drive.Exists_Info obj = (common_drive.Exists_Info)Drive_data.get_data(drive_info.Name, true);
-                    if (obj != null)
+                    common_drive.Exists_Info cash = (common_drive.Exists_Info)Drive_data.get_data(drive_info.Name, true);
+                    if (cash != null)
                     {
-                        ret = obj.exists;
+                        ret = cash.exists;
                         Drive_data.protect_rel(drive_info.Name);
                     }
                 }
@@ -445,9 +444,9 @@ namespace SelbeZa
         public static bool mount_possible(string path)
         {
             bool is_sucsess = false;
-            string ex = Path.GetExtension(path).ToLower();
+            string ext = Path.GetExtension(path).ToLower();
 
-            if (-1 != Mount_Extension.IndexOf(ex))
+            if (-1 != Mount_Extension.IndexOf(ext))
             {
                 is_sucsess = true;
             }
@@ -741,8 +740,8 @@ namespace SelbeZa
                                     //論理ディスクに対して
                                     foreach (var subitem in searcher2.Get())
                                     {
-                                        ManagementObject MObj = (ManagementObject)subitem;
-                                        var name = (string)MObj["Name"];
+                                        ManagementObject logical_disk = (ManagementObject)subitem;
+                                        var name = (string)logical_disk["Name"];
                                         if (common_path.path_equals(find, name))
                                             return interface_type;
                                     }
@@ -932,9 +931,9 @@ namespace SelbeZa
                     ManagementObjectCollection moc = new ManagementClass("Win32_LogicalDiskToPartition").GetInstances();
                     foreach (ManagementObject o in moc)
                     {
-                        using (var veriable = new ManagementObject((string)o["Dependent"]))
+                        using (var dependent_obj = new ManagementObject((string)o["Dependent"]))
                         {
-                            if ((string)veriable["DeviceID"] == LogicalDisk)
+                            if ((string)dependent_obj["DeviceID"] == LogicalDisk)
                             {
                                 LogicalToPartition = (string)o["Antecedent"];
                                 break;
@@ -990,11 +989,7 @@ namespace SelbeZa
         /// <returns>シリアルナンバー</returns>
         public static string get_drive_serial_num(string drive_path)
         {
-            string ret = null;
-
-            ret = get_drive_info(drive_path, "SerialNumber");
-
-            return ret;
+            return get_drive_info(drive_path, "SerialNumber");
         }
 
         /// <summary>
@@ -1040,9 +1035,9 @@ namespace SelbeZa
                             team = Antecedent;
                             teamcnt = 0;
                         }
-                        using (ManagementObject obj = new ManagementObject(dependent))
+                        using (ManagementObject dependent_obj = new ManagementObject(dependent))
                         {
-                            if ((string)obj["DeviceID"] == LogicalDisk)
+                            if ((string)dependent_obj["DeviceID"] == LogicalDisk)
                             {
                                 LogicalToPartition = Antecedent;
                                 break;
@@ -1056,19 +1051,19 @@ namespace SelbeZa
                         return false;
                     }
 
-                    using (System.Management.ManagementObject obj = new System.Management.ManagementObject(LogicalToPartition))
+                    using (System.Management.ManagementObject partition_obj = new System.Management.ManagementObject(LogicalToPartition))
                     {
-                        string partition_id = (String)obj["DeviceID"];
+                        string partition_id = (String)partition_obj["DeviceID"];
                         if (!string.IsNullOrEmpty(partition_id))
                         {
                             string str = "Partition #";
                             int pos;
                             if (-1 != (pos = partition_id.LastIndexOf(str)))
                             {
-                                int out_int = -1;
-                                if (0 < common.int_str_judge(partition_id.Substring(pos + str.Length), ref out_int))
+                                int partition_num = -1;
+                                if (0 < common.int_str_judge(partition_id.Substring(pos + str.Length), ref partition_num))
                                 {
-                                    if (teamcnt == 0 || out_int != 0)
+                                    if (teamcnt == 0 || partition_num != 0)
                                     {
                                         partition_no = partition_id.Substring(pos + str.Length - 1);
                                     }
@@ -1301,13 +1296,13 @@ namespace SelbeZa
         public static string mount_proc(string path)
         {
             string ret = null;
-            string ex = Path.GetExtension(path).ToLower();
+            string ext = Path.GetExtension(path).ToLower();
             int index;
             bool vhd_flg = false;
 
             try
             {
-                if (-1 != (index = Mount_Extension.IndexOf(ex)))
+                if (-1 != (index = Mount_Extension.IndexOf(ext)))
                 {
                     Mount_Kind kind = Mount_Ext_to_Kind[index];   //ディスクイメージマウント
                     if (kind == Mount_Kind.disk_img || Mount_Kind.vhd == kind)
@@ -1337,15 +1332,15 @@ namespace SelbeZa
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 if (vhd_flg)
                 {
-                    err_msg = "VHDファイルの場合、管理者権限が必要です。\n" + ex2.Message;
+                    err_msg = "VHDファイルの場合、管理者権限が必要です。\n" + ex.Message;
                 }
                 else
                 {
-                    err_msg = ex2.Message;
+                    err_msg = ex.Message;
                 }
                 if (state_label_set != null)
                 {
@@ -1422,11 +1417,11 @@ namespace SelbeZa
                 //ディスクのマウント
                 using (PowerShell ps = PowerShell.Create())
                 {
-                    PowerShell obj = ps.AddCommand("Mount-DiskImage");
-                    obj.AddParameter("ImagePath", img_path);
+                    PowerShell ps_cmd = ps.AddCommand("Mount-DiskImage");
+                    ps_cmd.AddParameter("ImagePath", img_path);
 
                     //PowerShellの実行
-                    obj.Invoke();
+                    ps_cmd.Invoke();
 
                     //作成されたPowerShellの中身を全て無くす。
                     ps.Commands.Clear();
@@ -1495,9 +1490,9 @@ namespace SelbeZa
                     string Path = null;
                     string DevicePath = null;
 
-                    PowerShell obj = ps.AddCommand("Get-Volume");
-                    obj.AddParameter("DriveLetter", DriveLetter);
-                    foreach (PSObject psObject in obj.Invoke())
+                    PowerShell ps_cmd = ps.AddCommand("Get-Volume");
+                    ps_cmd.AddParameter("DriveLetter", DriveLetter);
+                    foreach (PSObject psObject in ps_cmd.Invoke())
                     {
                         Path = psObject.Members["Path"].Value.ToString();
                     }
@@ -1515,9 +1510,9 @@ namespace SelbeZa
                         DevicePath = Path;
                     }
 
-                    obj = ps.AddCommand("Get-DiskImage");
-                    obj.AddParameter("DevicePath", DevicePath);
-                    foreach (var psObject in obj.Invoke())
+                    ps_cmd = ps.AddCommand("Get-DiskImage");
+                    ps_cmd.AddParameter("DevicePath", DevicePath);
+                    foreach (var psObject in ps_cmd.Invoke())
                     {
                         ImagePath = psObject.Members["ImagePath"].Value.ToString();
                     }
@@ -1528,9 +1523,9 @@ namespace SelbeZa
                         return false;
                     }
 
-                    obj = ps.AddCommand("Dismount-DiskImage");
-                    obj.AddParameter("ImagePath", ImagePath);
-                    obj.Invoke();
+                    ps_cmd = ps.AddCommand("Dismount-DiskImage");
+                    ps_cmd.AddParameter("ImagePath", ImagePath);
+                    ps_cmd.Invoke();
                     ps.Commands.Clear();
 
                     if (Directory.Exists(DriveLetter + @":\"))

@@ -67,7 +67,7 @@ namespace SelbeZa
         /// <summary>
         /// デフォルトのエンコード
         /// </summary>
-        public static Encoding default_encode = encode_code_list[0];
+        public static Encoding default_encode = encode_code_list[(int)encode_index.sjis];
 
         /// <summary>
         /// テキストファイルのエンコード取得
@@ -413,7 +413,7 @@ namespace SelbeZa
                 }
                 else
                 {
-                    i = 0;
+                    i = (int)encode_index.sjis;
                     if( throw_exception )
                     {
                         throw new ArgumentException( "encode_ng : " + str,
@@ -435,7 +435,7 @@ namespace SelbeZa
                 // エンコードが見つからなかったら、デフォルトに
                 MessageBox.Show( "エンコードの取得に失敗しました。（" + encode.BodyName + "）\nデフォルトで処理を行います。",
                                  "エンコード取得エラー", MessageBoxButtons.OK );
-                i = 0;
+                i = (int)encode_index.sjis;
             }
             return i;
         }
@@ -515,7 +515,7 @@ namespace SelbeZa
         public static string get_encode_str( Encoding encode )
         {
             // A null encoding matches the trailing null and gives "AUTO".
-            string encode_str = encode_str_list[0];
+            string encode_str = encode_str_list[(int)encode_index.sjis];
             int i = 0;
             if( -1 != ( i = Array.IndexOf( encode_code_list, encode ) ) )
             {
@@ -536,7 +536,7 @@ namespace SelbeZa
         /// </summary>
         public static string get_encode_str( int index )
         {
-            string encode_str = encode_str_list[0];
+            string encode_str = encode_str_list[(int)encode_index.sjis];
             if( encode_str_list.Length > index && 
                 index >= 0 )
             {
@@ -580,7 +580,7 @@ namespace SelbeZa
             try
             {
                 EncodingInfo[] ecodingInfos = Encoding.GetEncodings();
-                byte[] byte01 = src_encode.GetBytes( check_str );
+                byte[] check_bytes = src_encode.GetBytes( check_str );
 
                 using( var sw = new StreamWriter( "encode_check.txt", true ) )
                 {
@@ -590,8 +590,8 @@ namespace SelbeZa
                     {
                         try
                         {
-                            string str02 = Encoding.GetEncoding( ei.CodePage ).GetString( byte01 );
-                            sw.WriteLine( ei.CodePage.ToString() + ":" + str02 );
+                            string decode_str = Encoding.GetEncoding( ei.CodePage ).GetString( check_bytes );
+                            sw.WriteLine( ei.CodePage.ToString() + ":" + decode_str );
                         }
                         catch
                         {

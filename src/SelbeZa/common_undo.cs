@@ -301,9 +301,9 @@ namespace SelbeZa
 			public void Update_Item(common_undo.Undo_Info.Item item, common_file.Success_Data s_data)
 			{
 				item.ctrl_data.Clear();
-				foreach (common_file.Ctrl_Data itemx in s_data.data)
+				foreach (common_file.Ctrl_Data s_data_item in s_data.data)
 				{
-					item.ctrl_data.Add(itemx);
+					item.ctrl_data.Add(s_data_item);
 				}
 			}
 		}
@@ -1183,7 +1183,7 @@ namespace SelbeZa
 		/// Adds an entry unless it equals the current one, which is the entry at history_index or
 		/// the newest. Only strings are compared; other types are reported and still added.
 		/// </summary>
-		public static void add_history(object obj)
+		public static void add_history(object add_obj)
 		{
 			bool same_flg = false;
 			if (history.Count > 0)
@@ -1198,11 +1198,11 @@ namespace SelbeZa
 					now_obj = history[history.Count - 1];
 				}
 
-				System.Type t = obj.GetType();
+				System.Type t = add_obj.GetType();
 				string cast_str = t.Name;
 				if (cast_str == "String" || cast_str == "string")
 				{
-					if ((string)now_obj == (string)obj)
+					if ((string)now_obj == (string)add_obj)
 					{
 						same_flg = true;
 					}
@@ -1224,7 +1224,7 @@ namespace SelbeZa
 					history_index = -1;
 				}
 
-				history.Add(obj);
+				history.Add(add_obj);
 				// As for the steps, an undo_count of 0 or less means no limit.
 				if (undo_count > 0 && history.Count > undo_count)
 				{
