@@ -74,26 +74,26 @@ namespace SelbeZa
 		//
 		// ENUM: パラメータ名称インデックス
 		//
-		private enum Para_Kind_Index2
+		private enum Para_Name_Index
 		{
-			arcdata = 0,				// 書庫名※フルパス
-			uncomp_dir = 1,				// 解凍先ディレクトリ名※フルパス
-			uncomp_dir2 = 2,			// 解凍先ディレクトリ名※フルパス+“\*”
-			target_name = 3,			// 対象ファイル名
-			target_name2 = 4,			// 対象ファイル名+“\”
-			target_name_ast = 5,		// 対象ファイル名+“\*”
-			target_name_ast2 = 6,		// 対象ファイル名+“\*.*”
-			path_base_str = 7,			// 圧縮するディレクトリ名※フレル
-			path_base_str2 = 8,			// 圧縮するディレクトリ名※フレル+“\*”
-			comp_target = 9,			// 圧縮する対象ディレクトリ名
-			comp_target2 = 10,			// 圧縮する対象ディレクトリ名+“\”
-			comp_target_ast = 11,		// 圧縮する対象ディレクトリ名+“\*”
-			comp_target_ast2 = 12,		// 圧縮する対象ディレクトリ名+“\*.*”
-			arcdata_pass = 13,			// パスワード
-			arcdata_base_str = 14,		// 書庫のファイル名
-			arcdata_base_str2 = 15,		// 書庫のファイル名
-			rename_src = 16,            // リネーム元ファイル名
-			rename_dest = 17            // リネーム先ファイル名
+			arc = 0,					// 書庫名※フルパス
+			dest_dir = 1,				// 解凍先ディレクトリ名※フルパス
+			dest_dir_s = 2,				// 解凍先ディレクトリ名※フルパス+“\*”
+			target = 3,					// 対象ファイル名
+			target_s = 4,				// 対象ファイル名+“\”
+			target_ast = 5,				// 対象ファイル名+“\*”
+			target_ast_ast = 6,			// 対象ファイル名+“\*.*”
+			path_base = 7,				// 圧縮するディレクトリ名※フレル
+			path_base_s = 8,			// 圧縮するディレクトリ名※フレル+“\*”
+			path = 9,					// 圧縮する対象ディレクトリ名
+			path_s = 10,				// 圧縮する対象ディレクトリ名+“\”
+			path_ast = 11,				// 圧縮する対象ディレクトリ名+“\*”
+			path_ast_ast = 12,			// 圧縮する対象ディレクトリ名+“\*.*”
+			password = 13,				// パスワード
+			arc_base = 14,				// 書庫のファイル名
+			arc_base_s = 15,			// 書庫のファイル名
+			src_name = 16,              // リネーム元ファイル名
+			dest_name = 17              // リネーム先ファイル名
 		}
 
 

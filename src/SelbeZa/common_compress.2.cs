@@ -1461,9 +1461,9 @@ namespace SelbeZa
 			{
 				// An empty para skips this check. A non-empty para without the password placeholder
 				// fails before any dialog is shown.
-				if(!string.IsNullOrEmpty(para) && -1 == para.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]))
+				if(!string.IsNullOrEmpty(para) && -1 == para.IndexOf(Para_Name_str[(int)Para_Name_Index.password]))
 				{
-					err_msg += "パラメータに"+Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]+"が記載されておらず、パスワードを使用することができません。\n";
+					err_msg += "パラメータに"+Para_Name_str[(int)Para_Name_Index.password]+"が記載されておらず、パスワードを使用することができません。\n";
 					return false;
 				}
 

@@ -597,40 +597,40 @@ namespace SelbeZa
         private static string rename_param_replace(string param, string arc_path, string arc_base, string src_name, string dest_name)
         {
             //リネーム前のパラメータがパラメータに含まれているかをチェック
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.rename_src]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.src_name]) != -1)
             {
                 // The template must contain both the source and destination placeholders, and both
                 // names must be non-empty; otherwise null is returned with an err_msg line.
                 if (String.IsNullOrEmpty(src_name) == true)
                 {
-                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.rename_src] + "の値がありません。\n";
+                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.src_name] + "の値がありません。\n";
                     return null;
                 }
             }
             else
             {
-                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.rename_src] + "が指定されていません。\n";
+                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.src_name] + "が指定されていません。\n";
                 return null;
             }
 
             //リネーム後のパラメータがパラメータに含まれているかをチェック
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.rename_dest]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.dest_name]) != -1)
             {
                 if (String.IsNullOrEmpty(dest_name) == true)
                 {
-                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.rename_dest] + "の値がありません。\n";
+                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.dest_name] + "の値がありません。\n";
                     return null;
                 }
             }
             else
             {
-                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.rename_dest] + "が指定されていません。\n";
+                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.dest_name] + "が指定されていません。\n";
                 return null;
             }
 
             //基準ディレクトリのチェック
-            if ((param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str]) != -1)
-            || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2]) != -1))
+            if ((param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base]) != -1)
+            || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s]) != -1))
             {
                 string tmp_param = String.Empty;
                 bool tmp_slash = false;
@@ -639,19 +639,19 @@ namespace SelbeZa
 
                 // The two archive-base forms are mutually exclusive, and the second asks for a
                 // trailing separator (tmp_slash).
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base])) != -1)
                 {
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base];
                     base_dir_ptr = pt;
                 }
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s])) != -1)
                 {
                     if (tmp_param != string.Empty)
                     {
                         err_msg += "パラメータ設定エラー：圧縮ファイル内の基準ディレクトリの取得に失敗しました。\n";
                         return null;
                     }
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base_s];
                     tmp_slash = true;
                     base_dir_ptr = pt;
                 }
@@ -709,8 +709,8 @@ namespace SelbeZa
             }
 
             //リネーム前と後のパラメータをソースからリネーム後のパスに置き換え
-            param = param.Replace(Para_Name_str[(int)Para_Kind_Index2.rename_src], src_name);
-            param = param.Replace(Para_Name_str[(int)Para_Kind_Index2.rename_dest], dest_name);
+            param = param.Replace(Para_Name_str[(int)Para_Name_Index.src_name], src_name);
+            param = param.Replace(Para_Name_str[(int)Para_Name_Index.dest_name], dest_name);
 
             return common_param_replace(param, arc_path, false);
         }
@@ -798,57 +798,57 @@ namespace SelbeZa
             }
 
             //圧縮対象ファイル系パラメータが含まれているかどうかの判定
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.comp_target]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path]) != -1)
             {
-                comp_para_str2 = Para_Name_str[(int)Para_Kind_Index2.comp_target];
+                comp_para_str2 = Para_Name_str[(int)Para_Name_Index.path];
                 cnt++;
                 comp_ast_rem_flg = true;
             }
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.comp_target2]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_s]) != -1)
             {
-                comp_para_str2 = Para_Name_str[(int)Para_Kind_Index2.comp_target2];
+                comp_para_str2 = Para_Name_str[(int)Para_Name_Index.path_s];
                 cnt++;
             }
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.comp_target_ast]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_ast]) != -1)
             {
-                comp_para_str2 = Para_Name_str[(int)Para_Kind_Index2.comp_target_ast];
+                comp_para_str2 = Para_Name_str[(int)Para_Name_Index.path_ast];
                 ext_ast_param = "*";
                 cnt++;
             }
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.comp_target_ast2]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_ast_ast]) != -1)
             {
-                comp_para_str2 = Para_Name_str[(int)Para_Kind_Index2.comp_target_ast2];
+                comp_para_str2 = Para_Name_str[(int)Para_Name_Index.path_ast_ast];
                 ext_ast_param = "*.*";
                 cnt++;
             }
             if (cnt > 1)
             {
-                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.comp_target] + "系のパラメータは複数指定できません。\n";
+                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.path] + "系のパラメータは複数指定できません。\n";
                 return null;
             }
             else if (cnt == 0)
             {
-                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.comp_target] + "系のパラメータが指定されておりません。\n";
+                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.path] + "系のパラメータが指定されておりません。\n";
                 return null;
             }
 
             //圧縮対象ベースパス系パラメータが含まれているかどうかの判定
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.path_base_str]) != -1
-             || param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.path_base_str2]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_base]) != -1
+             || param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_base_s]) != -1)
             {
-                if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.path_base_str]) != -1)
+                if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_base]) != -1)
                 {
-                    comp_para_str = Para_Name_str[(int)Para_Kind_Index2.path_base_str];
+                    comp_para_str = Para_Name_str[(int)Para_Name_Index.path_base];
                     comp_slash_flg = false;
                 }
-                if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.path_base_str2]) != -1)
+                if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.path_base_s]) != -1)
                 {
                     if (!String.IsNullOrEmpty(comp_para_str))
                     {
-                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.path_base_str] + "と" + Para_Name_str[(int)Para_Kind_Index2.path_base_str2] + "は同時に設定できません。\n";
+                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.path_base] + "と" + Para_Name_str[(int)Para_Name_Index.path_base_s] + "は同時に設定できません。\n";
                         return null;
                     }
-                    comp_para_str = Para_Name_str[(int)Para_Kind_Index2.path_base_str2];
+                    comp_para_str = Para_Name_str[(int)Para_Name_Index.path_base_s];
                     comp_slash_flg = true;
                 }
             }
@@ -904,8 +904,8 @@ namespace SelbeZa
             }
 
             //圧縮ファイル内の基準ディレクトリのチェック
-            if ((param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str]) != -1)
-            || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2]) != -1))
+            if ((param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base]) != -1)
+            || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s]) != -1))
             {
                 // The archive-base forms are exclusive here too. Without arc_base, the placeholder
                 // and the "-" word before it are removed.
@@ -914,20 +914,20 @@ namespace SelbeZa
                 string tmp_param = null;
                 bool tmp_slash = false;
 
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base])) != -1)
                 {
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base];
                     base_dir_ptr = pt;
                     tmp_slash = false;
                 }
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s])) != -1)
                 {
                     if (tmp_param != null)
                     {
-                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str] + "と" + Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2] + "は、同時に指定できません。\n";
+                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.arc_base] + "と" + Para_Name_str[(int)Para_Name_Index.arc_base_s] + "は、同時に指定できません。\n";
                         return null;
                     }
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base_s];
                     base_dir_ptr = pt;
                     tmp_slash = true;
                 }
@@ -952,7 +952,7 @@ namespace SelbeZa
             {
                 // No archive-base placeholder but an arc_base given: the entries go to the archive
                 // root, reported once as info.
-                info_msg_add(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str] + "系の指定が無いため、圧縮ファイル内のベースはルートとなります。\n");
+                info_msg_add(Para_Name_str[(int)Para_Name_Index.arc_base] + "系の指定が無いため、圧縮ファイル内のベースはルートとなります。\n");
             }
 
             return common_param_replace(param, arc_path, true);
@@ -989,26 +989,26 @@ namespace SelbeZa
         private static string uncomp_param_replace(string param, string arc_path, string arc_base, List<string> target_list, string dest_dir, bool ast_rep_flg)
         {
             //展開先ディレクトリのパラメータが含まれているかどうかの判定
-            if ((param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.uncomp_dir]) != -1)
-             || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.uncomp_dir2]) != -1))
+            if ((param.IndexOf(Para_Name_str[(int)Para_Name_Index.dest_dir]) != -1)
+             || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.dest_dir_s]) != -1))
             {
                 int pt;
                 string tmp_param = string.Empty;
                 bool tmp_slash = false;
 
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.uncomp_dir])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.dest_dir])) != -1)
                 {
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.uncomp_dir];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.dest_dir];
                     tmp_slash = false;
                 }
-                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.uncomp_dir2])) != -1)
+                if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.dest_dir_s])) != -1)
                 {
                     if (tmp_param != string.Empty)
                     {
-                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.uncomp_dir] + "と" + Para_Name_str[(int)Para_Kind_Index2.uncomp_dir2] + "は、同時に指定できません。\n";
+                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.dest_dir] + "と" + Para_Name_str[(int)Para_Name_Index.dest_dir_s] + "は、同時に指定できません。\n";
                         return null;
                     }
-                    tmp_param = Para_Name_str[(int)Para_Kind_Index2.uncomp_dir2];
+                    tmp_param = Para_Name_str[(int)Para_Name_Index.dest_dir_s];
                     tmp_slash = true;
                 }
 
@@ -1034,7 +1034,7 @@ namespace SelbeZa
             }
             else if (!String.IsNullOrEmpty(dest_dir))
             {
-                info_msg_add(Para_Name_str[(int)Para_Kind_Index2.uncomp_dir] + "系の指定が無いため、展開先がDLL依存となります。\n");
+                info_msg_add(Para_Name_str[(int)Para_Name_Index.dest_dir] + "系の指定が無いため、展開先がDLL依存となります。\n");
             }
 
             param = target_param_replace(param, arc_base, target_list, ast_rep_flg);
@@ -1139,43 +1139,43 @@ namespace SelbeZa
                         // Normal mode allows at most one target placeholder. target_name sets
                         // comp_ast_rem_flg, and the _ast forms pass "*" or "*.*" to the path
                         // helpers.
-                        if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name]) != -1)
+                        if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target]) != -1)
                         {
-                            para_str = Para_Name_str[(int)Para_Kind_Index2.target_name];
+                            para_str = Para_Name_str[(int)Para_Name_Index.target];
                             comp_ast_rem_flg = true;
                             param_cnt++;
                         }
-                        if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name2]) != -1)
+                        if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_s]) != -1)
                         {
-                            para_str = Para_Name_str[(int)Para_Kind_Index2.target_name2];
+                            para_str = Para_Name_str[(int)Para_Name_Index.target_s];
                             param_cnt++;
                         }
-                        if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name_ast]) != -1)
+                        if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_ast]) != -1)
                         {
                             ext_ast_param = "*";
-                            para_str = Para_Name_str[(int)Para_Kind_Index2.target_name_ast];
+                            para_str = Para_Name_str[(int)Para_Name_Index.target_ast];
                             param_cnt++;
                         }
-                        if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name_ast2]) != -1)
+                        if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_ast_ast]) != -1)
                         {
                             ext_ast_param = "*.*";
-                            para_str = Para_Name_str[(int)Para_Kind_Index2.target_name_ast2];
+                            para_str = Para_Name_str[(int)Para_Name_Index.target_ast_ast];
                             param_cnt++;
                         }
                         if (param_cnt > 1)
                         {
-                            err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.target_name] + "系のパラメータは複数指定できません。\n";
+                            err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.target] + "系のパラメータは複数指定できません。\n";
                             return null;
                         }
                         else if (param_cnt == 0)
                         {
-                            err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.target_name] + "系のパラメータが指定されておりません。\n";
+                            err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.target] + "系のパラメータが指定されておりません。\n";
                             return null;
                         }
                     }
 
-                    if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str]) != -1
-                     || param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2]) != -1)
+                    if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base]) != -1
+                     || param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s]) != -1)
                     {
                         #region // --------パラメータに圧縮ファイル内のベースパスがあるとき-----
                         //圧縮ファイル内ベースパラメータの文字列置き換え
@@ -1184,19 +1184,19 @@ namespace SelbeZa
                         int pt;
                         int base_dir_ptr = -1;     //文字列パラメータを削除するための位置(文字列パラメータの開始位置)
 
-                        if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str])) != -1)
+                        if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base])) != -1)
                         {
-                            tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str];
+                            tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base];
                             base_dir_ptr = pt;
                         }
-                        if ((pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2])) != -1)
+                        if ((pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc_base_s])) != -1)
                         {
                             if (!String.IsNullOrEmpty(tmp_param))
                             {
                                 err_msg += "パラメータ設定エラー：圧縮ファイル内の基準ディレクトリの取得に失敗しました。\n";
                                 return null;
                             }
-                            tmp_param = Para_Name_str[(int)Para_Kind_Index2.arcdata_base_str2];
+                            tmp_param = Para_Name_str[(int)Para_Name_Index.arc_base_s];
                             tmp_slash = true;
                             base_dir_ptr = pt;
                         }
@@ -1264,13 +1264,13 @@ namespace SelbeZa
                     }
                 }
             }
-            else if ((param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name]) != -1)
-                  || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name2]) != -1)
-                  || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name_ast]) != -1)
-                  || (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.target_name_ast2]) != -1))
+            else if ((param.IndexOf(Para_Name_str[(int)Para_Name_Index.target]) != -1)
+                  || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_s]) != -1)
+                  || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_ast]) != -1)
+                  || (param.IndexOf(Para_Name_str[(int)Para_Name_Index.target_ast_ast]) != -1))
             {
                 //ターゲットが無いが、ターゲット指定系のパラメータが含まれている場合
-                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.target_name] + "系のパラメータに対応するターゲットが設定されていません。\n";
+                err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.target] + "系のパラメータに対応するターゲットが設定されていません。\n";
                 return null;
             }
             return param;
@@ -1294,15 +1294,15 @@ namespace SelbeZa
             }
 
             //圧縮ファイルのパス
-            if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata]) != -1)
+            if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.arc]) != -1)
             {
                 if (!string.IsNullOrEmpty(arc_path))
                 {
-                    param = param.Replace(Para_Name_str[(int)Para_Kind_Index2.arcdata], common_path.add_double_quot(arc_path));
+                    param = param.Replace(Para_Name_str[(int)Para_Name_Index.arc], common_path.add_double_quot(arc_path));
                 }
                 else
                 {
-                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.arcdata] + "の値がありません。\n";
+                    err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.arc] + "の値がありません。\n";
                     return null;
                 }
             }
@@ -1319,34 +1319,34 @@ namespace SelbeZa
             {
                 // When the flag is set but the template has no password placeholder, the password
                 // is ignored and noted once through info_msg_add; this is not an error.
-                if (param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]) != -1)
+                if (param.IndexOf(Para_Name_str[(int)Para_Name_Index.password]) != -1)
                 {
                     if (!string.IsNullOrEmpty(passward_str))
                     {
-                        param = param.Replace(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass], passward_str);
+                        param = param.Replace(Para_Name_str[(int)Para_Name_Index.password], passward_str);
                     }
                     else
                     {
-                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.arcdata_pass] + "が指定されておりません。\n";
+                        err_msg += "パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.password] + "が指定されておりません。\n";
                         return null;
                     }
                 }
                 else
                 {
-                    info_msg_add("パラメータ異常：" + Para_Name_str[(int)Para_Kind_Index2.arcdata_pass] + "がパラメータに設定されておりません。パスワードは無視します。\n");
+                    info_msg_add("パラメータ異常：" + Para_Name_str[(int)Para_Name_Index.password] + "がパラメータに設定されておりません。パスワードは無視します。\n");
                 }
             }
             else
             {
                 //ターゲットでないのにパスワードがパラメータがある場合
-                int pass_pt = param.IndexOf(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass]);
+                int pass_pt = param.IndexOf(Para_Name_str[(int)Para_Name_Index.password]);
                 // When no password is wanted, the "-" word in front of the placeholder is deleted
                 // first, then the placeholder is blanked. pass_pt is an index into the string
                 // before Replace, so this order must stay.
                 if (pass_pt != -1)
                 {
                     param = common.front_word_delete(param, pass_pt, "-");
-                    param = param.Replace(Para_Name_str[(int)Para_Kind_Index2.arcdata_pass], "");
+                    param = param.Replace(Para_Name_str[(int)Para_Name_Index.password], "");
                 }
 
             }
