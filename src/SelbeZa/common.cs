@@ -857,7 +857,7 @@ namespace SelbeZa
         /// </summary>
         /// <param name="m">いい文字列  = 変換後</param>
         /// <returns>文字列</returns>
-        private static string myReplacer(Match m)
+        private static string hankaku_replacer(Match m)
         {
             // Converts each matched run to its narrow (half-width) form.
             return Strings.StrConv(m.Value, VbStrConv.Narrow, 0);
@@ -885,7 +885,7 @@ namespace SelbeZa
             try
             {
                 System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(change_setting);
-                ret_str = regex.Replace(str, myReplacer);
+                ret_str = regex.Replace(str, hankaku_replacer);
             }
             catch
             {

@@ -49,13 +49,13 @@ namespace SelbeZa
         }
 
         private int valid_interval = 5000;
-        private int exec_expire = 100;
+        private int exec_wait = 100;
         private List<Item> Items = new List<Item>();
 
         public common_cash(int valid_time, int exec_wait)
         {
             valid_interval = valid_time;
-            exec_expire = exec_wait;
+            this.exec_wait = exec_wait;
         }
         /// <summary>
         /// Callers on several threads and the delete tasks share Items, so it is read through this
@@ -177,7 +177,7 @@ namespace SelbeZa
                 // A wait of 0 falls back to exec_wait from the constructor.
                 if (wait_time == 0)
                 {
-                    wait_time = exec_expire;
+                    wait_time = exec_wait;
                 }
                 // Returns false on timeout. The entry may then still be protected, and the cancel
                 // below makes the waiting loop give up.
@@ -285,7 +285,7 @@ namespace SelbeZa
                                         }
                                     }
                                 }
-                            }).Wait(exec_expire);
+                            }).Wait(exec_wait);
                             // From here the task takes nothing, so no protection is set that the
                             // caller, already given null, would never release.
                             lock (item)
