@@ -25,8 +25,8 @@ namespace DirectoryFileSearch
       string list_str;
       StreamReader sr = null;
       string before_file_path = null;
-      bool dis_sound_match = false; // true:配下処理しない
-      Encoding sound_encode = common_encode.default_encode;
+      bool under_skip_flg = false; // true:配下処理しない
+      Encoding spec_encode = common_encode.default_encode;
 
       try
       {
@@ -168,10 +168,10 @@ namespace DirectoryFileSearch
               if (!common_path.path_equals(before_file_path, read_path))
               {
                 // 指定ファイルでない場合は配下を処理しない
-                if (def.spec_kind.dir_spec == para.spec_kind || !specified_file_match(para, read_path, ref sound_encode))
+                if (def.spec_kind.dir_spec == para.spec_kind || !specified_file_match(para, read_path, ref spec_encode))
                 {
                   // This is cleared only when a non-data line has no read path.
-                  dis_sound_match = true;
+                  under_skip_flg = true;
                 }
                 before_file_path = read_path;
               }
@@ -179,11 +179,11 @@ namespace DirectoryFileSearch
             else
             {
               before_file_path = null;
-              dis_sound_match = false;
+              under_skip_flg = false;
             }
           }
         }
-        else if (!dis_sound_match)
+        else if (!under_skip_flg)
         {
           // 拡張データ情報ファイル
           int index = -1;
@@ -211,10 +211,10 @@ namespace DirectoryFileSearch
                 break;
               case def.disp_kind.specsrc_nomal:
                 if (def.spec_kind.dir_spec == para.spec_kind) { continue; }
-                if (!specified_file_match(para, info_file_data.read_data[3], ref sound_encode)) { continue; }
+                if (!specified_file_match(para, info_file_data.read_data[3], ref spec_encode)) { continue; }
                 break;
               case def.disp_kind.specsrc_nomal_arc:
-                if (def.spec_kind.dir_spec == para.spec_kind || !para.in_arc_spec_search || !specified_file_match(para, info_file_data.read_data[3], ref sound_encode)) { continue; }
+                if (def.spec_kind.dir_spec == para.spec_kind || !para.in_arc_spec_search || !specified_file_match(para, info_file_data.read_data[3], ref spec_encode)) { continue; }
                 break;
               default:
                 break;
@@ -787,10 +787,10 @@ namespace DirectoryFileSearch
         {
           // 指摘した圧縮ファイルの情報がない場合は圧縮ファイルスルー設定を確認
           string msg = header_str + "、圧縮関連の処理が実行中の為、圧縮ファイル「" + path + "」のデータ取得に失敗しました。\nスキップしますか？取得が可能となるまで待機しますか？";
-          common_form.ButtonTextCustomizableMessageBox messe = new common_form.ButtonTextCustomizableMessageBox();
-          messe.ButtonText.Yes = "スキップ";
-          messe.ButtonText.No = "待機";
-          if (DialogResult.Yes == messe.Show(msg, "ディレクトリ内のファイルを書き出し時チェック", MessageBoxButtons.YesNo))
+          common_form.ButtonTextCustomizableMessageBox message_box = new common_form.ButtonTextCustomizableMessageBox();
+          message_box.ButtonText.Yes = "スキップ";
+          message_box.ButtonText.No = "待機";
+          if (DialogResult.Yes == message_box.Show(msg, "ディレクトリ内のファイルを書き出し時チェック", MessageBoxButtons.YesNo))
           {
             return false;
           }

@@ -33,8 +33,7 @@ namespace DirectoryFileSearch
             {
                 // UserState must be a string for negative reports; anything else throws
                 // InvalidCastException here.
-                string message = (string)e.UserState;
-                FormProcressObj.label2.Text = message;
+                FormProcressObj.label2.Text = (string)e.UserState;
                 return;
             }
             // 進捗状況を更新します
@@ -52,16 +51,16 @@ namespace DirectoryFileSearch
             else if (e.ProgressPercentage == FormProcressObj.progressBar1.Maximum)
             {
                 // ファイル置換えのとき、"（実施中）"を"（完了）"に変更する
-                int sub;
+                int mark_index;
                 // The first Maximum-valued report sets "ファイル置き換え（実施中）". A second one finds that
                 // marker and replaces it, and everything after it, with "（完了）".
-                if (-1 == (sub = FormProcressObj.label1.Text.IndexOf("（実施中）")))
+                if (-1 == (mark_index = FormProcressObj.label1.Text.IndexOf("（実施中）")))
                 {
                     FormProcressObj.label1.Text = "ファイル置き換え（実施中）";
                 }
                 else
                 {
-                    FormProcressObj.label1.Text = FormProcressObj.label1.Text.Substring(0, sub) + "（完了）";                
+                    FormProcressObj.label1.Text = FormProcressObj.label1.Text.Substring(0, mark_index) + "（完了）";                
                 }            
             }
             else
@@ -121,7 +120,7 @@ namespace DirectoryFileSearch
 
             string work_path = string.Empty;
             // 種別（ディレクトリ／ファイル）の判定済みフラグ
-            bool dir_info_flg = false;
+            bool kind_judged_flg = false;
 
             // Walks the folder recursively and writes one line per entry: the full path in plain
             // mode, or a line_make record in info mode. Archives add one line per contained entry.
@@ -137,7 +136,7 @@ namespace DirectoryFileSearch
                     // Reset for each entry so the catch blocks can tell whether the failure came
                     // before or after the entry was classified. file_data_disp_dir is read only
                     // when this is true.
-                    dir_info_flg = false;
+                    kind_judged_flg = false;
 
                     // Cancellation is checked once per entry. A nested call returns true with
                     // e.Cancel set, the parent ignores that result and stops at its own next
@@ -191,7 +190,7 @@ namespace DirectoryFileSearch
                             // ディレクトリの場合...
 
                             file_data_disp_dir = true;
-                            dir_info_flg = true;
+                            kind_judged_flg = true;
 
                             // With checkBox28 set, out_dir is tested against the folder name with
                             // wild_str_match and against the full path with path_match. A match
@@ -235,7 +234,7 @@ namespace DirectoryFileSearch
                         {
                             // ファイルの場合...
                             file_data_disp_dir = false;
-                            dir_info_flg = true;
+                            kind_judged_flg = true;
 
                             if (Form2Obj.checkBox27.Checked)
                             {
@@ -255,8 +254,8 @@ namespace DirectoryFileSearch
                             if (info_flg)
                             {
                                 // ファイル情報を取得する
-                                FileInfo file_cl = new FileInfo(f);
-                                writer.WriteLine(Info_File_Data.line_make(def.disp_kind.dirsrc_file, f_b, file_cl.Length, file_cl.LastWriteTime));
+                                FileInfo file_info = new FileInfo(f);
+                                writer.WriteLine(Info_File_Data.line_make(def.disp_kind.dirsrc_file, f_b, file_info.Length, file_info.LastWriteTime));
                             }
                             else
                             {
@@ -412,7 +411,7 @@ namespace DirectoryFileSearch
                     {
                         // The label names ディレクトリ or ファイル only after the attributes were read. A
                         // failure in File.GetAttributes gets the combined label.
-                        if (dir_info_flg)
+                        if (kind_judged_flg)
                         {
                             if (file_data_disp_dir)
                             {
@@ -431,7 +430,7 @@ namespace DirectoryFileSearch
                     }
                     catch (Exception es)
                     {
-                        if (dir_info_flg)
+                        if (kind_judged_flg)
                         {
                             if (file_data_disp_dir)
                             {
@@ -487,14 +486,14 @@ namespace DirectoryFileSearch
                 return false;
             }
 
-            string c_name = SelbeZa.common_compress.get_arc_target_name(arc_file_path, arc_file);
-            if (string.IsNullOrEmpty(c_name))
+            string target_name = SelbeZa.common_compress.get_arc_target_name(arc_file_path, arc_file);
+            if (string.IsNullOrEmpty(target_name))
             {
                 return false;
             }
 
             // uncomp_proc takes a list of targets, so the single path is wrapped.
-            List<string> path = new List<string>() { arc_file };
+            List<string> src_list = new List<string>() { arc_file };
 
 
             try
@@ -502,8 +501,8 @@ namespace DirectoryFileSearch
                 // 一時保存先
                 string for_one_dir = temporary_dir;
                 // The extracted copy is expected at temporary_dir joined with the entry name
-                // c_name.
-                string one_path = SelbeZa.common_path.common_dir_add(for_one_dir, c_name);
+                // target_name.
+                string one_path = SelbeZa.common_path.common_dir_add(for_one_dir, target_name);
 
                 // 待ち設定
                 SelbeZa.common_compress.Exec_Setting exec_set = uncomp_wait_set();
@@ -511,7 +510,7 @@ namespace DirectoryFileSearch
                 string log = string.Empty;
 
                 // 解凍
-                if (!uncomp_proc(path, string.Empty, for_one_dir, false, ref log, false, exec_set, true))
+                if (!uncomp_proc(src_list, string.Empty, for_one_dir, false, ref log, false, exec_set, true))
                 {
                     return false;
                 }
@@ -556,8 +555,8 @@ namespace DirectoryFileSearch
             }
             finally
             {
-                path.Clear();
-                path = null;
+                src_list.Clear();
+                src_list = null;
             }
 
 
@@ -1221,7 +1220,7 @@ namespace DirectoryFileSearch
         private void button2_Click(object sender, EventArgs e)
         {
             // 設定
-            setting_window_disp(-1);
+            setting_window_disp(def.setting_tab_index.SETTING);
         }
 
 
@@ -1231,27 +1230,27 @@ namespace DirectoryFileSearch
             // -1 reopens the last tab, limited to tabs 4–5 in compress mode and 0–3 otherwise. For
             // example, last tab 2 in compress mode opens tab 4. An explicit tab_num is used as
             // given.
-            if (tab_num == -1)
+            if (tab_num == def.setting_tab_index.SETTING)
             {
                 tab_num = Form2Obj.tab_index;
 
                 if (compress_mode)
                 {
-                    if (tab_num != 4
-                        && tab_num != 5)
+                    if (tab_num != (int)def.setting_tab_num.comp
+                        && tab_num != (int)def.setting_tab_num.comp_mode)
                     {
-                        tab_num = 4;
+                        tab_num = (int)def.setting_tab_num.comp;
                     }
                 }
                 else
                 {
-                    if (tab_num != 0
-                        && tab_num != 1
-                        && tab_num != 2
-                        && tab_num != 3)
+                    if (tab_num != (int)def.setting_tab_num.jouken
+                        && tab_num != (int)def.setting_tab_num.out_file
+                        && tab_num != (int)def.setting_tab_num.out_str
+                        && tab_num != (int)def.setting_tab_num.disp)
                     {
                         // 一番左側のタブにフォーカスする
-                        tab_num = 0;
+                        tab_num = (int)def.setting_tab_num.jouken;
                     }
                 }
             }
@@ -1287,9 +1286,9 @@ namespace DirectoryFileSearch
                     // The kind is recovered from the first column's display text, so that text
                     // must appear in one of the two kind string tables. Column 1 holds the path
                     // and column 4 the Biko_Data text.
-                    def.disp_kind work_kind = get_disp_kind(item.SubItems[0].Text);
-                    string f_path = item.SubItems[1].Text;
-                    Biko_Data comment_data = new Biko_Data(item.SubItems[4].Text);
+                    def.disp_kind work_kind = get_disp_kind(item.SubItems[(int)def.column_index.kind].Text);
+                    string f_path = item.SubItems[(int)def.column_index.path].Text;
+                    Biko_Data comment_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     switch (work_kind)
                     {
@@ -1427,7 +1426,7 @@ namespace DirectoryFileSearch
                     foreach (ListViewItem item in listView1.Items)
                     {
                         // リスト内のパスが一致した場合
-                        if (SelbeZa.common_path.path_equals(item.SubItems[1].Text, data.src_path))
+                        if (SelbeZa.common_path.path_equals(item.SubItems[(int)def.column_index.path].Text, data.src_path))
                         {
                             // 背景色を削除色に変更
                             item.BackColor = this.delete_color;
@@ -1464,7 +1463,7 @@ namespace DirectoryFileSearch
                         foreach (ListViewItem item in listView1.Items)
                         {
                             // リスト内のパスが一致した場合
-                            if (SelbeZa.common_path.path_equals(item.SubItems[1].Text, path_list[idx]))
+                            if (SelbeZa.common_path.path_equals(item.SubItems[(int)def.column_index.path].Text, path_list[idx]))
                             {
                                 // 背景色を削除色
                                 item.BackColor = this.delete_color;
@@ -1514,7 +1513,7 @@ namespace DirectoryFileSearch
                             string partial_path = file_path.Substring(Path.GetPathRoot(file_path).Length);
 
                             // パスからドライブレターを除く
-                            string partial_path2 = item.SubItems[1].Text.Substring(Path.GetPathRoot(item.SubItems[1].Text).Length);
+                            string partial_path2 = item.SubItems[(int)def.column_index.path].Text.Substring(Path.GetPathRoot(item.SubItems[(int)def.column_index.path].Text).Length);
 
                             // 一致確認（パスを許容して大文字小文字は無視）
                             if (partial_path.ToLower() != partial_path2.ToLower())
@@ -1532,7 +1531,7 @@ namespace DirectoryFileSearch
                         {
                             // 通常処理（追跡しない場合）
                             // リスト内のパスが一致した場合
-                            if (SelbeZa.common_path.path_equals(item.SubItems[1].Text, file_path))
+                            if (SelbeZa.common_path.path_equals(item.SubItems[(int)def.column_index.path].Text, file_path))
                             {
                                 item_data = item;
                                 break;

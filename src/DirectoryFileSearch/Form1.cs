@@ -64,10 +64,10 @@ namespace DirectoryFileSearch
             //セパレータに基づいて即座に配列に追加
             if (change_flg || System.Windows.Forms.CheckState.Checked == Form2Obj.checkBox5.CheckState)
             {
-                string repa = string.Empty;
+                string replace_str = string.Empty;
                 if (Form2Obj.radioButton12.Checked)
                 {
-                    repa = " ";
+                    replace_str = " ";
                 }
                 find_str = common.outsize_str_delete(find_str,
                     common_form.listBox_list_get(Form2Obj.listBox2),
@@ -75,7 +75,7 @@ namespace DirectoryFileSearch
                         checkBox2.Checked,
                         checkBox7.Checked,
                     Form2Obj.textBox9.Text,
-                    repa);
+                    replace_str);
 
                 // A null from outsize_str_delete means the removal failed. The search is refused
                 // rather than run on an unfiltered string.
@@ -157,9 +157,9 @@ namespace DirectoryFileSearch
                                 {
                                     bool add_check = false;
                                     //orリストの数が多いので要素が重複していないか回して確認
-                                    foreach (List<string> ini in or_find_str)
+                                    foreach (List<string> or_list in or_find_str)
                                     {
-                                        if (ini.SequenceEqual(or_find_d_str))
+                                        if (or_list.SequenceEqual(or_find_d_str))
                                         {
                                             add_check = true;
                                             break;
@@ -488,7 +488,7 @@ namespace DirectoryFileSearch
                                         // Each selected row is sorted by kind: archives and plain
                                         // files go to the follow list, folders to search_list. A
                                         // row whose path no longer exists is dropped.
-                                        string file = li.SubItems[0].Text;
+                                        string file = li.SubItems[(int)def.comp_mode_columns.file_name].Text;
                                         string target = common_path.common_dir_add(folder_str, file);
 
                                         if (common_compress.arc_path_check(target))
@@ -911,8 +911,8 @@ namespace DirectoryFileSearch
             //押下した瞬間はイベントが重複するのでボタンだけ非活性
             if (button5.InvokeRequired)
             {
-                cancel_button_control_callback ini = new cancel_button_control_callback(cancel_button_control);
-                this.Invoke(ini);
+                cancel_button_control_callback callback = new cancel_button_control_callback(cancel_button_control);
+                this.Invoke(callback);
             }
             else
             {
@@ -1121,7 +1121,7 @@ namespace DirectoryFileSearch
             res.progress_min = min;
             res.progress_max = max;
             res.progress_value = value;
-            bgWorker.ReportProgress(value, (object)res);
+            bgWorker.ReportProgress(value, res);
         }
         /// <summary>
         /// リストに表示ための情報更新
@@ -1143,7 +1143,7 @@ namespace DirectoryFileSearch
             //修正（ただ動くだけなので、影響はないとおもうけど。）
             if (res.kind == def.disp_kind.disp || res.kind == def.disp_kind.disp_path)
             {
-                bgWorker.ReportProgress(value, (object)res);
+                bgWorker.ReportProgress(value, res);
             }
             else
             {
@@ -1163,7 +1163,7 @@ namespace DirectoryFileSearch
         private void list_add_proc(BackgroundWorker bgWorker, Search_Exec_Param para,
             def.disp_kind disp_kind, string path, string bikou)
         {
-            long fi = 0;
+            long size = 0;
             DateTime dt = DateTime.MinValue;
             // Only these kinds read size and date from disk. For every other kind, size stays 0
             // and the date stays MinValue, so both columns show blank.
@@ -1186,18 +1186,18 @@ namespace DirectoryFileSearch
                     if (File.Exists(path))
                     {
                         //存在する場合はファイル情報を取得
-                        FileInfo FI = new FileInfo(path);
-                        fi = FI.Length;
-                        dt = FI.LastWriteTime;
+                        FileInfo file_info = new FileInfo(path);
+                        size = file_info.Length;
+                        dt = file_info.LastWriteTime;
                     }
                     else if (Directory.Exists(path))
                     {
                         //ディレクトリの場合は最終更新のみ
-                        DirectoryInfo DI = new DirectoryInfo(path);
-                        dt = DI.LastWriteTime;
+                        DirectoryInfo dir_info = new DirectoryInfo(path);
+                        dt = dir_info.LastWriteTime;
                         // -1 is the marker for "no size" that SetListView1 checks, so folders show
                         // a date but no size.
-                        fi = -1;//表示しない
+                        size = -1;//表示しない
                     }
                 }
                 catch
@@ -1206,7 +1206,7 @@ namespace DirectoryFileSearch
                     MessageBox.Show("「" + path + "」へのアクセスに失敗しました。", "ファイル情報取得エラー", MessageBoxButtons.OK);
                 }
             }
-            list_add_proc(bgWorker, para, disp_kind, path, fi, dt, bikou);
+            list_add_proc(bgWorker, para, disp_kind, path, size, dt, bikou);
         }
         /// <summary>
         /// リストに見つかったものをファイル情報つきで追加　詳細設定で追加
@@ -1217,16 +1217,16 @@ namespace DirectoryFileSearch
         /// <param name="bikou"></param>
         private void list_add_proc(BackgroundWorker bgWorker, Search_Exec_Param para, string[] info_str)
         {
-            long fi = -1;
+            long size = -1;
             DateTime dt = DateTime.MinValue;
-            def.disp_kind dis = def.disp_kind.err;
+            def.disp_kind kind = def.disp_kind.err;
 
             // info_str needs at least five entries: kind (ending in its number), size, date,
             // remark, path. Without a trailing number the kind stays err.
-            int idx = common.get_last_int(info_str[0]);
-            if (-1 != idx)
+            int kind_num = common.get_last_int(info_str[0]);
+            if (-1 != kind_num)
             {
-                dis = (def.disp_kind)idx;
+                kind = (def.disp_kind)kind_num;
             }
             if (string.Empty != info_str[1])
             {
@@ -1234,7 +1234,7 @@ namespace DirectoryFileSearch
                 {
                     // A size or date that cannot be parsed keeps -1 or MinValue, so the column
                     // shows blank.
-                    fi = long.Parse(info_str[1]);
+                    size = long.Parse(info_str[1]);
                 }
                 catch { }
             }
@@ -1246,7 +1246,7 @@ namespace DirectoryFileSearch
                 }
                 catch { }
             }
-            list_add_proc(bgWorker, para, dis, info_str[4], fi, dt, info_str[3]);
+            list_add_proc(bgWorker, para, kind, info_str[4], size, dt, info_str[3]);
         }
         /// <summary>
         /// リストに見つかったものをファイル情報つきで追加
@@ -1344,10 +1344,10 @@ namespace DirectoryFileSearch
             if (this.listView1.InvokeRequired)
             {
 
-                SetListView1Callback one = new SetListView1Callback(SetListView1);
+                SetListView1Callback callback = new SetListView1Callback(SetListView1);
                 // Invoke blocks until the row is added on the UI thread. The counts below are
                 // therefore updated only after the row exists.
-                this.Invoke(one, new object[] { res });
+                this.Invoke(callback, new object[] { res });
             }
             else
             {
