@@ -77,13 +77,13 @@ namespace DirectoryFileSearch
                 foreach (ListViewItem item in items)
                 {
                     // 表示種別
-                    disp_kind = get_disp_kind(item.SubItems[0].Text);
+                    disp_kind = get_disp_kind(item.SubItems[(int)def.column_index.kind].Text);
 
                     // ファイルパスの取得
-                    disp_file_path = SelbeZa.common_path.path_clean(item.SubItems[1].Text);
+                    disp_file_path = SelbeZa.common_path.path_clean(item.SubItems[(int)def.column_index.path].Text);
 
                     // その他の取得
-                    Biko_Data bk_data = new Biko_Data(item.SubItems[4].Text);
+                    Biko_Data bk_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     switch (disp_kind)
                     {
@@ -224,7 +224,7 @@ namespace DirectoryFileSearch
             }
             for (int j = 0; j < items.Count; j++)
             {
-                if (string.Empty != items[j].SubItems[1].Text)
+                if (string.Empty != items[j].SubItems[(int)def.column_index.path].Text)
                 {
                     if (!first_flg)
                     {
@@ -234,7 +234,7 @@ namespace DirectoryFileSearch
                     {
                         first_flg = false;
                     }
-                    copy_str = copy_str + items[j].SubItems[1].Text;
+                    copy_str = copy_str + items[j].SubItems[(int)def.column_index.path].Text;
                 }
             }
             // The second argument keeps the data on the clipboard after the program exits.
@@ -253,7 +253,7 @@ namespace DirectoryFileSearch
                 return;
             }
             // Only the first selected row is used.
-            string file_name = items[0].SubItems[1].Text;
+            string file_name = items[0].SubItems[(int)def.column_index.path].Text;
             if (string.IsNullOrEmpty(file_name))
             {
                 return;
@@ -278,7 +278,7 @@ namespace DirectoryFileSearch
             }
 
             // Only the first selected row is used.
-            string parent_path = items[0].SubItems[1].Text;
+            string parent_path = items[0].SubItems[(int)def.column_index.path].Text;
             if (parent_path.Equals(string.Empty))
             {
                 return;
@@ -324,14 +324,14 @@ namespace DirectoryFileSearch
                 foreach (ListViewItem item in items)
                 {
                     // 表示種別
-                    disp_kind = get_disp_kind(item.SubItems[0].Text);
+                    disp_kind = get_disp_kind(item.SubItems[(int)def.column_index.kind].Text);
 
                     // ファイルパスの取得
                     string file_path;
-                    file_path = item.SubItems[1].Text;
+                    file_path = item.SubItems[(int)def.column_index.path].Text;
 
                     // その他の取得
-                    Biko_Data bk_data = new Biko_Data(item.SubItems[4].Text);
+                    Biko_Data bk_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     // Ordinary kinds need the hit path's parent to be an existing folder. Kinds
                     // not listed here, such as information rows, add nothing and produce no
@@ -450,7 +450,7 @@ namespace DirectoryFileSearch
             }
             for (int j = 0; j < listView1.SelectedItems.Count; j++)
             {
-                if (string.Empty != listView1.SelectedItems[j].SubItems[4].Text)
+                if (string.Empty != listView1.SelectedItems[j].SubItems[(int)def.column_index.bikou].Text)
                 {
                     if (!first_flg)
                     {
@@ -460,7 +460,7 @@ namespace DirectoryFileSearch
                     {
                         first_flg = false;
                     }
-                    copy_str = copy_str + listView1.SelectedItems[j].SubItems[4].Text;
+                    copy_str = copy_str + listView1.SelectedItems[j].SubItems[(int)def.column_index.bikou].Text;
                 }
             }
             Clipboard.SetDataObject(copy_str, true);
@@ -539,13 +539,13 @@ namespace DirectoryFileSearch
                                             // Indices 0 and 1 both take the line number. A value
                                             // of -1 means the hit has no line, which leaves the
                                             // replacement empty.
-                                            case 0:
+                                            case (int)editor_param_order.NUM:
                                                 if (-1 != item.line_num) replace_str = item.line_num.ToString();
                                                 break;
-                                            case 1:
+                                            case (int)editor_param_order.LINE_NUM:
                                                 if (-1 != item.line_num) replace_str = item.line_num.ToString();
                                                 break;
-                                            case 2:
+                                            case (int)editor_param_order.DIGIT_NUM:
                                                 if (-1 != item.digit_num) replace_str = item.digit_num.ToString();
                                                 break;
                                             default:
@@ -570,14 +570,14 @@ namespace DirectoryFileSearch
                                             // Once placeholder 0 has been found and handled, the
                                             // loop ends. Placeholders 1 and 2 are then not
                                             // replaced in that template.
-                                            if (0 == i) break;
+                                            if ((int)editor_param_order.NUM == i) break;
                                         }
                                     }
 
                                     // パス置き換え
-                                    if (-1 != command_param.IndexOf(editor_param_str[3]))
+                                    if (-1 != command_param.IndexOf(editor_param_str[(int)editor_param_order.FILE]))
                                     {
-                                        command_param = command_param.Replace(editor_param_str[3], SelbeZa.common_path.add_double_quot(command_path));
+                                        command_param = command_param.Replace(editor_param_str[(int)editor_param_order.FILE], SelbeZa.common_path.add_double_quot(command_path));
                                     }
                                     else
                                     {
@@ -631,14 +631,14 @@ namespace DirectoryFileSearch
                 foreach (ListViewItem item in listView1.SelectedItems)
                 {
                     // 表示種別
-                    disp_kind = get_disp_kind(item.SubItems[0].Text);
+                    disp_kind = get_disp_kind(item.SubItems[(int)def.column_index.kind].Text);
 
                     // ファイルパスの取得
                     string file_path;
-                    file_path = item.SubItems[1].Text;
+                    file_path = item.SubItems[(int)def.column_index.path].Text;
 
                     // その他の取得
-                    Biko_Data bk_data = new Biko_Data(item.SubItems[4].Text);
+                    Biko_Data bk_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     // This handler uses the note path, not the hit path. For ordinary kinds the
                     // note path may be either a file or a folder.
@@ -752,14 +752,14 @@ namespace DirectoryFileSearch
                 foreach (ListViewItem item in listView1.SelectedItems)
                 {
                     // 表示種別
-                    disp_kind = get_disp_kind(item.SubItems[0].Text);
+                    disp_kind = get_disp_kind(item.SubItems[(int)def.column_index.kind].Text);
 
                     // ファイルパスの取得
                     string file_path;
-                    file_path = item.SubItems[1].Text;
+                    file_path = item.SubItems[(int)def.column_index.path].Text;
 
                     // その他の取得
-                    Biko_Data bk_data = new Biko_Data(item.SubItems[4].Text);
+                    Biko_Data bk_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     switch (disp_kind)
                     {
@@ -1231,7 +1231,7 @@ namespace DirectoryFileSearch
                 foreach (ListViewItem item in listView1.SelectedItems)
                 {
                     // ヒットパス
-                    string file_path = item.SubItems[1].Text;
+                    string file_path = item.SubItems[(int)def.column_index.path].Text;
                     if(string.Empty != file_path)
                     {
                         hit_path_enabled = true;
@@ -1245,7 +1245,7 @@ namespace DirectoryFileSearch
                     }
 
                     // 特記事項
-                    Biko_Data bk_data = new Biko_Data(item.SubItems[4].Text);
+                    Biko_Data bk_data = new Biko_Data(item.SubItems[(int)def.column_index.bikou].Text);
 
                     if(bk_data.path != string.Empty)
                     {

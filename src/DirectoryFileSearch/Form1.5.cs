@@ -27,41 +27,41 @@ namespace DirectoryFileSearch
             if (((ContextMenuStrip)sender).SourceControl == this.textBox1)
             {
                 //'元に戻す(&U)', -
-                contextMenuStrip3.Items[0].Visible = true;
-                contextMenuStrip3.Items[1].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.undo].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_1].Visible = true;
 
                 //'切り取り(&T)', 'コピー(&C)', '貼り付け(&P)', '削除(&D)', '全て選択(&A)', -
-                contextMenuStrip3.Items[2].Visible = true;
-                contextMenuStrip3.Items[3].Visible = true;
-                contextMenuStrip3.Items[4].Visible = true;
-                contextMenuStrip3.Items[5].Visible = true;
-                contextMenuStrip3.Items[6].Visible = true;
-                contextMenuStrip3.Items[7].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.cut].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.copy].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.paste].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.del].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_2].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.all_select].Visible = true;
 
                 //'検索文字列履歴(&H)...', '検索文字列履歴削除'
-                contextMenuStrip3.Items[8].Visible = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_3].Visible = true;
 
                 if (textBox1.CanUndo)
                 {
-                    contextMenuStrip3.Items[0].Enabled = true;
+                    contextMenuStrip3.Items[(int)def.text_context_index.undo].Enabled = true;
                 }
                 else
                 {
-                    contextMenuStrip3.Items[0].Enabled = false;
+                    contextMenuStrip3.Items[(int)def.text_context_index.undo].Enabled = false;
                 }
 
                 // Indexes 2, 3 and 5 need selected text in textBox1.
                 if (textBox1.SelectionLength > 0)
                 {
-                    contextMenuStrip3.Items[2].Enabled = true;
-                    contextMenuStrip3.Items[3].Enabled = true;
-                    contextMenuStrip3.Items[5].Enabled = true;
+                    contextMenuStrip3.Items[(int)def.text_context_index.cut].Enabled = true;
+                    contextMenuStrip3.Items[(int)def.text_context_index.copy].Enabled = true;
+                    contextMenuStrip3.Items[(int)def.text_context_index.del].Enabled = true;
                 }
                 else
                 {
-                    contextMenuStrip3.Items[2].Enabled = false;
-                    contextMenuStrip3.Items[3].Enabled = false;
-                    contextMenuStrip3.Items[5].Enabled = false;
+                    contextMenuStrip3.Items[(int)def.text_context_index.cut].Enabled = false;
+                    contextMenuStrip3.Items[(int)def.text_context_index.copy].Enabled = false;
+                    contextMenuStrip3.Items[(int)def.text_context_index.del].Enabled = false;
                 }
 
                 // クリップボードにテキストが有るか調べる 
@@ -69,62 +69,62 @@ namespace DirectoryFileSearch
                 // Null is checked before asking for text. Paste is offered only for text data.
                 if (iData != null && iData.GetDataPresent(DataFormats.Text))
                 {
-                    contextMenuStrip3.Items[4].Enabled = true;
+                    contextMenuStrip3.Items[(int)def.text_context_index.paste].Enabled = true;
                 }
                 else
                 {
-                    contextMenuStrip3.Items[4].Enabled = false;
+                    contextMenuStrip3.Items[(int)def.text_context_index.paste].Enabled = false;
                 }
             }
             else //listView1
             {
                 //'元に戻す(&U)', -
-                contextMenuStrip3.Items[0].Visible = false;
-                contextMenuStrip3.Items[1].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.undo].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_1].Visible = false;
 
                 //'切り取り(&T)', 'コピー(&C)', '貼り付け(&P)', '削除(&D)', '全て選択(&A)', -
-                contextMenuStrip3.Items[2].Visible = false;
-                contextMenuStrip3.Items[3].Visible = false;
-                contextMenuStrip3.Items[4].Visible = false;
-                contextMenuStrip3.Items[5].Visible = false;
-                contextMenuStrip3.Items[6].Visible = false;
-                contextMenuStrip3.Items[7].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.cut].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.copy].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.paste].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.del].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_2].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.all_select].Visible = false;
 
                 //'検索文字列履歴(&H)...', '検索文字列履歴削除'
-                contextMenuStrip3.Items[8].Visible = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.line_3].Visible = false;
             }
 
             // Items 7 and 9 depend on textBox1 text whichever control opened the menu, even while
             // item 7 is hidden.
             if (textBox1.Text == string.Empty)
             {
-                contextMenuStrip3.Items[7].Enabled = false;
-                contextMenuStrip3.Items[9].Enabled = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.all_select].Enabled = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_change].Enabled = false;
             }
             else
             {
-                contextMenuStrip3.Items[7].Enabled = true;
-                contextMenuStrip3.Items[9].Enabled = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.all_select].Enabled = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_change].Enabled = true;
             }
 
             //'ダイアログで選択...
             if (string.Empty != sreach_org_str)
             {
-                contextMenuStrip3.Items[10].Enabled = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_undo].Enabled = true;
             }
             else
             {
-                contextMenuStrip3.Items[10].Enabled = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_undo].Enabled = false;
             }
 
             //'検索文字列履歴(&H)...'
             if (this.searchStrHistoryMenuItem2.DropDown.Items.Count > 0)
             {
-                contextMenuStrip3.Items[11].Enabled = true;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_history].Enabled = true;
             }
             else
             {
-                contextMenuStrip3.Items[11].Enabled = false;
+                contextMenuStrip3.Items[(int)def.text_context_index.text_history].Enabled = false;
             }
 
             // The three check marks are redrawn from the stored kind on every opening. The click
@@ -164,12 +164,12 @@ namespace DirectoryFileSearch
             // checkBox1.
             if ((compress_mode) && (Form2Obj.radioButton40.Checked))
             {
-                this.setting_window_disp(5);
+                this.setting_window_disp((int)def.setting_tab_num.comp_mode);
                 Form2Obj.checkBox36.Focus();
             }
             else
             {
-                this.setting_window_disp(0);
+                this.setting_window_disp((int)def.setting_tab_num.jouken);
                 Form2Obj.checkBox1.Focus();
             }
         }
@@ -439,7 +439,7 @@ namespace DirectoryFileSearch
             // own handler then runs as if its button were pressed.
             if (Form2Obj.init_flg)
             {
-                setting_window_disp(0);
+                setting_window_disp((int)def.setting_tab_num.jouken);
             }
             Form2Obj.button23_Click(sender, e);
         }
@@ -451,7 +451,7 @@ namespace DirectoryFileSearch
         {
             if (Form2Obj.init_flg)
             {
-                setting_window_disp(0);
+                setting_window_disp((int)def.setting_tab_num.jouken);
             }
             Form2Obj.button11_Click(sender, e);
         }
@@ -491,9 +491,9 @@ namespace DirectoryFileSearch
                     {
                         // Column 0 holds the display kind and column 1 the path. Information rows
                         // are skipped, and an unknown kind shows a message while the loop goes on.
-                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[0].Text);
-                        string path = lvi.SubItems[1].Text;
-                        Biko_Data biko = new Biko_Data(lvi.SubItems[4].Text);
+                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[(int)def.column_index.kind].Text);
+                        string path = lvi.SubItems[(int)def.column_index.path].Text;
+                        Biko_Data biko = new Biko_Data(lvi.SubItems[(int)def.column_index.bikou].Text);
                         switch (disp_kind)
                         {
                             case def.disp_kind.filesrc:
@@ -568,9 +568,9 @@ namespace DirectoryFileSearch
                 {
                     foreach (ListViewItem lvi in listView1.SelectedItems)
                     {
-                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[0].Text);
-                        string path = lvi.SubItems[1].Text;
-                        Biko_Data biko = new Biko_Data(lvi.SubItems[4].Text);
+                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[(int)def.column_index.kind].Text);
+                        string path = lvi.SubItems[(int)def.column_index.path].Text;
+                        Biko_Data biko = new Biko_Data(lvi.SubItems[(int)def.column_index.bikou].Text);
 
                         switch (disp_kind)
                         {
@@ -648,9 +648,9 @@ namespace DirectoryFileSearch
                 {
                     foreach (ListViewItem lvi in listView1.SelectedItems)
                     {
-                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[0].Text);
-                        string path = lvi.SubItems[1].Text;
-                        Biko_Data biko = new Biko_Data(lvi.SubItems[4].Text);
+                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[(int)def.column_index.kind].Text);
+                        string path = lvi.SubItems[(int)def.column_index.path].Text;
+                        Biko_Data biko = new Biko_Data(lvi.SubItems[(int)def.column_index.bikou].Text);
                         switch (disp_kind)
                         {
                             case def.disp_kind.filesrc:
@@ -733,9 +733,9 @@ namespace DirectoryFileSearch
                 {
                     foreach (ListViewItem lvi in listView1.SelectedItems)
                     {
-                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[0].Text);
-                        string path = lvi.SubItems[1].Text;
-                        Biko_Data biko = new Biko_Data(lvi.SubItems[4].Text);
+                        def.disp_kind disp_kind = get_disp_kind(lvi.SubItems[(int)def.column_index.kind].Text);
+                        string path = lvi.SubItems[(int)def.column_index.path].Text;
+                        Biko_Data biko = new Biko_Data(lvi.SubItems[(int)def.column_index.bikou].Text);
                         switch (disp_kind)
                         {
                             case def.disp_kind.filesrc:
@@ -953,14 +953,14 @@ namespace DirectoryFileSearch
                     // This is reached when the name is not an accepted archive name. A bare name
                     // gets ext appended, and any other extension is refused. When arc_path was
                     // given without an extension, ext is empty and the name stays as it was.
-                    string tmpExt = Path.GetExtension(arc_path);
-                    if (string.IsNullOrEmpty(tmpExt))
+                    string arc_ext = Path.GetExtension(arc_path);
+                    if (string.IsNullOrEmpty(arc_ext))
                     {
                         arc_path += ext;
                     }
                     else
                     {
-                        err_msg += "「" + tmpExt + "」は圧縮ファイル可能な拡張子ではありません。\n";
+                        err_msg += "「" + arc_ext + "」は圧縮ファイル可能な拡張子ではありません。\n";
                         return false;
                     }
                 }
@@ -970,8 +970,8 @@ namespace DirectoryFileSearch
                     // The comparison uses the joined form, because exec_path_list holds paths as
                     // given. An archive that would be written over one of its own inputs is
                     // refused.
-                    string temp_path2 = common_path.common_dir_add(path_base, addpath);
-                    if (common_path.path_equals(arc_path, temp_path2))
+                    string target_path = common_path.common_dir_add(path_base, addpath);
+                    if (common_path.path_equals(arc_path, target_path))
                     {
                         err_msg += "圧縮するファイルと圧縮ファイル名が重複しています。\n実行できないため、キャンセルしました。\n";
                         return false;
@@ -1086,8 +1086,8 @@ namespace DirectoryFileSearch
                             // With radioButton17 checked, the name returned by
                             // get_division_delete_file_name for the first archive is appended to
                             // disp_path. This matches uncomp_dir_add_flg.
-                            string deleteExt = com.get_division_delete_file_name(param.items[0].arc_path);
-                            param.setting.disp_path = common_path.common_dir_add(param.setting.disp_path, deleteExt);
+                            string arc_dir_name = com.get_division_delete_file_name(param.items[0].arc_path);
+                            param.setting.disp_path = common_path.common_dir_add(param.setting.disp_path, arc_dir_name);
                         }
                     }
                     else
@@ -1124,7 +1124,7 @@ namespace DirectoryFileSearch
         internal bool uncomp_proc(List<string> path_list, string path_base, string dest_dir, bool dialog_flg, ref string err_msg,
                                  bool confi_flg = false, com.Exec_Setting setting = null, bool priority_flg = false)
         {
-            string err_msg1 = string.Empty;
+            string err_not_arc_path = string.Empty;
             bool arc_exist_flg = false;
 
             com.Comp_Param param = new com.Comp_Param(com.Comp_Kind.uncomp);
@@ -1146,17 +1146,17 @@ namespace DirectoryFileSearch
                 }
                 else
                 {
-                    err_msg1 = err_msg1 + target_path + "\n";
+                    err_not_arc_path = err_not_arc_path + target_path + "\n";
                 }
             }
 
             // If some archives were found, the user may continue and the non-archives are dropped.
             // If none were found, the call fails without asking.
-            if (string.Empty != err_msg1)
+            if (string.Empty != err_not_arc_path)
             {
                 if (arc_exist_flg)
                 {
-                    string confi_str = "以下のパスは圧縮ファイルではありません。継続しますか？\n\n" + err_msg1;
+                    string confi_str = "以下のパスは圧縮ファイルではありません。継続しますか？\n\n" + err_not_arc_path;
                     if (DialogResult.Cancel == MessageBox.Show(confi_str, "解凍実行確認", MessageBoxButtons.OKCancel))
                     {
                         err_msg += "キャンセルしました。\n";
@@ -1166,7 +1166,7 @@ namespace DirectoryFileSearch
                 }
                 else
                 {
-                    err_msg += "以下のパスは圧縮ファイルではありません。解凍可能な圧縮ファイルはありません。\n\n" + err_msg1;
+                    err_msg += "以下のパスは圧縮ファイルではありません。解凍可能な圧縮ファイルはありません。\n\n" + err_not_arc_path;
                     param.Dispose();
                     return false;
                 }

@@ -39,7 +39,7 @@ namespace DirectoryFileSearch
                     {
                         if (dir_path != string.Empty)
                         {
-                            out_path_l.Add(SelbeZa.common_path.common_dir_add(dir_path, item.SubItems[0].Text));
+                            out_path_l.Add(SelbeZa.common_path.common_dir_add(dir_path, item.SubItems[(int)def.comp_mode_columns.file_name].Text));
                         }
                     }
                 }
@@ -522,7 +522,7 @@ namespace DirectoryFileSearch
                         {
                             foreach (ListViewItem item in listView2.Items)
                             {
-                                if (item.SubItems[0].Text == d_list.Name)
+                                if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == d_list.Name)
                                 {
                                     find_flg = true;
                                     find_item = item;
@@ -534,7 +534,7 @@ namespace DirectoryFileSearch
 
                         if (find_flg == true)
                         {
-                            comp_list_update(find_item, (long)-1, d_list.LastWriteTime, SelbeZa.common_compress.File_Data.KIND.DIR);
+                            comp_list_update(find_item, -1, d_list.LastWriteTime, SelbeZa.common_compress.File_Data.KIND.DIR);
                         }
                         else
                         {
@@ -564,7 +564,7 @@ namespace DirectoryFileSearch
                         {
                             foreach (ListViewItem item in listView2.Items)
                             {
-                                if (item.SubItems[0].Text == f_list.Name)
+                                if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_list.Name)
                                 {
                                     find_item = item;
                                     index = item.Index;
@@ -587,15 +587,15 @@ namespace DirectoryFileSearch
                     if (item_add == false)
                     {
                         int select_item_index = -1;
-                        bool c = true;
+                        bool del_flg = true;
                         int n = 0;
-                        while (c)
+                        while (del_flg)
                         {
                             // Each pass deletes at most one item and then restarts the scan.
                             // Removing an item shifts the later items down one place, so the scan
                             // resumes at the same n without resetting it, and the item that moved
                             // into slot n is not skipped.
-                            c = false;
+                            del_flg = false;
 
                             // An item is deleted in two cases: its name no longer matches any
                             // folder or file on disk, or its entry still exists but is now
@@ -613,19 +613,19 @@ namespace DirectoryFileSearch
                                 // but it is not deleted either.
                                 foreach (System.IO.DirectoryInfo d_list in di_e)
                                 {
-                                    if (item.SubItems[0].Text == d_list.Name)
+                                    if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == d_list.Name)
                                     {
                                         if (((d_list.Attributes & System.IO.FileAttributes.System) ==
                                             System.IO.FileAttributes.System) && this.Form2Obj.checkBox31.Checked)
                                         {
-                                            c = true;
+                                            del_flg = true;
                                         }
 
 
                                         if ((d_list.Attributes & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                                             && this.Form2Obj.checkBox30.Checked)
                                         {
-                                            c = true;
+                                            del_flg = true;
                                         }
 
                                         find_flg = true;
@@ -633,7 +633,7 @@ namespace DirectoryFileSearch
                                     }
                                 }
 
-                                if(c == false)
+                                if(del_flg == false)
                                 {
                                     if (find_flg == true)
                                     {
@@ -642,17 +642,17 @@ namespace DirectoryFileSearch
 
                                     foreach (System.IO.FileInfo f_list in fi_e)
                                     {
-                                        if (item.SubItems[0].Text == f_list.Name)
+                                        if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_list.Name)
                                         {
                                             if (((f_list.Attributes & System.IO.FileAttributes.System) ==
                                                 System.IO.FileAttributes.System) && this.Form2Obj.checkBox31.Checked)
                                             {
-                                                c = true;
+                                                del_flg = true;
                                             }
                                             if ((f_list.Attributes & System.IO.FileAttributes.Hidden) == System.IO.FileAttributes.Hidden
                                                 && this.Form2Obj.checkBox30.Checked)
                                             {
-                                                c = true;
+                                                del_flg = true;
                                             }
 
                                             find_flg = true;
@@ -661,14 +661,14 @@ namespace DirectoryFileSearch
                                     }
                                 }
 
-                                if(c == false)
+                                if(del_flg == false)
                                 {
 
                                     if (find_flg == true)
                                     {
                                         continue;
                                     }
-                                    c = true;
+                                    del_flg = true;
                                 }
 
                                 // Remember where the selection was, so a nearby item can be
@@ -679,7 +679,7 @@ namespace DirectoryFileSearch
                                 }
 
                                 comp_list_delete(item);
-                                c = true;
+                                del_flg = true;
                                 break;
                             }
                         }
@@ -755,7 +755,7 @@ namespace DirectoryFileSearch
                                     {
                                         foreach (ListViewItem item in listView2.Items)
                                         {
-                                            if (item.SubItems[0].Text == f_name.file_name)
+                                            if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_name.file_name)
                                             {
                                                 find_item = item;
                                                 index = item.Index;
@@ -781,7 +781,7 @@ namespace DirectoryFileSearch
                                         bool find = false;
                                         foreach (SelbeZa.common_compress.File_Data f_name in file_l)
                                         {
-                                            if (item.SubItems[0].Text == f_name.file_name)
+                                            if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_name.file_name)
                                             {
                                                 find = true;
                                                 break;
@@ -821,7 +821,7 @@ namespace DirectoryFileSearch
                                     {
                                         foreach (ListViewItem item in listView2.Items)
                                         {
-                                            if (item.SubItems[0].Text == f_name.level_file_name)
+                                            if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_name.level_file_name)
                                             {
                                                 find_item = item;
                                                 index = item.Index;
@@ -854,7 +854,7 @@ namespace DirectoryFileSearch
                                         bool find = false;
                                         foreach (SelbeZa.common_compress.Level_File_Data f_name in file_l_level)
                                         {
-                                            if (item.SubItems[0].Text == f_name.level_file_name)
+                                            if (item.SubItems[(int)def.comp_mode_columns.file_name].Text == f_name.level_file_name)
                                             {
                                                 find = true;
                                                 break;
@@ -1013,7 +1013,7 @@ namespace DirectoryFileSearch
                 {
                     Bitmap icon = null;
 
-                    string file_name = item.SubItems[0].Text;
+                    string file_name = item.SubItems[(int)def.comp_mode_columns.file_name].Text;
                     string target_path = System.IO.Path.Combine(dir_path, file_name);
 
                     string arc_path = null;
@@ -1239,7 +1239,7 @@ namespace DirectoryFileSearch
                 }
 
                 // Only files have a size column. Folders are passed -1, which is ignored here.
-                if (item.SubItems[1].Text != size_str)
+                if (item.SubItems[(int)def.comp_mode_columns.file_size].Text != size_str)
                 {
 
                     update_flg = true;
@@ -1247,27 +1247,27 @@ namespace DirectoryFileSearch
                     // A negative size is unknown and clears the column instead of showing "-1".
                     if (size >= 0)
                     {
-                        item.SubItems[1].Text = size_str;
+                        item.SubItems[(int)def.comp_mode_columns.file_size].Text = size_str;
                     }
                     else
                     {
-                        item.SubItems[1].Text = string.Empty;
+                        item.SubItems[(int)def.comp_mode_columns.file_size].Text = string.Empty;
                     }
                 }
             }
 
             //最終更新日
-            if (item.SubItems[2].Text != last_write_time.ToString())
+            if (item.SubItems[(int)def.comp_mode_columns.write_time].Text != last_write_time.ToString())
             {
                 update_flg = true;
 
                 if (last_write_time > DateTime.MinValue)
                 {
-                    item.SubItems[2].Text = last_write_time.ToString();
+                    item.SubItems[(int)def.comp_mode_columns.write_time].Text = last_write_time.ToString();
                 }
                 else
                 {
-                    item.SubItems[2].Text = string.Empty;
+                    item.SubItems[(int)def.comp_mode_columns.write_time].Text = string.Empty;
                 }
             }
 
@@ -1327,17 +1327,17 @@ namespace DirectoryFileSearch
                 last_write_time_str = String.Empty;
             }
 
-            ListViewItem r;
+            ListViewItem add_item;
             if (icon_bitmap != null)
             {
                 // The new image is the last one in imageList1, so its index is Count - 1.
                 imageList1.Images.Add(icon_bitmap);
-                r = new ListViewItem(new string[] { path, size_str ,last_write_time_str 
+                add_item = new ListViewItem(new string[] { path, size_str ,last_write_time_str 
                     ,biko_str }, imageList1.Images.Count - 1);
             }
             else
             {
-                r = new ListViewItem(new string[] { path, size_str ,last_write_time_str
+                add_item = new ListViewItem(new string[] { path, size_str ,last_write_time_str
                     ,biko_str });
             }
 
@@ -1345,11 +1345,11 @@ namespace DirectoryFileSearch
             // is kept.
             if (index >= 0)
             {
-                listView2.Items.Insert(index, r);
+                listView2.Items.Insert(index, add_item);
             }
             else
             {
-                listView2.Items.Add(r);
+                listView2.Items.Add(add_item);
             }
             list_disp_count();
         }
@@ -1361,9 +1361,7 @@ namespace DirectoryFileSearch
         /// <param name="index"></param>
         private void comp_list_add(System.IO.FileInfo info, int index)
         {
-            Bitmap icon_bitmap = null;
-
-            comp_list_add_proc(index, icon_bitmap, info.Name, info.Length, info.LastWriteTime, string.Empty, SelbeZa.common_compress.File_Data.KIND.FILE);
+            comp_list_add_proc(index, null, info.Name, info.Length, info.LastWriteTime, string.Empty, SelbeZa.common_compress.File_Data.KIND.FILE);
         }
 
         /// <summary>
@@ -1375,7 +1373,7 @@ namespace DirectoryFileSearch
         {
             // dir_icon_bitmap stays null until the worker first loads a folder icon. Before that,
             // folders are added without an image, and the worker fills them in later.
-            comp_list_add_proc(index, dir_icon_bitmap, info.Name, (long)0, info.LastWriteTime, string.Empty, SelbeZa.common_compress.File_Data.KIND.DIR);
+            comp_list_add_proc(index, dir_icon_bitmap, info.Name, 0, info.LastWriteTime, string.Empty, SelbeZa.common_compress.File_Data.KIND.DIR);
         }
 
         /// <summary>
@@ -1393,9 +1391,7 @@ namespace DirectoryFileSearch
                 return;
             }
 
-            Bitmap icon_bitmap = null;
-
-            comp_list_add_proc(index, icon_bitmap, data.file_name, data.file_size, data.last_write_time, biko_str_make(data) ,data.kind);
+            comp_list_add_proc(index, null, data.file_name, data.file_size, data.last_write_time, biko_str_make(data) ,data.kind);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace DirectoryFileSearch {
             string before_valid_param_flg = string.Empty;// 前の処理を行う識別子
             bool arc_disp_flg = false;// 暗黙的な表示があるかどうか
             bool disp_flg = false;// 最新の表示があるかどうか
-            SelbeZa.common_compress.Uncomp_Item uncomp_item1 = null;
+            SelbeZa.common_compress.Uncomp_Item uncomp_item = null;
             // コマンドライン引数情報
             List<string> comp_file_list = null;
             List<string> uncomp_file_list = null;
@@ -79,11 +79,11 @@ namespace DirectoryFileSearch {
                                     arg_abort_flg = true;
                                     break;
                                 }
-                                uncomp_item1 = new SelbeZa.common_compress.Uncomp_Item();
-                                uncomp_item1.target_list = new List<string>();
-                                param = uncomp_item1;
+                                uncomp_item = new SelbeZa.common_compress.Uncomp_Item();
+                                uncomp_item.target_list = new List<string>();
+                                param = uncomp_item;
                                 if (!string.IsNullOrEmpty(out_dest)) {
-                                    uncomp_item1.dest_dir = out_dest;
+                                    uncomp_item.dest_dir = out_dest;
                                     out_dest = null;
                                 }
 
@@ -310,7 +310,7 @@ namespace DirectoryFileSearch {
                                 }
                                 else if (before_valid_param_flg != string.Empty) {
                                     // 解凍先を設定
-                                    uncomp_item1.dest_dir = path_out;
+                                    uncomp_item.dest_dir = path_out;
                                 }
                                 else {
                                     // 出力先を保持
@@ -616,7 +616,7 @@ namespace DirectoryFileSearch {
                                 }
                                 else if (before_valid_param_flg == "-xs") {
                                     // 圧縮の前に解凍するとき
-                                    uncomp_item1.dest_dir = path;
+                                    uncomp_item.dest_dir = path;
                                 }
                                 chg_param = before_valid_param_flg;
                             }
@@ -779,7 +779,7 @@ namespace DirectoryFileSearch {
                         return false;
                     }
                     if (arc_disp_flg) {
-                        comp_uncomp_err = "「" + disp_target + "」を表示します。\n「" + Form2Obj.radioButton5.Text + "」設定となっているため以下のファイルは無効です。\n圧縮・解凍を即実行したい場合は設定「" + Form2Obj.tabControl1.TabPages[5].Text + "」タブの「" + Form2Obj.radioButton6.Text + "」を選択してください。\n\n" + comp_uncomp_err;
+                        comp_uncomp_err = "「" + disp_target + "」を表示します。\n「" + Form2Obj.radioButton5.Text + "」設定となっているため以下のファイルは無効です。\n圧縮・解凍を即実行したい場合は設定「" + Form2Obj.tabControl1.TabPages[(int)setting_tab_num.comp_mode].Text + "」タブの「" + Form2Obj.radioButton6.Text + "」を選択してください。\n\n" + comp_uncomp_err;
                         MessageBox.Show(comp_uncomp_err, "コマンドライン引数情報", MessageBoxButtons.OK);
                     }
                     else if (comp_file_list != null || uncomp_file_list != null) {
@@ -810,8 +810,8 @@ namespace DirectoryFileSearch {
                             break;
                         case SelbeZa.common_compress.Comp_Kind.uncomp:
                             SelbeZa.common_compress.Comp_Param param_uncomp = new SelbeZa.common_compress.Comp_Param(SelbeZa.common_compress.Comp_Kind.uncomp);
-                            param_uncomp.UnCompItemAdd(uncomp_item1);
-                            ret_flg = uncomp_proc(param_uncomp, uncomp_item1.dest_dir, false, ref comp_proc_msg, Form2Obj.checkBox32.Checked, null, false);
+                            param_uncomp.UnCompItemAdd(uncomp_item);
+                            ret_flg = uncomp_proc(param_uncomp, uncomp_item.dest_dir, false, ref comp_proc_msg, Form2Obj.checkBox32.Checked, null, false);
                             // The uncompress parameter is disposed here only when uncomp_proc
                             // returns false.
                             if (!(ret_flg)) {
@@ -947,9 +947,9 @@ namespace DirectoryFileSearch {
             string path = String.Empty;
             if (listView1.SelectedItems.Count > 0) {
                 ListViewItem lvi = listView1.SelectedItems[0];
-                string name = lvi.SubItems[1].Text;
-                disp_kind kind = get_disp_kind(lvi.SubItems[0].Text);
-                Biko_Data data = new Biko_Data(lvi.SubItems[4].Text);// 備考
+                string name = lvi.SubItems[(int)column_index.path].Text;
+                disp_kind kind = get_disp_kind(lvi.SubItems[(int)column_index.kind].Text);
+                Biko_Data data = new Biko_Data(lvi.SubItems[(int)column_index.bikou].Text);// 備考
                 if (SelbeZa.common_path.path_valid_check(data.path, false)) {
                     string arc_path;
                     if ((arc_path = SelbeZa.common_compress.get_arc_path(data.path, false)) != null) {
@@ -1032,21 +1032,21 @@ namespace DirectoryFileSearch {
                 return null;
             }
 
-            string arc_path = base_path;
+            string select_path = base_path;
             if (list_forcus_flg) {
                 if (listView2.SelectedItems.Count > 0) {
-                    string s_path = SelbeZa.common_path.common_dir_add(base_path, this.listView2.SelectedItems[0].SubItems[0].Text);
+                    string item_path = SelbeZa.common_path.common_dir_add(base_path, this.listView2.SelectedItems[0].SubItems[(int)comp_mode_columns.file_name].Text);
                     if (dir_get_flg) {
-                        if (SelbeZa.common_drive.Exists(s_path, true)) {
-                            arc_path = s_path;
+                        if (SelbeZa.common_drive.Exists(item_path, true)) {
+                            select_path = item_path;
                         }
                     }
                     else {
-                        arc_path = s_path;
+                        select_path = item_path;
                     }
                 }
             }
-            return arc_path;
+            return select_path;
         }
         #endregion
     }
