@@ -139,11 +139,11 @@ namespace DirectoryFileSearch
         //削除（履歴の行）：結果一覧の削除処理で削除し、削除できた履歴の行に削除チェックを付ける
         internal void history_delete_proc(List<ListViewItem> items)
         {
-            List<ListViewItem> exist_items = items.FindAll(item => File.Exists(item.SubItems[1].Text) || Directory.Exists(item.SubItems[1].Text));
+            List<ListViewItem> exist_items = items.FindAll(item => File.Exists(item.SubItems[(int)def.column_index.path].Text) || Directory.Exists(item.SubItems[(int)def.column_index.path].Text));
             list_delete_proc(items);
             foreach (ListViewItem item in exist_items)
             {
-                if (!File.Exists(item.SubItems[1].Text) && !Directory.Exists(item.SubItems[1].Text))
+                if (!File.Exists(item.SubItems[(int)def.column_index.path].Text) && !Directory.Exists(item.SubItems[(int)def.column_index.path].Text))
                 {
                     item.BackColor = this.delete_color;
                 }

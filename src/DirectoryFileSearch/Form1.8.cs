@@ -646,7 +646,7 @@ namespace DirectoryFileSearch
             string change_path, string old_path)
         {
             string parent_path;
-            string parent_path2 = string.Empty;
+            string new_parent_path = string.Empty;
 
 
             // A rename refreshes the old parent. If the new name lies in another folder, that
@@ -655,10 +655,10 @@ namespace DirectoryFileSearch
             if (change_type == System.IO.WatcherChangeTypes.Renamed)
             {
                 parent_path = SelbeZa.common_path.get_parent_path(old_path);
-                string parent_path3 = SelbeZa.common_path.get_parent_path(change_path);
-                if (!common_path.path_equals(parent_path, parent_path3))
+                string change_parent_path = SelbeZa.common_path.get_parent_path(change_path);
+                if (!common_path.path_equals(parent_path, change_parent_path))
                 {
-                    parent_path2 = parent_path3;
+                    new_parent_path = change_parent_path;
                 }
             }
             else
@@ -676,9 +676,9 @@ namespace DirectoryFileSearch
                 {
                     this.tree_list_update(parent_path);
 
-                    if (parent_path2 != string.Empty)
+                    if (new_parent_path != string.Empty)
                     {
-                        tree_list_update(parent_path2);
+                        tree_list_update(new_parent_path);
                     }
                 }
                 finally
@@ -700,8 +700,8 @@ namespace DirectoryFileSearch
         {
             if (textBox1.InvokeRequired)
             {
-                SelbeZa.common_drive.Update_Callback MyUpdateCallback = new SelbeZa.common_drive.Update_Callback(this.tree_list_update_callback);
-                return (bool)this.Invoke(MyUpdateCallback, dir_path);
+                SelbeZa.common_drive.Update_Callback update_callback = new SelbeZa.common_drive.Update_Callback(this.tree_list_update_callback);
+                return (bool)this.Invoke(update_callback, dir_path);
             }
             else
             {
@@ -717,8 +717,8 @@ namespace DirectoryFileSearch
             bool ret_flg = true;
 
             //ツリーを探す
-            TreeNode t = SelbeZa.common_tree.get_node(this.treeView1.Nodes, dir_path);
-            if (t != null)
+            TreeNode node = SelbeZa.common_tree.get_node(this.treeView1.Nodes, dir_path);
+            if (node != null)
             {
                 //ツリーにある場合
 
@@ -730,10 +730,10 @@ namespace DirectoryFileSearch
                     SelbeZa.common_tree.node_drive_set(this.treeView1, this.imageList2);
                     ret_flg = false;
                 }
-                else if (t.IsExpanded)
+                else if (node.IsExpanded)
                 {
                     //ノード展開
-                    SelbeZa.common_tree.node_BeforeExpand(t, false,
+                    SelbeZa.common_tree.node_BeforeExpand(node, false,
                         string.Empty, this.Form2Obj.checkBox12.Checked,
                         this.Form2Obj.checkBox13.Checked && this.Form2Obj.radioButton22.Checked,
                         this.Form2Obj.checkBox21.Checked, this.get_retry_level(),
@@ -1249,7 +1249,7 @@ namespace DirectoryFileSearch
 
                         //追加したアイテムを選択
                         SelbeZa.common_ListView.listView_select(this.listView2,
-                            common_path.get_file_name(new_name), 0, true);
+                            common_path.get_file_name(new_name), (int)def.comp_mode_columns.file_name, true);
 
                         if (this.listView2.FocusedItem != null)
                         {
@@ -1287,7 +1287,7 @@ namespace DirectoryFileSearch
 
                     //追加したアイテムを選択
                     SelbeZa.common_ListView.listView_select(this.listView2,
-                        common_path.get_file_name(new_name), 0, true);
+                        common_path.get_file_name(new_name), (int)def.comp_mode_columns.file_name, true);
                     if (listView2.FocusedItem != null)
                     {
                         this.listView2.FocusedItem.BeginEdit();
@@ -1401,12 +1401,12 @@ namespace DirectoryFileSearch
 
                     // The eject kind is the position of the menu text in Eject_String, so each
                     // menu item's Text must match an entry exactly.
-                    SelbeZa.common_drive.Eject_Kind ej =
+                    SelbeZa.common_drive.Eject_Kind eject_kind =
                         (SelbeZa.common_drive.Eject_Kind)Array.IndexOf(
                         SelbeZa.common_drive.Eject_String, menu_text);
 
                     //実行
-                    if (SelbeZa.common_drive.drive_eject_or_load(select_path, ej))
+                    if (SelbeZa.common_drive.drive_eject_or_load(select_path, eject_kind))
                     {
                         //ツリー・リスト更新
                         this.tree_list_update(select_path);

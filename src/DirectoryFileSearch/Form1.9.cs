@@ -1007,8 +1007,7 @@ namespace DirectoryFileSearch
         private void copy_data_message(string str)
         {
             // The payload is a tab-separated list handed to compress_mode_start as an array.
-            string[] temp = str.Split('\t');
-            compress_mode_start(temp);
+            compress_mode_start(str.Split('\t'));
         }
         public void SetCompStateLabel(string text)
         {
@@ -1100,13 +1099,13 @@ namespace DirectoryFileSearch
                     break;
                 case common_WM.WM_COPYDATA:
                     //WM_COPYDATAメッセージを受け取った
-                    string copyData = common_WM.ReceiveString(m);
+                    string copy_data = common_WM.ReceiveString(m);
                     // The string is read here, inside message handling, because WM_COPYDATA data
                     // is only valid while the message is being processed. compress_mode_start then
                     // runs after this message returns, on the UI thread, since it works the controls.
                     this.BeginInvoke((Action)(() =>
                     {
-                        copy_data_message(copyData);
+                        copy_data_message(copy_data);
                     }));
                     break;
             }

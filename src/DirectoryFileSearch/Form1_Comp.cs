@@ -574,9 +574,8 @@ namespace DirectoryFileSearch
             }
             else
             {
-                string tmp = common_compress.get_arc_path(path, false);
-                arc_path_buf = tmp;
-                if (tmp != null && common_drive.Exists(arc_path_buf, false))
+                arc_path_buf = common_compress.get_arc_path(path, false);
+                if (arc_path_buf != null && common_drive.Exists(arc_path_buf, false))
                 {
                     ok_flg = true;
                 }

@@ -287,17 +287,17 @@ namespace DirectoryFileSearch
                     else
                     {
                         // コントロール名のキー
-                        foreach (KeyValuePair<ButtonBase, string> flag in conf_flags)
+                        foreach (KeyValuePair<ButtonBase, string> conf_flag in conf_flags)
                         {
-                            if (conf_get(line, flag.Value.Replace("=true", "="), out value))
+                            if (conf_get(line, conf_flag.Value.Replace("=true", "="), out value))
                             {
-                                if (flag.Key is CheckBox)
+                                if (conf_flag.Key is CheckBox)
                                 {
-                                    ((CheckBox)flag.Key).Checked = (line == flag.Value);
+                                    ((CheckBox)conf_flag.Key).Checked = (line == conf_flag.Value);
                                 }
                                 else
                                 {
-                                    ((RadioButton)flag.Key).Checked = (line == flag.Value);
+                                    ((RadioButton)conf_flag.Key).Checked = (line == conf_flag.Value);
                                 }
                             }
                         }
@@ -349,7 +349,7 @@ namespace DirectoryFileSearch
             }
             foreach (ListViewItem item in listView1.Items)
             {
-                lines.Add(ConfString.FILE_PATH + item.Text + def.encode_set_str + item.SubItems[1].Text);
+                lines.Add(ConfString.FILE_PATH + item.Text + def.encode_set_str + item.SubItems[(int)def.file_list_columns.encode].Text);
             }
             lines.Add(ConfString.SEPARATOR + textBox1.Text);
             lines.Add(ConfString.INFO_FILE + textBox2.Text);
@@ -381,11 +381,11 @@ namespace DirectoryFileSearch
             lines.Add(ConfString.SPECIFICATION_FILE + get_specific_kind().ToString());
             foreach (ListViewItem item in listView2.Items)
             {
-                lines.Add(ConfString.SPECIFICATION_FILE_LIST + item.Text + def.encode_set_str + item.SubItems[1].Text);
+                lines.Add(ConfString.SPECIFICATION_FILE_LIST + item.Text + def.encode_set_str + item.SubItems[(int)def.file_Specified_columns.encode].Text);
             }
             foreach (ListViewItem item in listView3.Items)
             {
-                lines.Add(ConfString.INTEGRATION_SELECT_FILE + item.Text + def.encode_set_str + item.SubItems[1].Text);
+                lines.Add(ConfString.INTEGRATION_SELECT_FILE + item.Text + def.encode_set_str + item.SubItems[(int)def.file_Integration_columns.encode].Text);
             }
             lines.Add(ConfString.INTEGRATION_FILE_NAME + textBox14.Text);
             lines.Add(ConfString.INTEGRATION_FILE_ENCODE + comboBox5.Text);
@@ -396,10 +396,10 @@ namespace DirectoryFileSearch
                 lines.Add(ConfString.ADD_FILE_LIST + item.Text + def.encode_set_str + item.SubItems[1].Text);
             }
             lines.Add("$comboBox3$=" + comboBox3.Text);
-            foreach (KeyValuePair<ButtonBase, string> flag in conf_flags)
+            foreach (KeyValuePair<ButtonBase, string> conf_flag in conf_flags)
             {
-                CheckBox check = flag.Key as CheckBox;
-                lines.Add(((check != null) ? check.Checked : ((RadioButton)flag.Key).Checked) ? flag.Value : flag.Value.Replace("=true", "=false"));
+                CheckBox check = conf_flag.Key as CheckBox;
+                lines.Add(((check != null) ? check.Checked : ((RadioButton)conf_flag.Key).Checked) ? conf_flag.Value : conf_flag.Value.Replace("=true", "=false"));
             }
             foreach (Control c in conf_texts)
             {
