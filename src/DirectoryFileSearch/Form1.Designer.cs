@@ -7,7 +7,7 @@ namespace DirectoryFileSearch
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        // Dispose(bool) は Form1.9.cs に定義
+        // Dispose(bool) は Form1.CompressModeEvents.cs に定義
 
         #region Windows フォーム デザイナで生成されたコード
 

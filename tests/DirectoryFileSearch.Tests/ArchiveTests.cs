@@ -99,7 +99,7 @@ namespace DirectoryFileSearch.Tests
                 using (var form = Ui.Open())
                 {
                     string err = string.Empty;
-                    // a folder renamed as the tree's label edit names it (Form1.9.cs)
+                    // a folder renamed as the tree's label edit names it (Form1.CompressModeEvents.cs)
                     string box = RunJob(form, () => (bool)Ui.Call(form, "comp_rename_proc", zip, string.Empty,
                         common_compress.get_arc_target_name(zip, zip + S + "sub"), common_compress.get_arc_target_name(zip, zip + S + "dir"), err));
                     Assert.True(box.Contains("完了"), box);

@@ -68,7 +68,7 @@ namespace DirectoryFileSearch.Tests
                 {
                     var boxes = Ui.Dialogs(() =>
                     {
-                        // as the tree's label edit does (Form1.9.cs)
+                        // as the tree's label edit does (Form1.CompressModeEvents.cs)
                         Assert.True(common_undo.rename(old_path, new_path));
                         Assert.True(File.Exists(new_path) && !File.Exists(old_path));
                         Assert.True(common_undo.undo());
@@ -217,7 +217,7 @@ namespace DirectoryFileSearch.Tests
         [Fact]
         public void NullAndEmptyPathsAreHandledTheWayCallersExpect()
         {
-            // path_equals is called with a possibly null before_file_path (Form1.2.cs)
+            // path_equals is called with a possibly null before_file_path (Form1.SearchWalk.cs)
             Assert.True(common_path.path_equals(null, null));
             Assert.False(common_path.path_equals(null, P(R + "a")));
             Assert.False(common_path.path_equals(P(R + "a"), null));
@@ -244,7 +244,7 @@ namespace DirectoryFileSearch.Tests
             Assert.Equal(R, common_path.get_parent_path(R + "d"));
             Assert.Null(common_path.get_parent_path(S.ToString()));
             Assert.Equal(R, common_path.path_clean("C:"));
-            // parents never end with a separator (form1.6.cs cuts the name off after it)
+            // parents never end with a separator (Form1.CompressModeStart.cs cuts the name off after it)
             Assert.Equal(P(R + "d", "e"), common_path.get_parent_path(P(R + "d", "e", "f.txt")));
             Assert.Equal(P(R + "d"), common_path.get_parent_path(P(R + "d", "e") + S));
             // archive-internal and other relative names
